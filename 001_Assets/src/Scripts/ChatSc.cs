@@ -279,6 +279,38 @@ public partial class ChatSc : MonoBehaviour
 		msg_incoming = true;
 	}
 
+	public virtual void postMsg()
+	{
+		String m = String.Join("\n\n", incoming.ToArray());
+		while (point < m.Length && m[point] == '<' && m.IndexOf('>', point) > point)
+		{
+			String tag = m.Substring(point, m.IndexOf('>', point) - point + 1);
+			if (tag == "<b>" || tag == "<i>")
+			{
+				closeItalics = true;
+			}
+			else if (tag == "</b>" || tag == "</i>")
+			{
+				closeItalics = false;
+			}
+			typer += tag;
+			point += tag.Length;
+		}
+		if (point < m.Length)
+		{
+			typer += m[point];
+			point++;
+		}
+		timer = 0.00999999977648258 + 0.0249999994039536 * (double)UnityEngine.Random.value;
+		if (point >= m.Length)
+		{
+			incoming.Clear();
+			point = 0;
+			msg_incoming = false;
+			msg_waiting = true;
+		}
+	}
+
 	public virtual int calcFontSize()
 	{
 		return Mathf.RoundToInt(3f + Mathf.Pow((float)Mathf.Min(Screen.width, Screen.height), 0.7f) / 5f);

@@ -528,6 +528,74 @@ public partial class LevelController : MonoBehaviour {
 		}
 	}
 	
+	public virtual void updateObjData (Transform t, int type) {
+		string[] a;
+		Vector3 p;
+		if (type == 0) {
+			var ps = (PlanetScript)t.GetComponent(typeof(PlanetScript));
+			a = objects[ps.objId];
+			if (a == null) return;
+			p = ps.target;
+			a[7] = ps.rotationalV.ToString();
+			a[8] = ps.selectable ? "1" : "0";
+			a[9] = t.name;
+			a[10] = ps.goalMass.ToString();
+			a[11] = ps.texture.ToString();
+			a[12] = ps.pTy.ToString();
+			a[13] = ps.isStatic ? "1" : "0";
+		} else if (type == 1) {
+			var ms = (MoonScript)t.GetComponent(typeof(MoonScript));
+			a = objects[ms.objId];
+			if (a == null) return;
+			p = ms.target;
+			a[7] = ms.rotationalV.ToString();
+			a[8] = ms.selectable ? "1" : "0";
+			a[9] = t.name;
+			a[10] = ms.fuel.ToString();
+			a[11] = ms.texture.ToString();
+			a[12] = ms.goalWeight.ToString();
+		} else if (type == 2) {
+			var cs = (CollectScript)t.GetComponent(typeof(CollectScript));
+			if (cs.amExit) {
+				t = cs.exit;
+				cs = (CollectScript)t.GetComponent(typeof(CollectScript));
+			}
+			a = objects[cs.objId];
+			if (a == null) return;
+			a[2] = cs.target.x.ToString();
+			a[3] = cs.target.y.ToString();
+			a[4] = t.rigidbody.velocity.x.ToString();
+			a[5] = t.rigidbody.velocity.y.ToString();
+			a[6] = (t.rigidbody.mass*10000).ToString();
+			a[7] = cs.isStatic ? "1" : "0";
+			a[8] = t.name;
+			if (a.Length > 9) a[9] = t.localScale.x.ToString();
+			Vector2 b = cs.boost;
+			if (cs.type == 5 || cs.type == 7) b = ((CollectScript)cs.exit.GetComponent(typeof(CollectScript))).target;
+			if (cs.type >= 4 && a.Length > 11) {
+				a[10] = b.x.ToString();
+				a[11] = b.y.ToString();
+			}
+			return;
+		} else {
+			a = new string[] {"3", tool.ToString(), (staticCam ? "1" : "0")+(selectAll ? "1" : "0"), timeLim.ToString(), velMax+(mFusion ? "1" : "0"), bgTex+"."+musicT, saveRot ? setGR.x+","+setGR.y : "0", fbar.maxfuel.ToString(), (useLvTime ? timeSpd : -1).ToString(), (useLvCam ? camZoom : -1).ToString(), id.ToString(), bordWidth.ToString(), bordHeight.ToString()};
+			for (var i = 0; i < objects.Count; i++) {
+				if (objects[i] != null && objects[i][0] != "" && int.Parse(objects[i][0]) > 2) {
+					objects[i] = a;
+					return;
+				}
+			}
+			objects.Add(a);
+			return;
+		}
+		a[1] = p.x.ToString();
+		a[2] = p.y.ToString();
+		a[3] = t.rigidbody.velocity.x.ToString();
+		a[4] = t.rigidbody.velocity.y.ToString();
+		a[5] = t.rigidbody.mass.ToString();
+		a[6] = t.localScale.x.ToString();
+	}
+	
 	public virtual void multSel (Vector2 a, Vector2 b) {
         Rect r = new Rect(a.x>=b.x?b.x:a.x, a.y<=b.y?b.y:a.y, Mathf.Abs(a.x-b.x), Mathf.Abs(a.y-b.y));
 		

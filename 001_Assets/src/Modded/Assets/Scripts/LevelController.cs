@@ -335,7 +335,7 @@ public partial class LevelController: MonoBehaviour {
 
 					if (GUI.changed) {
 
-						if (curAction != 25 || hist.lastT != "Lev") {
+						if (curAction != 25 || hist.lastT() != "Lev") {
 
 							hist.addE(new List<Transform>(), 25, new string[]{maxFuel.ToString()}, new Vector3[]{new Vector3(maxFuel, 0, 0)});
 
@@ -385,7 +385,7 @@ public partial class LevelController: MonoBehaviour {
 
 					if (GUI.changed) {
 
-						if (curAction != 29 || hist.lastT != "Lev") {
+						if (curAction != 29 || hist.lastT() != "Lev") {
 
 							hist.addE(new List<Transform>(), 29, new string[]{bordWidth.ToString(), bordHeight.ToString()}, new Vector3[]{new Vector3(bordWidth, bordHeight, 0)});
 
@@ -415,7 +415,7 @@ public partial class LevelController: MonoBehaviour {
 
 					if (GUI.changed) {
 
-						if (curAction != 20 || hist.lastT != "Lev") {
+						if (curAction != 20 || hist.lastT() != "Lev") {
 
 							hist.addE(new List<Transform>(), 20, new string[]{timeLim.ToString()}, new Vector3[]{new Vector3(timeLim, 0, 0)});
 
@@ -437,7 +437,7 @@ public partial class LevelController: MonoBehaviour {
 
 						if (float.TryParse(timeScStr, out timeSpd)) {
 
-							if (curAction != 21 || hist.lastT != "Lev") {
+							if (curAction != 21 || hist.lastT() != "Lev") {
 
 								hist.addE(new List<Transform>(), 21, new string[]{rvl.ToString()}, new Vector3[]{new Vector3(rvl, 0, 0)});
 
@@ -471,7 +471,7 @@ public partial class LevelController: MonoBehaviour {
 
 						if (float.TryParse(camStr, out camZoom)) {
 
-							if (curAction != 22 || hist.lastT != "Lev") {
+							if (curAction != 22 || hist.lastT() != "Lev") {
 
 								hist.addE(new List<Transform>(), 22, new string[]{ryl.ToString()}, new Vector3[]{new Vector3(ryl, 0, 0)});
 
@@ -503,7 +503,7 @@ public partial class LevelController: MonoBehaviour {
 
 						if (float.TryParse(vmStr, out velMax)) {
 
-							if (curAction != 23 || hist.lastT != "Lev") {
+							if (curAction != 23 || hist.lastT() != "Lev") {
 
 								hist.addE(new List<Transform>(), 23, new string[]{r2.ToString()}, new Vector3[]{new Vector3(r2, 0, 0)});
 

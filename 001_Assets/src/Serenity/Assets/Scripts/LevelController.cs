@@ -162,4 +162,84 @@ public partial class LevelController : MonoBehaviour
 		clearLevel();
 		StartCoroutine(loadLevel());
 	}
+
+	public virtual IEnumerator waitForEnd()
+	{
+		yield return null;
+	}
+
+	public virtual void submitPass()
+	{
+		StartCoroutine(passtoServer());
+	}
+
+	public virtual void startGame()
+	{
+		if (gameMode == 0 && (edit || Passed.edit))
+		{
+			foreach (GameObject g in GameObject.FindGameObjectsWithTag("Planet")) updateObjData(g.transform, 0);
+			foreach (GameObject g in GameObject.FindGameObjectsWithTag("Moon")) updateObjData(g.transform, 1);
+			foreach (GameObject g in GameObject.FindGameObjectsWithTag("Collectible")) updateObjData(g.transform, 2);
+			updateObjData(transform, 3);
+		}
+		pList = new List<PlanetScript>();
+		mList = new List<MoonScript>();
+		foreach (GameObject g in GameObject.FindGameObjectsWithTag("Planet"))
+		{
+			pList.Add((PlanetScript)g.GetComponent(typeof(PlanetScript)));
+			g.rigidbody.WakeUp();
+		}
+		foreach (GameObject g in GameObject.FindGameObjectsWithTag("Moon"))
+		{
+			MoonScript m = (MoonScript)g.GetComponent(typeof(MoonScript));
+			m.Omass = g.rigidbody.mass;
+			mList.Add(m);
+			g.rigidbody.WakeUp();
+		}
+		moonLen = mList.Count;
+		time = timeLim;
+		golds = 0;
+		endCondition = 0;
+		ending = false;
+		if (timeSpd <= 0) timeSpd = 0.6666667f;
+		if (cursor != null) Destroy(cursor.gameObject);
+		if (tool == 14)
+		{
+			cursor = (Transform)Instantiate(porCur);
+			portalCur pc = (portalCur)cursor.GetComponent(typeof(portalCur));
+			pc.Controller = this;
+			pc.cam = cam;
+		}
+		else if (tool == 15)
+		{
+			cursor = (Transform)Instantiate(redCur);
+			redirCur rc = (redirCur)cursor.GetComponent(typeof(redirCur));
+			rc.Controller = this;
+			rc.cam = cam;
+		}
+		resume();
+	}
+
+	public virtual void pause()
+	{
+		gameMode = 2;
+		Time.timeScale = 0;
+		Screen.lockCursor = false;
+		pb.switchMode(2);
+		top.show();
+		bot.show();
+	}
+
+	public virtual void resume()
+	{
+		gameMode = 1;
+		Time.timeScale = timeSpd;
+		Screen.lockCursor = tool == 4 || tool == 9 || tool == 13;
+		if (!credits)
+		{
+			pb.switchMode(1);
+			top.hide();
+			bot.hide();
+		}
+	}
 }

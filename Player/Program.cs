@@ -1,0 +1,31 @@
+// The program's start: `Player [--data DIR] [--server URL] [--seed N] [SCENE]`, then one command a line from standard input.
+using System;
+
+namespace Player
+{
+	public static class Program
+	{
+		public static void Main(string[] args)
+		{
+			string data = null, server = null, scene = "MenuNew";
+			int seed = 0;
+			for (int i = 0; i < args.Length; i++)
+			{
+				if (args[i] == "--data") data = args[++i];
+				else if (args[i] == "--server") server = args[++i];
+				else if (args[i] == "--seed") seed = int.Parse(args[++i]);
+				else scene = args[i];
+			}
+			using (var runner = new Runner(data, server, seed))
+			{
+				Console.Write(runner.Start(scene));
+				string line;
+				while (!runner.quit && (line = Console.ReadLine()) != null)
+				{
+					Console.Write(runner.Do(line));
+					Console.Out.Flush();
+				}
+			}
+		}
+	}
+}
