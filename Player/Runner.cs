@@ -13,6 +13,8 @@ namespace Player
 	{
 		public string dataDir, serverUrl;
 		public int seed;
+		// where the Passer starts (the game's world and level), when the runner is told
+		public int? world, level;
 		string tempCopy;
 		readonly StringBuilder output = new StringBuilder();
 
@@ -35,7 +37,17 @@ namespace Player
 			Engine.sceneLoader = name => Scene.table.TryGetValue(name, out Action setup) ? setup : null;
 			Engine.levelNames = Scene.table.Keys.ToArray();
 			if (!Engine.Load(scene)) Say("no scene " + scene);
+			else if (world != null || level != null || scene == "MainGame") Place(Scene.Passer(), world ?? 0, level ?? 1);
 			return Flush();
+		}
+
+		// Sets the Passer's world and level, and the level's file name (uData/Levels/World<w>/<NN>name) as the level menu does.
+		static void Place(PassScript p, int w, int l)
+		{
+			p.world = w; p.level = l;
+			string dir = Path.Combine(Engine.dataPath, "uData", "Levels", "World" + w);
+			string file = Directory.Exists(dir) ? Directory.GetFiles(dir, l.ToString("00") + "*").OrderBy(f => f, StringComparer.Ordinal).FirstOrDefault() : null;
+			if (file != null) p.levelN = Path.GetFileName(file);
 		}
 
 		static string FreshCopy(string part)
@@ -132,7 +144,7 @@ namespace Player
 			foreach (Camera cam in Camera.allCameras.OrderByDescending(c => c.depth))
 			{
 				Vector3 s = cam.WorldToScreenPoint(p);
-				if (s.z > 0 && s.x >= 0 && s.x <= Screen.width && s.y >= 0 && s.y <= Screen.height) return new Vector2(s.x, Screen.height - s.y);
+				if (s.z > cam.nearClipPlane && s.z < cam.farClipPlane && s.x >= 0 && s.x <= Screen.width && s.y >= 0 && s.y <= Screen.height) return new Vector2(s.x, Screen.height - s.y);
 			}
 			return null;
 		}

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public static class Resources
 	{
-		static readonly string[] textExt = { ".txt", ".bytes", ".xml", ".json", ".csv" }, audioExt = { ".wav", ".mp3", ".ogg", ".aif", ".aiff" };
+		static readonly string[] textExt = { ".txt", ".bytes", ".xml", ".json", ".csv" }, audioExt = { ".wav", ".mp3", ".ogg", ".aif", ".aiff" }, imageExt = { ".png", ".jpg", ".jpeg", ".tga", ".psd", ".bmp", ".gif", ".tif" };
 		static Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
 		static string Root { get { return Path.Combine(Engine.dataPath ?? "", "Resources"); } }
@@ -38,15 +38,22 @@ namespace UnityEngine
 		{
 			string ext = Path.GetExtension(file).ToLowerInvariant();
 			if (ext == ".meta") return null;
-			Type kind = textExt.Contains(ext) ? typeof(TextAsset) : audioExt.Contains(ext) || type == typeof(AudioClip) ? typeof(AudioClip) : typeof(Texture2D);
+			Type kind = textExt.Contains(ext) ? typeof(TextAsset) : audioExt.Contains(ext) || (type == typeof(AudioClip) && !imageExt.Contains(ext)) ? typeof(AudioClip) : typeof(Texture2D);
 			if (!type.IsAssignableFrom(kind)) return null;
 			string key = file + "|" + kind.Name;
 			if (cache.TryGetValue(key, out Object a) && a != null) return a;
 			string name = Path.GetFileNameWithoutExtension(file);
 			if (kind == typeof(TextAsset)) a = new TextAsset(File.ReadAllText(file)) { name = name };
-			else if (kind == typeof(AudioClip)) a = new AudioClip { name = name };
+			else if (kind == typeof(AudioClip)) a = new AudioClip { name = name, length = WavLength(file) };
 			else a = new Texture2D(1, 1) { name = name };
 			return cache[key] = a;
+		}
+
+		// A .wav's play time from its header (data bytes / bytes a second); other clips are silent placeholders of no length.
+		static float WavLength(string file)
+		{
+			byte[] b = File.ReadAllBytes(file);
+			return b.Length >= 44 && Path.GetExtension(file).ToLowerInvariant() == ".wav" ? (float)BitConverter.ToInt32(b, 40) / BitConverter.ToInt32(b, 28) : 0;
 		}
 	}
 }

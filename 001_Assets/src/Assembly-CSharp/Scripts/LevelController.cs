@@ -485,7 +485,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         while (true) {
             index = UnityEngine.Mathf.FloorToInt(UnityEngine.Random.value * tot);
             if ((!(index < lst1t)) && (index != 0)) {
-                tReturn = endAvail[fNum][index - lst1t];
+                tReturn = endAvail[fNum][index - lst1t] + tal;
                 endAvail[fNum].RemoveAt(index - lst1t);
                 if (endAvail[fNum].Count <= 0) {
                     repop(fNum, ln - tal);

@@ -521,6 +521,8 @@ public class MenuScript : MonoBehaviour {
             case 3: //see intro/credts cutscene
                 sounds.PlayOneShot(buttonS,sfVol);
                 ps.cutScene = 0;
+                cutReq = true;
+                fade.fOut();
                 break;
             case 4: //online mode
                 sounds.PlayOneShot(buttonS,sfVol); 

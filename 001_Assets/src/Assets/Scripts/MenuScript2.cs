@@ -590,7 +590,10 @@ public class MenuScript2 : MonoBehaviour
 				world = 0;
 			else
 			if(menu == 1)
-				focusWorld();
+				if(ps.admin || world <= ps.saveData[9])
+					focusWorld();
+				else
+					world = worlds.cur;
 			
 			
 		}

@@ -45,7 +45,7 @@ public class PassScript : MonoBehaviour {
 
 	public virtual void Awake () {
 		DontDestroyOnLoad(gameObject);
-		saveData = new int[10];
+		saveData = new int[13];
 		string f = saves()+"Options";
 		if(File.Exists(f)) {
 			string[] o = File.ReadAllText(f).Trim().Split(" ".ToCharArray(), 5);
