@@ -1,6 +1,7 @@
 // Stands in for the game's web server: the patcher's verCheck.php, the patch files and the level service.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -24,6 +25,12 @@ namespace Server
 				{ "scripts/verCheck.php", verCheck },
 				{ "scripts/submitLevel.php", submitLevel },
 				{ "scripts/updateLevel.php", updateLevel },
+				{ "scripts/getLevels.php", getLevels },
+				{ "scripts/searchLevels.php", searchLevels },
+				{ "scripts/countLevels.php", countLevels },
+				{ "scripts/getLevel.php", getLevel },
+				{ "scripts/rateLevel.php", rateLevel },
+				{ "scripts/updateRating.php", updateRating },
 			};
 		}
 
@@ -221,6 +228,118 @@ namespace Server
 			foreach (string k in levelFields) if (f.ContainsKey(k)) l[k] = f[k];
 			writeLevel(l);
 			return "Updated level " + id + ": " + l["name"];
+		}
+
+		// The level list: one line per level, tab-separated: name, id, average rating, ratings, date, designer, tool, average difficulty.
+		static double num(Dictionary<string, string> l, string k)
+		{
+			double d;
+			double.TryParse(get(l, k), NumberStyles.Float, CultureInfo.InvariantCulture, out d);
+			return d;
+		}
+
+		static double avg(Dictionary<string, string> l, string sum, string n) { return num(l, n) > 0 ? num(l, sum) / num(l, n) : 0; }
+
+		static string line(Dictionary<string, string> l)
+		{
+			Func<string, string> one = s => get(l, s).Replace('\t', ' ').Replace('\n', ' ').Replace('\r', ' ');
+			return string.Join("\t", one("name"), l["id"], avg(l, "ratingSum", "ratings").ToString("0.0#", CultureInfo.InvariantCulture), (int)num(l, "ratings"),
+				one("date"), one("designer"), get(l, "tool").Length > 0 ? one("tool") : "-1", avg(l, "difficultySum", "difficulties").ToString("0.0#", CultureInfo.InvariantCulture));
+		}
+
+		// Levels matching the search fields posted (tool -1 or none: any; designer and name: contained, any case).
+		IEnumerable<Dictionary<string, string>> matching(Dictionary<string, string> f)
+		{
+			int tool;
+			if (!int.TryParse(get(f, "tool"), out tool)) tool = -1;
+			return levelIds().Select(readLevel).Where(l => (tool < 0 || num(l, "tool") == tool)
+				&& get(l, "designer").IndexOf(get(f, "designer"), StringComparison.OrdinalIgnoreCase) >= 0
+				&& get(l, "name").IndexOf(get(f, "name"), StringComparison.OrdinalIgnoreCase) >= 0);
+		}
+
+		// Sort codes: 0 best rating, 1 worst, 2 most rated, 3 least rated, 4 hardest, 5 easiest, 6 newest, 7 oldest; -1 none.
+		static IOrderedEnumerable<Dictionary<string, string>> by(IOrderedEnumerable<Dictionary<string, string>> o, int code)
+		{
+			if (code < 0 || code > 7) return o;
+			Func<Dictionary<string, string>, double> key = new Func<Dictionary<string, string>, double>[] {
+				l => avg(l, "ratingSum", "ratings"), l => num(l, "ratings"), l => avg(l, "difficultySum", "difficulties"), l => num(l, "id") }[code / 2];
+			return code % 2 == 0 ? o.ThenByDescending(key) : o.ThenBy(key);
+		}
+
+		// One page: `count` lines from `start`.
+		static string page(IOrderedEnumerable<Dictionary<string, string>> o, Dictionary<string, string> f)
+		{
+			int start, count;
+			int.TryParse(get(f, "start"), out start);
+			if (!int.TryParse(get(f, "count"), out count)) count = 20;
+			return string.Join("\n", by(o, 6).Skip(start).Take(count).Select(line));
+		}
+
+		// Simple sorts: 0 Top (best rating, then most rated), 1 New, 2 Name, 3 Top New (newest day first, best rating within it).
+		public string getLevels(Dictionary<string, string> f)
+		{
+			int sort;
+			int.TryParse(get(f, "sort"), out sort);
+			IOrderedEnumerable<Dictionary<string, string>> o = matching(new Dictionary<string, string>()).OrderBy(l => 0);
+			if (sort == 0) o = by(by(o, 0), 2);
+			else if (sort == 1) o = by(o, 6);
+			else if (sort == 2) o = o.ThenBy(l => get(l, "name"), StringComparer.OrdinalIgnoreCase);
+			else if (sort == 3) o = by(o.ThenByDescending(l => get(l, "date"), StringComparer.Ordinal), 0);
+			return page(o, f);
+		}
+
+		public string searchLevels(Dictionary<string, string> f)
+		{
+			int s1, s2;
+			if (!int.TryParse(get(f, "sort1"), out s1)) s1 = -1;
+			if (!int.TryParse(get(f, "sort2"), out s2)) s2 = -1;
+			return page(by(by(matching(f).OrderBy(l => 0), s1), s2), f);
+		}
+
+		public string countLevels(Dictionary<string, string> f)
+		{
+			return matching(f).Count().ToString();
+		}
+
+		// The level's data (its lines joined by ">", as submitted) on the first line, then its text.
+		public string getLevel(Dictionary<string, string> f)
+		{
+			Dictionary<string, string> l = readLevel(id(f));
+			return get(l, "data").Replace("\r", "").Replace("\n", ">") + "\n" + get(l, "text");
+		}
+
+		static int id(Dictionary<string, string> f)
+		{
+			int i;
+			if (!int.TryParse(get(f, "id").Trim(), out i)) throw new NotFound("no level " + get(f, "id"));
+			return i;
+		}
+
+		// A rating counts when it is 1 to 10 (the game sends -1 or 0 for none): the old one comes off, the new one goes on.
+		static void rate(Dictionary<string, string> l, string n, string sum, string newV, string oldV)
+		{
+			int v;
+			if (int.TryParse(oldV, out v) && v >= 1 && v <= 10) { l[n] = ((int)num(l, n) - 1).ToString(); l[sum] = ((int)num(l, sum) - v).ToString(); }
+			if (int.TryParse(newV, out v) && v >= 1 && v <= 10) { l[n] = ((int)num(l, n) + 1).ToString(); l[sum] = ((int)num(l, sum) + v).ToString(); }
+		}
+
+		// Answers the level's new list line.
+		public string rateLevel(Dictionary<string, string> f)
+		{
+			Dictionary<string, string> l = readLevel(id(f));
+			rate(l, "ratings", "ratingSum", get(f, "rating"), "");
+			rate(l, "difficulties", "difficultySum", get(f, "diff"), "");
+			writeLevel(l);
+			return line(l);
+		}
+
+		public string updateRating(Dictionary<string, string> f)
+		{
+			Dictionary<string, string> l = readLevel(id(f));
+			rate(l, "ratings", "ratingSum", get(f, "rating"), get(f, "oldRating"));
+			rate(l, "difficulties", "difficultySum", get(f, "diff"), get(f, "oldDif"));
+			writeLevel(l);
+			return line(l);
 		}
 	}
 }

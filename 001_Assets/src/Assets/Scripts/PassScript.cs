@@ -43,6 +43,20 @@ public class PassScript : MonoBehaviour {
 	public string levelText;
 	public string[] lvs = new string[] {""};
 
+	public string host = "http://levels.example/scripts/";
+	//the list shown: 0 Top, 1 New, 2 Name, 3 Top New, -1 the advanced search below
+	public int sort;
+	public int sTool = -1;
+	public string sDes = "";
+	public string sName = "";
+	public int sort1 = -1;
+	public int sort2 = -1;
+	//first page of each simple sort, the neighbours of the level played, requests under way
+	public string[][] sorted = new string[4][];
+	public string nData;
+	public string pData;
+	public int busy;
+
 	public virtual void Awake () {
 		DontDestroyOnLoad(gameObject);
 		saveData = new int[13];
@@ -61,7 +75,7 @@ public class PassScript : MonoBehaviour {
 			for(int i = 0; i < d.Length && i < saveData.Length; i++) saveData[i] = int.Parse(d[i]);
 		}
 		loaded = true;
-		loadedOnline = true;
+		StartCoroutine(refresh());
 	}
 
 	public virtual string saves () {
@@ -95,7 +109,9 @@ public class PassScript : MonoBehaviour {
 	}
 
 	public virtual string[] getLvs (int sort) {
+		this.sort = sort;
 		page = 0;
+		if(sorted[sort] != null) lvs = sorted[sort];
 		return lvs;
 	}
 
@@ -115,47 +131,194 @@ public class PassScript : MonoBehaviour {
 		return page+1;
 	}
 
-	public virtual void nextOnline () {
-		lvIndex++;
+	//requests to the level server: busy until every one is answered
+	public virtual WWW ask (string path, WWWForm f) {
+		busy++;
+		loadedOnline = false;
+		return new WWW(host+path, f);
 	}
 
-	public virtual void prevOnline () {
-		lvIndex--;
+	public virtual bool got (WWW w) {
+		busy--;
+		loadedOnline = busy == 0;
+		online = string.IsNullOrEmpty(w.error);
+		return online;
 	}
 
-	public virtual IEnumerator loadLv () {
-		yield return null;
+	public virtual WWWForm query (int s, int start) {
+		WWWForm f = new WWWForm();
+		if(s < 0) {
+			f.AddField("tool", sTool);
+			f.AddField("designer", sDes);
+			f.AddField("name", sName);
+			f.AddField("sort1", sort1);
+			f.AddField("sort2", sort2);
+		} else f.AddField("sort", s);
+		f.AddField("start", start);
+		f.AddField("count", 20);
+		return f;
 	}
 
-	public virtual IEnumerator loadNP () {
-		yield return null;
+	public virtual WWWForm idForm (int id) {
+		WWWForm f = new WWWForm();
+		f.AddField("id", id);
+		return f;
 	}
 
-	public virtual IEnumerator advancedSearch (int tool, string designer, string name, int sort1, int sort2) {
-		yield return null;
+	//the list's entries as the menus count them (lvIndex), and one entry's fields
+	public virtual string[] entries () {
+		return Array.FindAll(lvs, s => s.Length > 1);
 	}
 
-	public virtual IEnumerator numAdv () {
-		yield return null;
+	public virtual string[] entry (int i) {
+		return entries()[i].Split('\t');
+	}
+
+	//a level as getLevel.php answers it: its data with ">" for line ends, then its text
+	public virtual void setLevel (string s) {
+		int n = s.IndexOf('\n');
+		levelData = (n < 0 ? s : s.Substring(0, n)).Replace(">", "\n");
+		levelText = n < 0 ? "~" : s.Substring(n+1);
+	}
+
+	public virtual IEnumerator loadPage () {
+		WWW w = ask(sort < 0 ? "searchLevels.php" : "getLevels.php", query(sort, page*20));
+		yield return w;
+		if(got(w)) lvs = w.text.Split('\n');
+		MenuScript old = (MenuScript)FindObjectOfType(typeof(MenuScript));
+		if(old != null) {
+			old.lvs = lvs;
+			old.loading = false;
+		}
 	}
 
 	public virtual IEnumerator loadNextPage () {
-		yield return null;
+		page++;
+		yield return StartCoroutine(loadPage());
 	}
 
 	public virtual IEnumerator loadPrevPage () {
-		yield return null;
+		page--;
+		yield return StartCoroutine(loadPage());
 	}
 
-	public virtual IEnumerator rateLevel (LevelController c, int rating, int diff) {
-		yield return null;
+	public virtual IEnumerator advancedSearch (int tool, string designer, string name, int sort1, int sort2) {
+		sTool = tool;
+		sDes = designer;
+		sName = name;
+		this.sort1 = sort1;
+		this.sort2 = sort2;
+		sort = -1;
+		page = 0;
+		yield return StartCoroutine(loadPage());
 	}
 
-	public virtual IEnumerator upRating (LevelController c, int rating, int oldRating, int diff, int oldDif) {
-		yield return null;
+	public virtual IEnumerator numAdv () {
+		WWW w = ask("countLevels.php", query(-1, 0));
+		yield return w;
+		if(got(w)) int.TryParse(w.text.Trim(), out numLvs);
 	}
 
 	public virtual IEnumerator refresh () {
-		yield return null;
+		busy++;
+		WWW w = ask("countLevels.php", new WWWForm());
+		yield return w;
+		if(got(w)) {
+			int.TryParse(w.text.Trim(), out totLvs);
+			numLvs = totLvs;
+			for(int s = 0; s < 4; s++) {
+				w = ask("getLevels.php", query(s, 0));
+				yield return w;
+				if(got(w)) sorted[s] = w.text.Split('\n');
+			}
+			if(sort < 0) yield return StartCoroutine(numAdv());
+			yield return StartCoroutine(loadPage());
+		}
+		busy--;
+		loadedOnline = busy == 0;
+	}
+
+	//downloads the level lvID, then the menu that asked fades to the game
+	public virtual IEnumerator loadLv () {
+		WWW w = ask("getLevel.php", idForm(lvID));
+		yield return w;
+		if(!got(w)) yield break;
+		setLevel(w.text);
+		nOnline = pOnline = false;
+		MenuScript old = (MenuScript)FindObjectOfType(typeof(MenuScript));
+		if(ms != null) {
+			ms.fade.fOut();
+			ms.gameReq = true;
+		} else if(old != null) {
+			old.fade.fOut();
+			old.gameReq = true;
+		} else Application.LoadLevel("MainGame");
+	}
+
+	//fetches the levels before and after the one played, for nextOnline/prevOnline
+	public virtual IEnumerator loadNP () {
+		nOnline = pOnline = false;
+		int i = lvIndex;
+		if(i+1 < entries().Length) {
+			WWW w = ask("getLevel.php", idForm(int.Parse(entry(i+1)[1])));
+			yield return w;
+			nData = w.text;
+			nOnline = got(w) && i == lvIndex;
+		}
+		if(i > 0 && i <= entries().Length) {
+			WWW w = ask("getLevel.php", idForm(int.Parse(entry(i-1)[1])));
+			yield return w;
+			pData = w.text;
+			pOnline = got(w) && i == lvIndex;
+		}
+	}
+
+	public virtual void goOnline (int i, string data) {
+		lvIndex = i;
+		levelN = entry(i)[0];
+		lvID = int.Parse(entry(i)[1]);
+		setLevel(data);
+		nOnline = pOnline = false;
+	}
+
+	public virtual void nextOnline () {
+		goOnline(lvIndex+1, nData);
+	}
+
+	public virtual void prevOnline () {
+		goOnline(lvIndex-1, pData);
+	}
+
+	//a rating changed on the server: its answer is the level's new list line, put in place of the old one
+	public virtual void upLine (string line) {
+		string[] l = line.Trim().Split('\t');
+		foreach(string[] a in new string[][] {lvs, sorted[0], sorted[1], sorted[2], sorted[3]})
+			if(a != null && l.Length > 1)
+				for(int i = 0; i < a.Length; i++)
+					if(a[i].Split('\t').Length > 1 && a[i].Split('\t')[1] == l[1]) a[i] = line.Trim();
+	}
+
+	public virtual IEnumerator rateLevel (LevelController c, int rating, int diff) {
+		WWWForm f = idForm(lvID);
+		f.AddField("rating", rating);
+		f.AddField("diff", diff);
+		WWW w = ask("rateLevel.php", f);
+		yield return w;
+		if(!got(w)) yield break;
+		upLine(w.text);
+		c.saveRating();
+	}
+
+	public virtual IEnumerator upRating (LevelController c, int rating, int oldRating, int diff, int oldDif) {
+		WWWForm f = idForm(lvID);
+		f.AddField("rating", rating);
+		f.AddField("oldRating", oldRating);
+		f.AddField("diff", diff);
+		f.AddField("oldDif", oldDif);
+		WWW w = ask("updateRating.php", f);
+		yield return w;
+		if(!got(w)) yield break;
+		upLine(w.text);
+		c.saveRating();
 	}
 }

@@ -104,6 +104,7 @@ public partial class LevelController : MonoBehaviour {
 							ret = ""+golds+" "+time.ToString("#.000");
 						}
 					}
+					if (curWorld == 10 && ret.Split(" "[0]).Length == 2) ret += retar.Length > 4 ? " "+retar[2]+" "+retar[3]+" "+retar[4] : " -1 0 -1";
 					updateWs = true;
 				} else {
 					if (curWorld < 9) {
@@ -349,7 +350,7 @@ public partial class LevelController : MonoBehaviour {
 		
 		full = (""+Application.dataPath+"/uData/Text/World"+curWorld+"/"+levName);
 		
-		if (File.Exists(full)) {
+		if (File.Exists(full) || curWorld == 10) {
 			if (curWorld != 10) {
 				brief = File.ReadAllText(full);
 			} else {

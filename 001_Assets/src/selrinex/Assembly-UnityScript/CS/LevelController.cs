@@ -99,7 +99,7 @@ public partial class LevelController : MonoBehaviour{
 			if(loading){
 				return;
 			}
-			if(prevLev){
+			if(prevLev && curWorld != 10){
 				loading = true;
 				chatter.clear();
 				tutor.hDisplay = false;
@@ -143,7 +143,7 @@ public partial class LevelController : MonoBehaviour{
 			if(loading){
 				return;
 			}
-			if(nextLev){
+			if(nextLev && curWorld != 10){
 				loading = true;
 				chatter.clear();
 				tutor.hDisplay = false;
