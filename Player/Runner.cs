@@ -104,6 +104,7 @@ namespace Player
 					case "up": Mouse(num(1), num(2)); Input.SetButton(0, false); Frames(1); break;
 					case "click": Click(num(1), num(2), 0); break;
 					case "rclick": Click(num(1), num(2), 1); break;
+					case "mclick": Click(num(1), num(2), 2); break;
 					case "drag":
 						Mouse(num(1), num(2)); Input.SetButton(0, true); Frames(1);
 						for (int i = 1; i <= 10; i++) { Mouse(num(1) + (num(3) - num(1)) * i / 10, num(2) + (num(4) - num(2)) * i / 10); Frames(1); }
@@ -113,6 +114,7 @@ namespace Player
 					case "hold": Input.HoldKey(Input.Key(rest)); Frames(1); break;
 					case "release": Input.ReleaseKey(Input.Key(rest)); Frames(1); break;
 					case "type": Input.TypeText(rest); Frames(1); break;
+					case "scroll": Input.SetAxis("Mouse ScrollWheel", num(1)); Frames(1); break;
 					case "button": PressButton(rest); break;
 					case "clickobj": ClickObject(rest); break;
 					case "screen": PrintScreen(); break;

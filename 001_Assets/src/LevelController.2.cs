@@ -393,7 +393,7 @@ public partial class LevelController : MonoBehaviour  {
 		}
 		else{
 			GUI.Box (new Rect(10, 20, 380, 150), "");
-			GUI.Label (new Rect(15, 25, 375, 145), hints[hint], gameSkin.customStyles[0]);
+			GUI.Label (new Rect(15, 25, 375, 145), hint < 2 ? hints[hint] : hints[0] + "\n\n" + hints[1], gameSkin.customStyles[0]);
 		}
 		if(GUI.Button(new Rect(160,175,80,20), "Okay!")){
 			buttonSound();

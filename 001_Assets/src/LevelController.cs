@@ -568,6 +568,7 @@ public partial class LevelController : MonoBehaviour {
 			pb.transform.position = temp;
 			
 			chatter.editHide = true;
+			seenBriefing = true;
 			
 			objects = loadLevelFile();
 			

@@ -31,7 +31,7 @@ public class tutAr : MonoBehaviour
 				ang = 0;
 			}
 			transform.position = me;
-		}else if(!entering && ((pos.x < Screen.width + 50 && pos.y > -50) || (pos.y < Screen.height + 50 && pos.y > -50))){
+		}else if(!entering && ((pos.x < Screen.width + 50 && pos.x > -50) && (pos.y < Screen.height + 50 && pos.y > -50))){
 			me += dir*5;
 			transform.position = me;
 		}else if(reached && anim != 0){

@@ -84,7 +84,7 @@ public class tutSc : MonoBehaviour
 			string[] split = data2.Split(" "[0]);
 			saveData = new List<string>();
 			for(int i = 0; i < split.Length; i++)
-				saveData.Add(fix(split[i]));
+				if(split[i].Length > 0) saveData.Add(fix(split[i]));
 			saveData.Sort();
 		}else{
 			data2 = string.Empty;

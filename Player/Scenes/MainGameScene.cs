@@ -61,8 +61,12 @@ namespace Player
 			tut.chatter = chat; tut.fade = fade; tut.mycam = gui; tut.style = skin;
 			tut.slides = Scene.Obj("slides", tut.transform).transform;
 			tut.slide1 = Part("slide1", tut.slides); tut.slide2 = Part("slide2", tut.slides); tut.header = Part("header", tut.transform);
-			tut.b1 = Button("Back", tut.transform, 0, false); tut.b2 = Button("Forward", tut.transform, 1, false); tut.b3 = Button("Done", tut.transform, 2, false);
+			// its buttons slide up from below the screen; their show and hide points (z -100) are set from a holder in front of the GUI camera
+			Transform tutButtons = Scene.Obj("TutorButtons").transform;
+			tutButtons.position = new Vector3(0, 0, 5);
+			tut.b1 = Button("Back", tutButtons, 0, true, new Vector3(0, -20, -95)); tut.b2 = Button("Forward", tutButtons, 1, true, new Vector3(0, -20, -95)); tut.b3 = Button("Done", tutButtons, 2, true, new Vector3(0, -20, -95));
 			tut.b1.tutor = tut.b2.tutor = tut.b3.tutor = tut;
+			tut.b1.tog = tut.b2.tog = tut.b3.tog = true;
 			tut.rDone = tut.pDone = true;
 
 			var pb = Scene.Obj("PlayButton").AddComponent<playButtonScript>();
@@ -86,6 +90,7 @@ namespace Player
 			Button("Restart", bot.transform, 4, true, At(180, 680, 5));
 			Button("Worlds", bot.transform, 2, true, At(250, 680, 5));
 			Button("Help", bot.transform, 7, true, At(320, 680, 5));
+			Button("Hint", bot.transform, 1, true, At(390, 680, 5));
 
 			var golds = Scene.Obj("Golds").AddComponent<goldsScript>();
 			golds.plus = 90; golds.baseTime = 0.5f;
@@ -122,7 +127,7 @@ namespace Player
 			lc.starE0 = Tex("starE0"); lc.starE1 = Tex("starE1"); lc.starE2 = Tex("starE2"); lc.starF0 = Tex("starF0"); lc.starF1 = Tex("starF1"); lc.starF2 = Tex("starF2");
 			lc.sphere = Part("Face", null, true); lc.clouds = Part("Clouds", null, true);
 			lc.satRing = Part("SatRing", null, true); lc.urRing = Part("UrRing", null, true);
-			lc.vArrowT = Arrow(Scene.Prefab("VelocityArrow").transform).parent;
+			lc.vArrowT = Part("VelocityArrow", null, true); Part("shaft", lc.vArrowT);
 			lc.okF = Juice("OkFlash").transform;
 			lc.wallF = Juice("WallFlash").transform;
 			lc.mClick = Juice("ClickFlash").transform;
@@ -145,6 +150,23 @@ namespace Player
 			var ds = beam.AddComponent<deathwallSc>();
 			ds.beam = Effect(Scene.Obj("beamFx", beam.transform)); ds.nodeL = Effect(Scene.Obj("nodeL", beam.transform)); ds.nodeR = Effect(Scene.Obj("nodeR", beam.transform));
 			lc.deathWall = wall.transform;
+			Tools(lc, main, skin);
+
+			// the guided steps (texts and an arrow) a level with uData/Tutorial/<w>/<l>/Text.txt instantiates
+			var steps = Scene.Prefab("TutorSteps").AddComponent<tutScript>();
+			steps.gSkin = skin; steps.mat = new Material((Shader)null) { name = "TutorArrow" };
+			steps.ar = Scene.Obj("Arrow", steps.transform).AddComponent<tutAr>();
+			steps.ar.arr = Part("arr", steps.ar.transform);
+			lc.tutT = steps.transform;
+			// the credits: fading lines, then the roll (Resources/credits) that scrolls up
+			var credits = Scene.Prefab("CreditsText").AddComponent<creditSc>();
+			credits.sytatiaText = Text("Line", credits.transform);
+			credits.tobyshit = new[] { "Luna's Wandering Stars", "Made by The Luna Team", "Thank you for playing" };
+			credits.sytatiaTime = new[] { 2f, 2f, 3f };
+			credits.scroller = Scene.Obj("Roll", credits.transform).transform;
+			credits.scroller.localPosition = new Vector3(0, -40, 0);
+			Text("RollText", credits.scroller).text = ((TextAsset)Resources.Load("credits", typeof(TextAsset))).text;
+			lc.creditsText = credits.transform;
 
 			tut.Controller = chat.Controller = pb.Controller = top.Controller = bot.Controller = fbar.Controller = cam.Controller = hist.Controller = lc;
 			foreach (buttonSc b in buttons) if (b.tutor == null) b.Controller = lc;
@@ -287,6 +309,7 @@ namespace Player
 			ms.vArrow = go.transform.Find("vArrow").gameObject;
 			ms.sphere = Part("sphere", go.transform); ms.glow = Renderer(Scene.Obj("glow", go.transform));
 			ms.ring1 = CRing(go.transform, false);
+			ms.rings = Part("rings", go.transform); ms.missile = Shot("Missile", 0.0005f);
 			return go.transform;
 		}
 
@@ -304,6 +327,60 @@ namespace Player
 			cs.seff = Effect(Scene.Obj("glowFx", go.transform));
 			cs.seff.die = false; cs.seff.re = true;
 			cs.ring = CRing(go.transform, true);
+			if (name == "Tele" || name == "Redir") cs.eff = cs.seff;
+			return go.transform;
+		}
+
+		// the tools' prefabs and cursors: gravity circle, shield, laser, black hole, wall ghost and wall, portal and redirect cursors, cooldown ring, scale gauge
+		static void Tools(LevelController lc, Camera main, GUISkin skin)
+		{
+			GameObject gm = Scene.Prefab("GravCircle");
+			Part("Ring", gm.transform); Part("circle", gm.transform);
+			Effect(Scene.Obj("fx", gm.transform)).die = false;
+			lc.gmC = gm.transform;
+			lc.shield = Blocker("Shield", "shield", new Vector3(0.3f, 2, 1)).transform;
+			GameObject wall = Blocker("Wall", "Untagged", new Vector3(1, 0.5f, 1));
+			wall.AddComponent<wallSc>().d = wall.AddComponent<DecayScript>();
+			lc.wallT = wall.transform;
+			lc.wallGhost = Part("WallGhost", null, true);
+			lc.wallGhost.localScale = new Vector3(1, 0.5f, 1);
+			lc.laser = Shot("Laser", 0.001f);
+			GameObject hole = Scene.Prefab("BlackHole");
+			hole.tag = "tempG";
+			hole.AddComponent<Rigidbody>().mass = 0.5f; hole.AddComponent<SphereCollider>(); hole.AddComponent<DecayScript>();
+			lc.tempG = hole.transform;
+			lc.bHole = Part("BlackHoleFx", null, true);
+			var pc = Scene.Prefab("PortalCursor").AddComponent<portalCur>();
+			Renderer(pc.gameObject); pc.secondary = Part("secondary", pc.transform);
+			lc.porCur = pc.transform;
+			var rc = Scene.Prefab("RedirectCursor").AddComponent<redirCur>();
+			rc.arr = Renderer(rc.gameObject); rc.point = Part("point", rc.transform);
+			lc.redCur = rc.transform;
+			var lag = Scene.Obj("LagCursor").AddComponent<lagCurScript>();
+			lag.Controller = lc; lag.cam = main; lag.ring = Ring("ring", lag.transform);
+			lc.lagCur = lag.transform;
+			lc.mInputLag = 0.5f;
+			var gauge = Scene.Prefab("ScaleGauge").AddComponent<xvalHold>();
+			Renderer(gauge.gameObject); gauge.gameSkin = skin;
+			lc.valHold = gauge.transform;
+		}
+
+		// a solid piece the bodies bounce off (shield, wall): a box with no rigidbody
+		static GameObject Blocker(string name, string tag, Vector3 scale)
+		{
+			GameObject go = Scene.Prefab(name);
+			go.tag = tag; go.transform.localScale = scale;
+			Renderer(go); go.AddComponent<BoxCollider>();
+			return go;
+		}
+
+		// a laser bolt or missile: a light body tagged "weapon" that ends itself after 3 s
+		static Transform Shot(string name, float mass)
+		{
+			GameObject go = Scene.Prefab(name);
+			go.tag = "weapon"; go.transform.localScale = Vector3.one * 0.5f;
+			Renderer(go); go.AddComponent<Rigidbody>().mass = mass; go.AddComponent<SphereCollider>();
+			go.AddComponent<MissileScript>();
 			return go.transform;
 		}
 	}

@@ -42,10 +42,12 @@ namespace Player
 			logo.tog = true; logo.grows = false;
 
 			Btn(Part("Play", null, -7, 14.3f, -195), 14, "Play", 2.4f, 0.8f);
-			Btn(Part("Tutorial", null, -4.4f, 14.3f, -195), 20, "Tutorial", 2.4f, 0.8f);
+			Btn(Part("Credits", null, -4.4f, 14.3f, -195), 20, "Credits", 2.4f, 0.8f);
 			buttonSc editor = Btn(Part("Editor", null, -1.8f, 14.3f, -195), 10, "Level Editor", 2.4f, 0.8f);
 			buttonSc online = Btn(Part("Online", null, 0.8f, 14.3f, -195), 12, "Online Levels", 2.4f, 0.8f);
 			Btn(Part("Quit", null, 3.4f, 14.3f, -195), 16, "Quit", 2.4f, 0.8f);
+			string[] social = { "Social", "Microblog", "Community" };
+			for (int i = 0; i < 3; i++) Btn(Part(social[i], null, -8.2f, 8 - 0.7f * i, -195), 17 + i, social[i], 1.3f, 0.6f);
 			buttonSc optsB = Btn(Part("OptionsButton", null, 0, 0, -195), 1, null, 10, 10);
 			buttonSc achB = Btn(Part("AchievementsButton", null, 0, 0, -195), 2, null, 10, 10);
 			buttonSc menuB = Btn(Part("Back", null, 0, 0, -195), 0);

@@ -182,6 +182,7 @@ namespace UnityEngine
 					else if (!was)
 					{
 						Vector3 va = ra == null ? Vector3.zero : ra.velocity, vb = rb == null ? Vector3.zero : rb.velocity;
+						if (rb == null || rb.isKinematic) Bounce(ra, a, point); else if (ra == null || ra.isKinematic) Bounce(rb, b, point);
 						messages.Add(() => { Engine.SendAll(a.gameObject, "OnCollisionEnter", Hit(a, b, rb, point, va - vb)); Engine.SendAll(b.gameObject, "OnCollisionEnter", Hit(b, a, ra, point, vb - va)); });
 					}
 				}
@@ -193,6 +194,14 @@ namespace UnityEngine
 				}
 			touching = now;
 			foreach (Action m in messages) m();
+		}
+
+		// A body that meets a collider with no moving body (a wall, a shield) bounces off it: its velocity is mirrored about the contact normal.
+		static void Bounce(Rigidbody r, Collider c, Vector3 point)
+		{
+			Vector3 n = (c.worldCenter - point).normalized;
+			float d = Vector3.Dot(r.velocity, n);
+			if (d < 0) r.velocity -= 2 * d * n;
 		}
 
 		static Collision Hit(Collider self, Collider other, Rigidbody otherBody, Vector3 point, Vector3 relVel)

@@ -332,6 +332,7 @@ public class PlanetScript : MonoBehaviour {
 		float angl = ang;
 		
 		Vector2 forces = new Vector2(Mathf.Cos(angl * Mathf.Deg2Rad), Mathf.Sin(angl * Mathf.Deg2Rad));
+		if (this.Controller.Passed.inv) { forces = -forces; }
 		
 		this.rig.AddForce(might * forces);
 	}

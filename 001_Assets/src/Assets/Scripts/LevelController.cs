@@ -619,6 +619,12 @@ public partial class LevelController : MonoBehaviour {
 			oldMusic = musicT;
 		}
 		gameMode = 0;
+		if( tutSc != null) Destroy(tutSc.gameObject);
+		if( !edit && System.IO.File.Exists(Application.dataPath+"/uData/Tutorial/"+curWorld+"/"+curLevel+"/Text.txt")){
+			tutSc = (tutScript)((Transform)Instantiate(tutT)).GetComponent(typeof(tutScript));
+			tutSc.Controller = this;
+			tutSc.load(curWorld, curLevel);
+		}
 		if( !seenBriefing ){
 		gameMode = -3;
 		if( curWorld == 9) curLevel = 0;

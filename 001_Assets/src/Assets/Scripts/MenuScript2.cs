@@ -437,6 +437,8 @@ public class MenuScript2 : MonoBehaviour
 				}
 				if(menu == 1)
 					showNav();
+				if(menu == 0)
+					menuB.hide();
 				if(worlds.focused)
 					levels.show();
 				pop = false;
@@ -706,6 +708,8 @@ public class MenuScript2 : MonoBehaviour
 					ps.edit = true;
 					ps.world = 9;
 					ps.levelN = "CustomLevel"+clevels.Count;			
+					for(int n = clevels.Count; File.Exists(Application.dataPath + "/uData/Levels/World9/"+ps.levelN); n++)
+						ps.levelN = "CustomLevel"+(n+1);
 					fade.fOut();
 					gameReq = true;
 				}

@@ -65,7 +65,7 @@ public class levsIcon : MonoBehaviour // levsIcon
 			m = ps.saveData[w] % 100;
 			if (levNum <= cm + 2 && levNum <= 15)
 				return true;
-			else if (cm >= 15 && levNum - 15 >= m / 10)
+			else if (cm >= 15 && levNum - 15 <= m / 10)
 				return true;
 		}
 		return false;

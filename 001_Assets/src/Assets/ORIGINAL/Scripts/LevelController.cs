@@ -330,6 +330,7 @@ public partial class LevelController : MonoBehaviour {
 			
 			full = (""+Application.dataPath+"/uData/Levels/World"+curWorld+"/"+levName);
 		}
+		if (curWorld == 10) top.setLName(levName = Passed.levelN, curWorld);
 		
 		
 		oldLevName = levName;

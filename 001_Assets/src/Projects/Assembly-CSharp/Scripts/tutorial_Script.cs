@@ -92,7 +92,7 @@ public class tutScript : MonoBehaviour
     public virtual void switchTex()
     {
         pos++;
-        if (pos >= texts.Count) Destroy(gameObject);
+        if (pos >= texts.Count) { Destroy(gameObject); return; }
         enter();
     }
 

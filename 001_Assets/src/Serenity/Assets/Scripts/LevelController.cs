@@ -217,6 +217,13 @@ public partial class LevelController : MonoBehaviour
 			rc.Controller = this;
 			rc.cam = cam;
 		}
+		if (wGhost != null) Destroy(wGhost.gameObject);
+		if (tool == 9) wGhost = (Transform)Instantiate(valHold);
+		if (tool == 12)
+		{
+			foreach (MoonScript m in mList) if (m.selectable) m.shield = (Transform)Instantiate(shield);
+			foreach (PlanetScript p in pList) if (p.selectable) p.shield = (Transform)Instantiate(shield);
+		}
 		resume();
 	}
 

@@ -136,7 +136,6 @@ public partial class LevelController : MonoBehaviour{
 				retrys = 0;
 				GA.API.Design.NewEvent("LeaveLevel:PrevOnline", retrys);
 				prevOnline();
-				StartCoroutine (restart());
 			}
 			break;
 		case 6:
@@ -182,7 +181,6 @@ public partial class LevelController : MonoBehaviour{
 				retrys = 0;
 				GA.API.Design.NewEvent("LeaveLevel:NextOnline", retrys);
 				nextOnline();
-				StartCoroutine (restart());
 			}
 			break;
 		case 7:

@@ -50,7 +50,7 @@ public virtual void Update(){
 		
 		
 		if(inputLag>0) inputLag -= Time.deltaTime/Time.timeScale;
-		if(Input.GetKeyDown(KeyCode.Tab)) if(!selectAll || tool==13) while (true){//this cycles through the selectable objects
+		if(Input.GetKeyDown(KeyCode.Tab)) if(!selectAll || tool==13) for(int tries = 0; tries < selects.Count; tries++){//this cycles through the selectable objects
 			selected++;
 			if(selected >= selects.Count) selected = 0;
 			if(tool==2||tool==4||tool==12||tool==13) {// when it's a planet action,         
@@ -145,7 +145,7 @@ public virtual void Update(){
 					b1set = false;
 					if(cursor != null) if(tool==15) ((redirCur)cursor.GetComponent(typeof(redirCur))).unSet();
 									   else if(tool==14)((portalCur) cursor.GetComponent(typeof(portalCur))).unSet();
-					Destroy(wGhost.gameObject);
+					if(wGhost != null) Destroy(wGhost.gameObject);
 				}
 				else if(tool==14 && theTele != null){//deletes a teleporter
 					theTele.transform.position = new Vector3(10000,theTele.transform.position.y,theTele.transform.position.z);
@@ -156,7 +156,7 @@ public virtual void Update(){
 				if(b1set){
 					b1set = false;
 					if(cursor != null) ((redirCur) cursor.GetComponent(typeof(redirCur))).unSet();
-					Destroy(wGhost.gameObject);
+					if(wGhost != null) Destroy(wGhost.gameObject);
 				}
 			}break;
 			}
