@@ -149,6 +149,7 @@ public partial class LevelController : MonoBehaviour  {
 					if(ioType <3){
 							if(ioType == 1)
 								oM = ((MoonScript)infoObj.GetComponent(typeof(MoonScript))).goalWeight;
+							else if(ioType == 0) oM = ((PlanetScript)infoObj.GetComponent(typeof(PlanetScript))).goalMass;
 							float oldW = oM - infoObj.rigidbody.mass;
 																	
 							hist.addE(hio, 3, new string[1]{""}, new Vector3[1]{new Vector3(infoObj.rigidbody.mass,oM)});
@@ -310,7 +311,7 @@ public partial class LevelController : MonoBehaviour  {
 					else{//Multi
 						foreach (Transform t in mSelList){
 							tempV = t;
-							((PlanetScript)tempV.GetComponent(typeof(PlanetScript))).goalMass = (nSc)/10000f + infoObj.rigidbody.mass;
+							((PlanetScript)tempV.GetComponent(typeof(PlanetScript))).goalMass = (nSc)/10000f + tempV.rigidbody.mass;
 						}
 					}
 					fieldWin = false;
@@ -338,7 +339,7 @@ public partial class LevelController : MonoBehaviour  {
 							tempV = t;
 							oldStuff[iA] = new Vector2(((MoonScript)tempV.GetComponent(typeof(MoonScript))).goalWeight,0);
 							iA++;
-							((MoonScript)tempV.GetComponent(typeof(MoonScript))).goalWeight = (nSc)/10000f + infoObj.rigidbody.mass;
+							((MoonScript)tempV.GetComponent(typeof(MoonScript))).goalWeight = (nSc)/10000f + tempV.rigidbody.mass;
 						}
 						hist.addE(mSelList, 7, new string[1]{""}, oldStuff);
 					}

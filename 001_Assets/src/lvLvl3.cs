@@ -37,14 +37,14 @@ public partial class LevelController
 					{
 						if ((t.GetComponent(typeof(CollectScript)) as CollectScript).amExit)
 						{
-							Transform ex = (infoObj.GetComponent(typeof(CollectScript)) as CollectScript).exit;
+							Transform ex = (t.GetComponent(typeof(CollectScript)) as CollectScript).exit;
 							objects[(ex.GetComponent(typeof(CollectScript)) as CollectScript).objId] = null;
 							Destroy(ex.gameObject);
 						}
 						else
 						{
 							objects[(t.GetComponent(typeof(CollectScript)) as CollectScript).objId] = null;
-							Transform ex = (infoObj.GetComponent(typeof(CollectScript)) as CollectScript).exit;
+							Transform ex = (t.GetComponent(typeof(CollectScript)) as CollectScript).exit;
 							Destroy(ex.gameObject);
 						}
 					}

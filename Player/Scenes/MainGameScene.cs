@@ -123,6 +123,11 @@ namespace Player
 			lc.zBG = zBG; lc.nebBG = neb; lc.cam = main; lc.mguiCam = gui; lc.head = head; lc.camSc = cam; lc.hist = hist; lc.gameSkin = skin;
 			lc.boundsBox = bounds; lc.grid = grid.transform; lc.sun = Scene.Obj("Sun").transform;
 			lc.buttonS = new[] { new AudioClip { name = "button0" }, new AudioClip { name = "button1" } };
+			// the music tracks (in songsN order) and backgrounds the inspector fills
+			lc.songs = new List<AudioClip>();
+			foreach (string n in new[] { "Mercury", "Venus", "Earth", "Mars", "Jupiter", "Saturn", "Uranus", "Neptune", "Pluto", "Title", "Title" }) lc.songs.Add((AudioClip)Resources.Load("Sounds/Music/" + n, typeof(AudioClip)));
+			lc.BGTexs = new List<Texture2D>();
+			foreach (Object t in Resources.LoadAll("Textures/BG", typeof(Texture2D))) lc.BGTexs.Add((Texture2D)t);
 			lc.uAr = Tex("up"); lc.dAr = Tex("down"); lc.selTex = Tex("select"); lc.mFusTex = Tex("fusion");
 			lc.starE0 = Tex("starE0"); lc.starE1 = Tex("starE1"); lc.starE2 = Tex("starE2"); lc.starF0 = Tex("starF0"); lc.starF1 = Tex("starF1"); lc.starF2 = Tex("starF2");
 			lc.sphere = Part("Face", null, true); lc.clouds = Part("Clouds", null, true);

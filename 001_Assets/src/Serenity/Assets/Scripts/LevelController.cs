@@ -101,7 +101,7 @@ public partial class LevelController : MonoBehaviour
 					data += string.Join(" ", parts);
 				}
 			}
-			if (oldLevName != levName)
+			if (oldLevName != levName && !File.Exists(Application.dataPath + "/uData/Levels/World" + curWorld + "/" + levName))
 			{
 				string oldPath = Application.dataPath + "/uData/Levels/World" + curWorld + "/" + oldLevName;
 				if (File.Exists(oldPath))
@@ -132,11 +132,11 @@ public partial class LevelController : MonoBehaviour
 		{
 			errorStr = e.Message;
 		}
-		if (action == 1)
+		if (action == 1 && !confirmOverWin)
 		{
 			Application.LoadLevel("MenuNew");
 		}
-		else if (action == 2)
+		else if (action == 2 && !confirmOverWin)
 		{
 			submitPass();
 		}
