@@ -216,4 +216,19 @@ public class ToolTests : IDisposable
 		Do("scroll 50", "frames 90");
 		Assert.Equal(-27, Camera.main.transform.position.z, 1);
 	}
+
+	// Split needs a moon over mass 37 (loaded as is) and parts it across its path; the moon's pull then slings the half away.
+	[Fact]
+	public void SplitHalvesTheHeavyMoon()
+	{
+		Play(3, "1 0 0 2 0 40 .8685 110 1 Moon 2 11 80");
+		Do("click 900 200");
+		GameObject part = GameObject.Find("Moon.part");
+		Assert.True(part.rigidbody.mass == 20 && GameObject.Find("Moon").rigidbody.mass == 20);
+		Assert.Equal(.434f, part.transform.localScale.x, 3);
+		Assert.Contains(part.transform, Lc().selects);
+		Do("frames 30");
+		Assert.True(Pos("Moon.part").y > 20 && Pos("Moon").y < 1);
+		Assert.DoesNotContain("Ending", log);
+	}
 }
