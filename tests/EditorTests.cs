@@ -5,18 +5,10 @@ using UnityEngine;
 using Xunit;
 
 // The level editor: MainGame with `edit` on, opened from the menu's Level Editor page, driven by keys, clicks and drags.
-public class EditorTests : IDisposable
+public class EditorTests : RunnerTest
 {
-	Runner r;
-	string log = "";
-
-	public void Dispose() { r?.Dispose(); }
-
-	static LevelController LC { get { return (LevelController)UnityEngine.Object.FindObjectOfType(typeof(LevelController)); } }
-	static Transform Body(string name) { return GameObject.Find(name).transform; }
 	static string Level(string dir, string name) { return Path.Combine(Application.dataPath, "uData", dir, "World9", name); }
 
-	void Do(params string[] commands) { foreach (string c in commands) log += r.Do(c); }
 
 	// The menu's Level Editor page, then New, into the editor.
 	void Open()

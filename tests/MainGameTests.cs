@@ -5,13 +5,8 @@ using UnityEngine;
 using Xunit;
 
 // Playing a level: the MainGame scene as the runner sets it up with --world 0 --level N, driven like a player.
-public class MainGameTests : IDisposable
+public class MainGameTests : RunnerTest
 {
-	Runner r;
-	string log = "";
-
-	public void Dispose() { r?.Dispose(); }
-
 	// Starts level N of world 0 and reads past its briefing (Space shows the whole text, Space again closes it).
 	void Play(int level, int seed = 0)
 	{
@@ -21,9 +16,7 @@ public class MainGameTests : IDisposable
 		Do("frames 5", "key space", "key space", "frames 30");
 	}
 
-	void Do(params string[] commands) { foreach (string c in commands) log += r.Do(c); }
 
-	static Transform Body(string name) { return GameObject.Find(name).transform; }
 
 	// Drags the moon from where it shows by (dx, dy) pixels, as a throw.
 	void Throw(float dx, float dy)

@@ -6,19 +6,17 @@ using UnityEngine;
 using Xunit;
 
 // Online levels: the new menu's online page, playing, rating and submitting levels, against the server stand-in.
-public class OnlineTests : IDisposable
+public class OnlineTests : RunnerTest
 {
 	readonly string dir = Path.Combine(Path.GetTempPath(), "lws-online-" + Guid.NewGuid().ToString("N"));
 	readonly Server.Host host = new Server.Host();
 	readonly string url;
-	Runner r;
-	string log = "";
 
 	public OnlineTests() { url = host.Start(0, dir); }
 
-	public void Dispose()
+	public override void Dispose()
 	{
-		r?.Dispose();
+		base.Dispose();
 		host.Stop();
 		Directory.Delete(dir, true);
 	}
@@ -30,7 +28,6 @@ public class OnlineTests : IDisposable
 		host.submitLevel(new Dictionary<string, string> { { "name", name }, { "designer", designer }, { "text", name + " brief~~" }, { "data", data.Replace("\n", ">") }, { "tool", tool.ToString() } });
 	}
 
-	void Do(params string[] commands) { foreach (string c in commands) log += r.Do(c); }
 
 	// The new menu's online page.
 	string Online()

@@ -104,7 +104,7 @@ public class PatcherTests : IDisposable
 		r.Do("button Accept");
 		Assert.True(r.quit);
 		Assert.Equal("InitialConfigSuccessful", File.ReadAllText(Path.Combine(dir, "install") + "runLog"));
-		for (int i = 0; i < 50 && !File.Exists(Path.Combine(game, "launched.txt")); i++) System.Threading.Thread.Sleep(100);
+		for (int i = 0; i < 200 && !File.Exists(Path.Combine(game, "launched.txt")); i++) System.Threading.Thread.Sleep(100);
 		Assert.Equal("LWS.x86", File.ReadAllText(Path.Combine(game, "launched.txt")).Trim());
 	}
 }

@@ -5,13 +5,8 @@ using UnityEngine;
 using Xunit;
 
 // The level's tool, used as a player does: each test writes its own level (World0/04Tool, its tool in the `3 tool ...` line) into the runner's data folder.
-public class ToolTests : IDisposable
+public class ToolTests : RunnerTest
 {
-	Runner r;
-	string log = "";
-
-	public void Dispose() { r?.Dispose(); }
-
 	static string Moon(float x, float y, float vx = 0, string name = "Moon") { return "1 " + x + " " + y + " " + vx + " 0 .007 .8685 110 1 " + name + " 2 11 .0076"; }
 	static string Venus(int selectable) { return "0 0 0 0 0 .48685 3.03 50 " + selectable + " Venus 0 1 2 " + (1 - selectable); }
 
@@ -30,10 +25,8 @@ public class ToolTests : IDisposable
 	}
 	void Play(int tool, params string[] bodies) { Play(tool, "11", 5, null, bodies); }
 
-	void Do(params string[] commands) { foreach (string c in commands) log += r.Do(c); }
 
 	static Vector3 Pos(string name) { return GameObject.Find(name).transform.position; }
-	static LevelController Lc() { return (LevelController)UnityEngine.Object.FindObjectOfType(typeof(LevelController)); }
 
 	// The runner's screen point (from the top-left) of a world point.
 	static Vector2 Sc(Vector3 p) { Vector3 s = Camera.main.WorldToScreenPoint(p); return new Vector2(s.x, UnityEngine.Screen.height - s.y); }
@@ -45,7 +38,7 @@ public class ToolTests : IDisposable
 		Play(1, Moon(0, 0));
 		Do("click " + On(10, 0), "frames 30");
 		Assert.True(Pos("Moon").x > 0.5f);
-		Assert.Equal(4, Lc().fbar.getF());
+		Assert.Equal(4, LC.fbar.getF());
 	}
 
 	// With inverted rockets (T before the start) the planet goes away from the click, as the moon does.
@@ -96,7 +89,7 @@ public class ToolTests : IDisposable
 		Assert.True((Sc(Pos("LagCursor")) - new Vector2(800, 300)).magnitude < 1);
 		Do("frames 40", "click " + On(-5, -5));
 		Assert.True(Pos("Moon").x > 7);
-		Assert.Equal("41", Lc().audio.lastOneShot.name);
+		Assert.Equal("41", LC.audio.lastOneShot.name);
 	}
 
 	[Fact]
@@ -176,7 +169,7 @@ public class ToolTests : IDisposable
 		Assert.True((Pos("PortalCursor(Clone)") - Pos("Wormhole Exit")).magnitude < 0.01f);
 		Do("frames 150");
 		Assert.True(Pos("Moon").y > 7);
-		Assert.Equal(4, Lc().fbar.getF());
+		Assert.Equal(4, LC.fbar.getF());
 	}
 
 	[Fact]
@@ -197,7 +190,7 @@ public class ToolTests : IDisposable
 		Assert.True(Pos("Luna").x > -4.7f && Pos("Moon").x < -4.9f);
 		Play(2, "10", 5, null, Venus(0), Moon(-12, 0));
 		Do("key tab", "frames 2");
-		Assert.Equal(1, Lc().gameMode);
+		Assert.Equal(1, LC.gameMode);
 	}
 
 	[Fact]
@@ -226,7 +219,7 @@ public class ToolTests : IDisposable
 		GameObject part = GameObject.Find("Moon.part");
 		Assert.True(part.rigidbody.mass == 20 && GameObject.Find("Moon").rigidbody.mass == 20);
 		Assert.Equal(.434f, part.transform.localScale.x, 3);
-		Assert.Contains(part.transform, Lc().selects);
+		Assert.Contains(part.transform, LC.selects);
 		Do("frames 30");
 		Assert.True(Pos("Moon.part").y > 20 && Pos("Moon").y < 1);
 		Assert.DoesNotContain("Ending", log);

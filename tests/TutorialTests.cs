@@ -5,12 +5,11 @@ using UnityEngine;
 using Xunit;
 
 // Briefings, hints, slide tutorials, guided steps and credits, through the runner's MainGame and MenuNew scenes.
-public class TutorialTests : IDisposable
+public class TutorialTests : RunnerTest
 {
-	Runner r, first;
-	string log = "";
+	Runner first;
 
-	public void Dispose() { r?.Dispose(); first?.Dispose(); }
+	public override void Dispose() { base.Dispose(); first?.Dispose(); }
 
 	void Start(int world, int level, string data = null)
 	{
@@ -18,10 +17,7 @@ public class TutorialTests : IDisposable
 		log = r.Start("MainGame");
 	}
 
-	string Do(params string[] commands) { string s = ""; foreach (string c in commands) s += r.Do(c); log += s; return s; }
-
-	static LevelController LC() { return (LevelController)UnityEngine.Object.FindObjectOfType(typeof(LevelController)); }
-	static tutSc Slides() { return LC().tutor; }
+	static tutSc Slides() { return LC.tutor; }
 	static Vector3 At(string name) { return GameObject.Find(name).transform.position; }
 
 	[Fact]
@@ -36,10 +32,10 @@ public class TutorialTests : IDisposable
 		Assert.Contains("three golds.\\n\\nGather them all to reach the goal mass.\"", Do("screen"));
 		Do("button Okay", "frames 40");
 		Assert.DoesNotContain("Okay", Do("screen"));
-		Assert.Equal(0, LC().gameMode);
+		Assert.Equal(0, LC.gameMode);
 		Do("button Read Me", "frames 60");
 		Assert.Contains("Okay", Do("screen"));
-		Assert.Equal(-2, LC().gameMode);
+		Assert.Equal(-2, LC.gameMode);
 	}
 
 	[Fact]
@@ -58,22 +54,22 @@ public class TutorialTests : IDisposable
 	{
 		Start(1, 1);
 		Do("frames 60");
-		Assert.Equal(-3, LC().gameMode);
+		Assert.Equal(-3, LC.gameMode);
 		Assert.Equal("00", Slides().slide1.renderer.material.mainTexture.name);
 		Do("click 640 360", "frames 45");
 		Assert.Equal(1, Slides().page);
 		Do("key left", "frames 45", "key x", "frames 45", "key x", "frames 45");
 		Assert.Equal(2, Slides().page);
 		Do("key escape", "frames 5");
-		Assert.Equal(-2, LC().gameMode);
+		Assert.Equal(-2, LC.gameMode);
 		Assert.Equal("1.01", File.ReadAllText(Path.Combine(Application.dataPath, "uData", "Saves", "tut")));
 
 		first = r;
 		Start(1, 1, Application.dataPath);
 		Do("frames 60");
-		Assert.Equal(-2, LC().gameMode);
+		Assert.Equal(-2, LC.gameMode);
 		Do("key space", "key space", "frames 30", "clickobj Help", "frames 3", "button Throwing", "frames 60");
-		Assert.Equal(-3, LC().gameMode);
+		Assert.Equal(-3, LC.gameMode);
 		Assert.Equal(0, Slides().page);
 	}
 
@@ -105,7 +101,7 @@ public class TutorialTests : IDisposable
 		Assert.Contains("TextMesh Line [640,360] \"Luna's Wandering Stars\"", Do("screen"));
 		Do("frames 1100");
 		Assert.Contains("\"Thank you for playing\"", Do("screen"));
-		Assert.Equal(1, LC().gameMode);
+		Assert.Equal(1, LC.gameMode);
 		Assert.NotEqual(new Vector3(-12, 0, 0), At("Moon"));
 		Do("frames 13000");
 		Assert.Equal("MenuNew", Application.loadedLevelName);
@@ -117,7 +113,7 @@ public class TutorialTests : IDisposable
 		Do("frames 5", "key space", "key space", "frames 30", "drag 341 360 641 368", "frames 150");
 		Assert.Contains("Ending: 4", log);
 		Do("key escape", "frames 60");
-		Assert.True(LC().credits);
+		Assert.True(LC.credits);
 		Assert.Contains("\"Luna's Wandering Stars\"", Do("screen"));
 	}
 }
