@@ -125,4 +125,121 @@ public class MainGameTests : RunnerTest
 		Assert.Contains("Restarting", log);
 		Assert.Equal(new Vector3(-10, 0, 0), Body("Moon").position);
 	}
+
+	// Plays level N of world 0 after writing files (path under uData, then text) into the runner's data folder.
+	void PlayWith(int level, params string[] files)
+	{
+		r?.Dispose();
+		r = new Runner { world = 0, level = level };
+		r.Start("MainGame");
+		for (int i = 0; i < files.Length; i += 2) File.WriteAllText(Path.Combine(Application.dataPath, "uData", files[i]), files[i + 1]);
+		r.dataDir = Application.dataPath;
+		log = r.Start("MainGame");
+		Do("frames 5", "key space", "key space", "frames 30");
+	}
+
+	// A level of its own (World0/05Fx, its settings' velMax‖fusion field given), started with Space; the moon flies right at 4 along y=0.
+	const string Moon4 = "1 -12 0 4 0 .007 .8685 110 1 Moon 2 11 1";
+	void Fx(string velFusion, params string[] bodies)
+	{
+		PlayWith(5, "Levels/World0/05Fx", "3 0 11 30 " + velFusion + " 1 0 2 -1 -1 -1 70 70\n" + string.Join("\n", bodies));
+		Do("key space", "frames 1");
+	}
+
+	[Fact]
+	public void AsteroidSlowAndBoostChangeTheMoon()
+	{
+		Fx("0", Moon4, "2 0 -8 0 0 0 2 1 Rock 1", "2 3 -4 0 0 0 2 1 Slow 1", "2 4 2 0 0 0 2 1 Boost 2 0 1");
+		Do("frames 500");
+		Rigidbody m = Body("Moon").rigidbody;
+		Assert.Equal(.0074f, m.mass, 5);
+		Assert.True(Math.Abs(m.velocity.x) < .001f, "v " + m.velocity);
+		Assert.Equal(4 * .007f / .0072f * .5f * 1.3f, m.velocity.y, 3);
+		Assert.Equal("pool pool", Body("Rock").tag + " " + Body("Slow").tag);
+	}
+
+	[Fact]
+	public void MineAndDeathWallDestroyTheMoon()
+	{
+		Fx("0", Moon4, "2 1 -6 0 0 0 2 1 Mine 1");
+		Do("frames 150");
+		Assert.Equal("pool", Body("Moon").tag);
+		Assert.Contains("Ending: 5", log);
+		Fx("0", Moon4, "2 7 -6 4 0 0 2 1 Wall 1 -6 -4");
+		Do("frames 150");
+		Assert.Equal("pool", Body("Moon").tag);
+	}
+
+	[Fact]
+	public void TeleporterAndRedirectorMoveTheMoon()
+	{
+		Fx("0", Moon4, "2 5 -6 0 0 0 2 1 Tele 2 6 6");
+		Do("frames 150");
+		Assert.True(Math.Abs(Body("Moon").position.y - 6) < .01f && Body("Moon").position.x > 7, "moon at " + Body("Moon").position);
+		Assert.Equal(new Vector3(4, 0, 0), Body("Moon").rigidbody.velocity);
+		Fx("0", Moon4, "2 6 -6 0 0 0 2 1 Redir 2 0 -1");
+		Do("frames 150");
+		Assert.Equal(-6, Body("Moon").position.x, 2);
+		Assert.Equal(-4, Body("Moon").rigidbody.velocity.y, 2);
+	}
+
+	// Fusion on (velMax 20, fusion digit 1): the heavier moon absorbs the lighter and keeps the momentum; the planet gains the small moon's mass.
+	[Fact]
+	public void FusionMergesMoonsAndFeedsThePlanet()
+	{
+		Fx("201", "0 0 -12 0 0 .48685 3.03 50 0 Venus 5 1 2 1", "1 -4 8 3 0 .007 .8685 110 1 Moon 2 11 1", "1 0 8 0 0 .004 .8685 110 1 Luna 2 11 1", "1 0 -7 0 -3 .002 .5 110 1 Io 2 11 1");
+		Do("frames 90");
+		Assert.True(GameObject.Find("Luna") == null && GameObject.Find("Io") == null);
+		Assert.Equal(.011f, Body("Moon").rigidbody.mass, 5);
+		Assert.Equal(.48885f, Body("Venus").rigidbody.mass, 5);
+		Assert.Equal(2, Body("Moon").rigidbody.velocity.x, 1);
+		float x = Body("Moon").position.x;
+		Do("frames 60");
+		Assert.True(Body("Moon").position.x > x + 1, "held by the absorbed moon: " + Body("Moon").position);
+	}
+
+	[Fact]
+	public void OnlyABetterRecordReplacesTheOld()
+	{
+		string save = "Saves/World0/01FirstThrow";
+		PlayWith(1, save, "3 29.900");
+		Throw(300, -8);
+		Do("frames 120");
+		Assert.Equal("3 29.900", File.ReadAllText(Path.Combine(Application.dataPath, "uData", save)));
+		PlayWith(1, save, "1 10.000");
+		Throw(300, -8);
+		Do("frames 240");
+		Assert.Matches(@"^3 2\d\.\d{3}$", File.ReadAllText(Path.Combine(Application.dataPath, "uData", save)));
+		Assert.Equal(2, GameObject.Find("Passer").GetComponent<PassScript>().saveData[0]);
+		Assert.Equal(3, Array.FindAll(LC.thegolds.gs, g => g.localPosition.magnitude < 20).Length);
+		Assert.Matches("Every gold|Three golds|Flawless", r.Do("screen"));
+	}
+
+	// Left arrow, then the bottom bar's Prev (its first click once taken by the key's press), then Worlds to the world's level page; Menu to the main page.
+	[Fact]
+	public void PrevLevelAndTheMenuPages()
+	{
+		Play(3);
+		Do("key left", "frames 10", "key space", "key space", "frames 30");
+		Assert.Contains("\"Mercury 02Crash\"", r.Do("screen"));
+		Do("clickobj Prev", "frames 10");
+		Assert.Contains("\"Mercury 01FirstThrow\"", r.Do("screen"));
+		Do("clickobj Worlds", "frames 60");
+		Assert.Equal(1f, ((MenuScript2)UnityEngine.Object.FindObjectOfType(typeof(MenuScript2))).menu);
+		Play(2);
+		Do("clickobj Menu", "frames 60");
+		Assert.Equal("MenuNew", Application.loadedLevelName);
+		Assert.Equal(0, GameObject.Find("Passer").GetComponent<PassScript>().menu);
+	}
+
+	// The top bar's Options button opens the overlay; sliders and the toggle take clicks, Confirm saves them (uData/Saves/Options).
+	[Fact]
+	public void OptionsOverlaySavesTheOptions()
+	{
+		Play(1);
+		Do("clickobj Options", "click 590 315", "button Inverted Rockets", "click 640 405", "button Confirm");
+		Assert.Equal("25 50 125 1", File.ReadAllText(Path.Combine(Application.dataPath, "uData", "Saves", "Options")).Trim());
+		Assert.Equal(.25f, LC.audio.volume, 3);
+		Assert.Equal(0, LC.gameMode);
+	}
 }

@@ -153,6 +153,7 @@ public partial class LevelController
 	public virtual void remSelectable(Transform n)
 	{
 		selects.Remove(n);
+		if (mList != null) mList.Remove((MoonScript)n.GetComponent(typeof(MoonScript)));
 	}
 
 	public virtual void addPlanet(string s, bool h)

@@ -79,6 +79,7 @@ namespace Player
 			top.bg = Part("bg", top.transform);
 			top.pows = Part("tool", top.transform); top.pow = top.pows.renderer;
 			top.mens = Button("Menu", top.transform, 3, true).transform;
+			Button("Options", top.transform, 8, true, At(1110, 40, 5));
 			top.wNames = new[] { "Mercury", "Venus", "Earth", "Mars", "Jupiter", "Saturn", "Uranus", "Neptune", "Pluto", "Custom", "Online" };
 			top.lname = Text("levelName", top.transform, At(640, 20, 5)); top.world = Text("worldName", top.transform, At(640, 20, 5)); top.power = Text("toolName", top.transform, At(60, 50, 5));
 

@@ -265,6 +265,7 @@ public class effectSc : MonoBehaviour {
 		this.start = -1;
 		this.end = -1;
 		this.numFrames = 0;
+		this.frameRate = 0;
 		this.re = false;
 		this.die =true;
 		this.reverse = false;

@@ -47,7 +47,7 @@ public class fuelBar : MonoBehaviour {
 	}
 	
 	public void  setBars (){
-		this.per = this.fuel/((float)this.maxfuel+0);
+		this.per = this.maxfuel > 0 ? this.fuel/((float)this.maxfuel+0) : 0;
 		if(this.maxfuel>100 || this.maxfuel <=3){
 			this.fillMat.mainTexture = this.nobar;
 			this.emptMat.mainTexture = this.nobar;

@@ -83,6 +83,7 @@ public class objPool : MonoBehaviour {
             t = planets[0];
             planets.RemoveAt(0);
             ((PlanetScript)t.GetComponent(typeof(PlanetScript))).enabled = true;
+            ((TrailRenderer)t.GetComponent(typeof(TrailRenderer))).enabled = true;
             t.tag = "Planet";
             t.rigidbody.isKinematic = false;
             t.rigidbody.WakeUp();
@@ -99,6 +100,7 @@ public class objPool : MonoBehaviour {
             t = moons[0];
             moons.RemoveAt(0);
             ((MoonScript)t.GetComponent(typeof(MoonScript))).enabled = true;
+            ((MoonScript)t.GetComponent(typeof(MoonScript))).trail.enabled = true;
             t.tag = "Moon";
             t.rigidbody.isKinematic = false;
             t.rigidbody.WakeUp();
@@ -115,6 +117,7 @@ public class objPool : MonoBehaviour {
             t = collects[i][0];
             collects[i].RemoveAt(0);
             ((CollectScript)t.GetComponent(typeof(CollectScript))).enabled = true;
+            if (t.GetComponent(typeof(TrailRenderer)) != null) ((TrailRenderer)t.GetComponent(typeof(TrailRenderer))).enabled = true;
             t.tag = "Collectible";
             t.rigidbody.isKinematic = false;
             t.rigidbody.WakeUp();

@@ -5,7 +5,7 @@ public partial class LevelController : MonoBehaviour{
 		if(notValidTilUp){
 			return;
 		} else {
-			notValidTilUp = true;
+			notValidTilUp = Input.GetMouseButton(0);
 		}
 		if(inputBuffer > 0 && gameMode == 1){
 			return;

@@ -404,10 +404,10 @@ public class MoonScript : MonoBehaviour {
 		} else if(other2.CompareTag("Planet")){ //same as other points about mass transmission
 			if(Controller.mFusion){ // the planet absorbs the moon and grows by the cube root of its relative mass increase
 				PlanetScript temp=other2.transform.GetComponent(typeof(PlanetScript)) as PlanetScript; // a reference to the script on the planet we're colliding with
-				other2.rigidbody.mass=other2.rigidbody.mass+rig.mass; //mass gets added to the planet
 				velo=(rig.mass*rig.velocity+other2.rigidbody.mass*other2.rigidbody.velocity)/(rig.mass+other2.rigidbody.mass); // averages the velocity of the two combined objects
 				other2.rigidbody.velocity=velo; //sets the velocity
 				temp.startEase(other2.transform.localScale.x*Mathf.Pow(1+rig.mass/other2.rigidbody.mass,1f/3f)); //calculates how the planet is supposed to scale in the realm of mass modification by dealing with the cube root of how or what it's relative mass increase is
+				other2.rigidbody.mass=other2.rigidbody.mass+rig.mass; //mass gets added to the planet
 				if(Mathf.RoundToInt((10000)*(temp.goalMass-other2.rigidbody.mass))<=0) { // if it's over the goal mass then reach the goal
 					goalReached=false;
 					reachGoal();
