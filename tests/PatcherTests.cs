@@ -104,7 +104,9 @@ public class PatcherTests : IDisposable
 		r.Do("button Accept");
 		Assert.True(r.quit);
 		Assert.Equal("InitialConfigSuccessful", File.ReadAllText(Path.Combine(dir, "install") + "runLog"));
-		for (int i = 0; i < 200 && !File.Exists(Path.Combine(game, "launched.txt")); i++) System.Threading.Thread.Sleep(100);
-		Assert.Equal("LWS.x86", File.ReadAllText(Path.Combine(game, "launched.txt")).Trim());
+		string launched = Path.Combine(game, "launched.txt");
+		// The script's redirect makes the file before echo fills it: wait for its line.
+		for (int i = 0; i < 200 && !(File.Exists(launched) && File.ReadAllText(launched).EndsWith("\n")); i++) System.Threading.Thread.Sleep(100);
+		Assert.Equal("LWS.x86", File.ReadAllText(launched).Trim());
 	}
 }
