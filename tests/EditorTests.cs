@@ -56,6 +56,15 @@ public class EditorTests : RunnerTest
 	}
 
 	[Fact]
+	public void BackspaceWhileTypingDeletesALetterNotAnObject()
+	{
+		Open();
+		Do("click 220 25", "type Moon", "key Backspace", "type X");
+		Assert.Equal("UntitledMooX", LC.levName);
+		Assert.Equal(3, GameObject.FindGameObjectsWithTag("Collectible").Length);
+	}
+
+	[Fact]
 	public void AddPlacesPlanetMoonAndCollectible()
 	{
 		Open();

@@ -137,6 +137,7 @@ namespace UnityEngine
 		public static void EndPass()
 		{
 			drawing.AddRange(windowRecords); records = drawing; lastWindows = windows; lastMouse = mouse;
+			if (down && GUIUtility.hotControl == 0) GUIUtility.keyboardControl = 0; // a press on no control takes the keyboard focus away
 			if (!held) GUIUtility.hotControl = 0;
 		}
 

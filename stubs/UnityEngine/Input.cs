@@ -38,7 +38,7 @@ namespace UnityEngine
 			if (!isHeld && held[button]) up[button] = true;
 			held[button] = isHeld;
 		}
-		public static void PressKey(KeyCode key) { HoldKey(key); once.Add(key); }
+		public static void PressKey(KeyCode key) { HoldKey(key); once.Add(key); if (key == KeyCode.Backspace) typed += "\b"; }
 		public static void HoldKey(KeyCode key) { if (keys.Add(key)) keysDown.Add(key); }
 		public static void ReleaseKey(KeyCode key) { if (keys.Remove(key)) keysUp.Add(key); }
 		public static void TypeText(string text) { typed += text; }

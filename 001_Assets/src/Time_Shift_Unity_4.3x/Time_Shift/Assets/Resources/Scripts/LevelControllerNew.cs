@@ -416,7 +416,7 @@ public virtual void Update(){
 				}if(Input.GetKeyUp(KeyCode.LeftControl)){
 						dragMode = olDrag;
 				}
-				if (Input.GetKeyDown(KeyCode.Backspace) || Input.GetKeyDown(KeyCode.Delete)){
+				if ((Input.GetKeyDown(KeyCode.Backspace) || Input.GetKeyDown(KeyCode.Delete)) && GUIUtility.keyboardControl == 0){
 					if (mSelList.Count > 0) delSel (true);
 					else  delIO(true);
          			reMaxGoal();
