@@ -5,18 +5,9 @@ using UnityEngine;
 using Xunit;
 
 // The cut scenes' jobs (scene `Movie`), played through the runner.
-public class CutSceneTests : IDisposable
+public class CutSceneTests : RunnerTest
 {
-	readonly Runner r = new Runner();
-
-	public void Dispose() { r.Dispose(); }
-
-	string Play(params string[] commands)
-	{
-		string s = "";
-		foreach (string c in commands) s += r.Do(c);
-		return s;
-	}
+	public CutSceneTests() { r = new Runner(); }
 
 	static string Subtitle(string screen)
 	{
@@ -30,11 +21,11 @@ public class CutSceneTests : IDisposable
 	public void LinesFollowTheirVoices()
 	{
 		r.Start("Movie");
-		Assert.Equal("\"Long ago, the planets wandered the sky.\"", Subtitle(Play("frames 5", "screen")));
+		Assert.Equal("\"Long ago, the planets wandered the sky.\"", Subtitle(Do("frames 5", "screen")));
 		Assert.Equal("s0", Cut.mat.mainTexture.name);
 		Assert.Equal("v0", Cut.audioS.clip.name);
-		Assert.Equal("\"Long ago, the planets wandered the sky.\"", Subtitle(Play("frames 100", "screen")));
-		Assert.Equal("\"Luna watched them from her little moon.\"", Subtitle(Play("frames 30", "screen")));
+		Assert.Equal("\"Long ago, the planets wandered the sky.\"", Subtitle(Do("frames 100", "screen")));
+		Assert.Equal("\"Luna watched them from her little moon.\"", Subtitle(Do("frames 30", "screen")));
 		Assert.Equal("v1", Cut.audioS.clip.name);
 	}
 
@@ -42,11 +33,11 @@ public class CutSceneTests : IDisposable
 	public void AKeyOrClickGoesOnToTheNextPicture()
 	{
 		r.Start("Movie");
-		Assert.Equal("\"Luna watched them from her little moon.\"", Subtitle(Play("frames 5", "key space", "screen")));
-		Assert.Equal("\"One night, a star fell past her window.\"", Subtitle(Play("click 640 360", "frames 60", "screen")));
+		Assert.Equal("\"Luna watched them from her little moon.\"", Subtitle(Do("frames 5", "key space", "screen")));
+		Assert.Equal("\"One night, a star fell past her window.\"", Subtitle(Do("click 640 360", "frames 60", "screen")));
 		Assert.Equal("s1", Cut.mat.mainTexture.name);
 		Assert.Equal("v2", Cut.audioS.clip.name);
-		Play("key space", "frames 60");
+		Do("key space", "frames 60");
 		Assert.Equal("Menus", r.Do("scene").Trim());
 	}
 
@@ -54,7 +45,7 @@ public class CutSceneTests : IDisposable
 	public void EscapeSkipsToTheMenu()
 	{
 		r.Start("Movie");
-		Play("frames 5", "key escape", "frames 60");
+		Do("frames 5", "key escape", "frames 60");
 		Assert.Equal("Menus", r.Do("scene").Trim());
 		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(PassScript)));
 	}
@@ -69,10 +60,10 @@ public class CutSceneTests : IDisposable
 		File.WriteAllText(Path.Combine(second, "Text.txt"), "0 -3%Then Luna set out.");
 		PassScript ps = (PassScript)UnityEngine.Object.FindObjectOfType(typeof(PassScript));
 		ps.cutReturn = 1; ps.doubleCut = true;
-		Play("frames 60", "clickobj CutScene", "frames 60", "key escape", "frames 60");
+		Do("frames 60", "clickobj CutScene", "frames 60", "key escape", "frames 60");
 		Assert.Equal("Movie", r.Do("scene").Trim());
 		Assert.Equal("\"Then Luna set out.\"", Subtitle(r.Do("screen")));
-		Play("key escape", "frames 60");
+		Do("key escape", "frames 60");
 		Assert.Equal("MainGame", r.Do("scene").Trim());
 	}
 }

@@ -5,28 +5,19 @@ using UnityEngine;
 using Xunit;
 
 // The old main menu's jobs (scene `Menus`), played through the runner.
-public class OldMenuTests : IDisposable
+public class OldMenuTests : RunnerTest
 {
-	readonly Runner r = new Runner();
-
-	public void Dispose() { r.Dispose(); }
+	public OldMenuTests() { r = new Runner(); }
 
 	static PassScript Ps { get { return (PassScript)UnityEngine.Object.FindObjectOfType(typeof(PassScript)); } }
 	static string Data(string path) { return Path.Combine(Application.dataPath, "uData", path); }
 	static string Level(int w, int n) { return Path.GetFileName(Directory.GetFiles(Data("Levels/World" + w), n.ToString("00") + "*")[0]); }
 
-	string Play(params string[] commands)
-	{
-		string s = "";
-		foreach (string c in commands) s += r.Do(c);
-		return s;
-	}
-
 	[Fact]
 	public void APlanetShowsItsRingAndFacts()
 	{
 		r.Start("Menus");
-		string s = Play("frames 60", "clickobj Mercury", "frames 60", "key up", "frames 60", "screen");
+		string s = Do("frames 60", "clickobj Mercury", "frames 60", "key up", "frames 60", "screen");
 		Assert.True(((MenuScript)UnityEngine.Object.FindObjectOfType(typeof(MenuScript))).worldRings[0].showH);
 		Assert.Contains("\"Mercury\"", s);
 		Assert.Contains(File.ReadAllText(Data("Facts/00.txt")).Replace("\n", "\\n"), s);
@@ -40,7 +31,7 @@ public class OldMenuTests : IDisposable
 		Directory.CreateDirectory(Data("Saves/World0"));
 		Ps.saveData[0] = 100; // one level of Mercury beaten, as the saves say
 		File.WriteAllText(Data("Saves/World0/" + Level(0, 1)), "3 12.5");
-		Play("frames 60", "key down", "frames 60", "button GO!", "frames 120");
+		Do("frames 60", "key down", "frames 60", "button GO!", "frames 120");
 		string o = r.Do("objects");
 		Assert.DoesNotContain("Star3 tag=Untagged pos=(0,-50,0)", o.Replace("-0", "0"));
 		Assert.Contains("Star4 tag=Untagged pos=(0,-50,0)", o.Replace("-0", "0"));
@@ -55,7 +46,7 @@ public class OldMenuTests : IDisposable
 	public void AStarStartsItsLevel()
 	{
 		r.Start("Menus");
-		Play("frames 60", "key down", "frames 60", "key space", "frames 120", "clickobj Star2", "frames 90");
+		Do("frames 60", "key down", "frames 60", "key space", "frames 120", "clickobj Star2", "frames 90");
 		Assert.Equal("MainGame", r.Do("scene").Trim());
 		Assert.Equal(2, Ps.level);
 		Assert.Equal(Level(0, 2), Ps.levelN);
@@ -66,11 +57,11 @@ public class OldMenuTests : IDisposable
 	{
 		r.Start("Menus");
 		for (int i = 0; i < 25; i++) File.WriteAllText(Data("Levels/World9/Mine" + i.ToString("00")), "3 0 11 30 0 1 0 2 -1 -1 -1 70 70");
-		string s = Play("frames 60", "clickobj Editor", "frames 90", "screen");
+		string s = Do("frames 60", "clickobj Editor", "frames 90", "screen");
 		Assert.Contains("Level Editor", s);
 		Assert.Contains("\"Mine00\"", s);
 		Assert.DoesNotContain("\"Mine24\"", s);
-		s = Play("clickobj PageDown", "frames 30", "screen");
+		s = Do("clickobj PageDown", "frames 30", "screen");
 		Assert.Contains("\"Mine24\"", s);
 		Assert.DoesNotContain("\"Mine00\"", s);
 		Assert.Contains("\"2\"", s);
@@ -80,10 +71,10 @@ public class OldMenuTests : IDisposable
 	public void OptionsConfirmSavesAndCancelReverts()
 	{
 		r.Start("Menus");
-		Play("frames 60", "click 1252 27", "frames 60", "click 690 315", "button Confirm", "frames 5");
+		Do("frames 60", "click 1252 27", "frames 60", "click 690 315", "button Confirm", "frames 5");
 		Assert.Equal(75, Ps.soundVol);
 		Assert.StartsWith("75 50 ", File.ReadAllText(Data("Saves/Options")));
-		Play("click 1252 27", "frames 60", "click 590 315", "button Cancel", "frames 5");
+		Do("click 1252 27", "frames 60", "click 590 315", "button Cancel", "frames 5");
 		Assert.Equal(75, Ps.soundVol);
 		Assert.Equal(0.75f, ((MenuScript)UnityEngine.Object.FindObjectOfType(typeof(MenuScript))).sfVol, 2);
 	}
@@ -93,8 +84,8 @@ public class OldMenuTests : IDisposable
 	{
 		r.Start("Menus");
 		string credits = File.ReadAllText(Path.Combine(Application.dataPath, "Resources", "credits.txt")).Replace("\n", "\\n");
-		float y0 = CreditsY(Play("frames 60", "clickobj Credits", "frames 100", "screen"), credits);
-		float y1 = CreditsY(Play("frames 100", "screen"), credits);
+		float y0 = CreditsY(Do("frames 60", "clickobj Credits", "frames 100", "screen"), credits);
+		float y1 = CreditsY(Do("frames 100", "screen"), credits);
 		Assert.InRange(y0 - y1, 49, 51);
 	}
 
@@ -110,7 +101,7 @@ public class OldMenuTests : IDisposable
 	public void CutSceneButtonPlaysTheCutScene()
 	{
 		r.Start("Menus");
-		Play("frames 60", "clickobj CutScene", "frames 60");
+		Do("frames 60", "clickobj CutScene", "frames 60");
 		Assert.Equal("Movie", r.Do("scene").Trim());
 		Assert.Contains("Long ago", r.Do("screen"));
 	}
@@ -120,12 +111,12 @@ public class OldMenuTests : IDisposable
 	{
 		r.Start("Menus");
 		Ps.beta = true;
-		Assert.Contains("Thank you for playtesting", Play("frames 60", "screen"));
+		Assert.Contains("Thank you for playtesting", Do("frames 60", "screen"));
 		Assert.Contains("OpenURL http://survey.example/", r.Do("button Take Survey"));
 		// nothing in the project opens the beta world (12): the test opens it as a caller would
 		((MenuScript)UnityEngine.Object.FindObjectOfType(typeof(MenuScript))).moveMenu(12, 1);
-		Assert.Contains("Hi Playtest Team!", Play("frames 60", "screen"));
-		Play("button Okay!", "frames 10");
+		Assert.Contains("Hi Playtest Team!", Do("frames 60", "screen"));
+		Do("button Okay!", "frames 10");
 		Assert.Equal("MainGame", r.Do("scene").Trim());
 		Assert.Equal(0, Ps.world);
 		Assert.Equal(1, Ps.level);
@@ -135,7 +126,7 @@ public class OldMenuTests : IDisposable
 	public void KonamiCodeOpensEveryWorld()
 	{
 		r.Start("Menus");
-		string s = Play("frames 60", "key up", "key up", "key down", "key down", "key left", "key right", "key left", "key right", "key b", "key a");
+		string s = Do("frames 60", "key up", "key up", "key down", "key down", "key left", "key right", "key left", "key right", "key b", "key a");
 		Assert.Contains("KONAMI", s);
 		Assert.Equal(9, Ps.saveData[9]);
 	}
@@ -144,9 +135,9 @@ public class OldMenuTests : IDisposable
 	public void LunaplsMakesAnAdmin()
 	{
 		r.Start("Menus");
-		Play("frames 60", "key l", "key u", "key n", "key a", "key p", "key l");
+		Do("frames 60", "key l", "key u", "key n", "key a", "key p", "key l");
 		Assert.False(Ps.admin);
-		Play("key s");
+		Do("key s");
 		Assert.True(Ps.admin);
 	}
 }
