@@ -15,6 +15,8 @@ public partial class LevelController
 			if (t.GetComponent(typeof(PlanetScript)) != null) ty = 0;
 			else if (t.GetComponent(typeof(MoonScript)) != null) ty = 1;
 			else ty = 2;
+			CollectScript cs = t.GetComponent(typeof(CollectScript)) as CollectScript;
+			if (ty == 2 && cs.type == 5 && cs.amExit && mSelList.Contains(cs.exit)) continue; // its entry records and deletes the pair
 			iList.Add(ty);
 
 			tList.Add(t);
@@ -32,7 +34,7 @@ public partial class LevelController
 					selects.Remove(t);
 					break;
 				case 2:
-					s[i] = string.Join(" ", objects[(t.GetComponent(typeof(CollectScript)) as CollectScript).objId]);
+					s[i] = string.Join(" ", objects[(cs.type == 5 && cs.amExit ? cs.exit.GetComponent(typeof(CollectScript)) as CollectScript : cs).objId]);
 					if ((t.GetComponent(typeof(CollectScript)) as CollectScript).type == 5)
 					{
 						if ((t.GetComponent(typeof(CollectScript)) as CollectScript).amExit)

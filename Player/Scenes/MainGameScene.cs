@@ -310,6 +310,8 @@ namespace Player
 		static Transform Moon()
 		{
 			GameObject go = Body("Moon", "Moon", false);
+			// the prefab's base rotation: MoonScript lays its velocity arrow along local -z
+			go.transform.rotation = Quaternion.Euler(0, -90, 0);
 			var ms = go.AddComponent<MoonScript>();
 			ms.rig = go.rigidbody; ms.tran = go.transform; ms.trajPre = Traj(); ms.sColl = go.GetComponent<SphereCollider>();
 			ms.vArrow = go.transform.Find("vArrow").gameObject;
@@ -324,6 +326,7 @@ namespace Player
 			GameObject go = Body(name, "Collectible", trigger);
 			var cs = go.AddComponent<CollectScript>();
 			cs.rig = go.rigidbody; cs.tran = go.transform; cs.trajPre = Traj();
+			cs.rig.mass = 0.0002f; // a collectible's mass, which a wormhole's exit keeps
 			cs.vArrow = go.transform.Find("vArrow").gameObject;
 			cs.models = new Renderer[models];
 			for (int i = 0; i < models; i++) cs.models[i] = Renderer(Scene.Obj("model" + i, go.transform));

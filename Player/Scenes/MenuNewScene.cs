@@ -114,7 +114,7 @@ namespace Player
 			ms.navBar = navBar; ms.navButtons = navButtons; ms.navSel = navSel; ms.prevAr = prevAr; ms.nextAr = nextAr;
 			ms.optsB = optsB; ms.menuB = menuB; ms.achB = achB; ms.optsWin = optsWin; ms.achWin = achWin;
 			ms.uAr = new Texture2D { name = "upArrow" }; ms.dAr = new Texture2D { name = "downArrow" }; ms.Del = new Texture2D { name = "delete" };
-			ms.tools = Textures("tool", 14);
+			ms.tools = Textures("tool", 16);
 			foreach (buttonSc b in buttons) b.ms2 = ms;
 			levels.ms = ms; optsWin.ms2 = ms;
 		}

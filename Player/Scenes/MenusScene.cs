@@ -34,7 +34,7 @@ namespace Player
 			ms.introM = Scene.Obj("IntroMusic").AddComponent<AudioSource>();
 			ms.song = new AudioClip { name = "song" }; ms.buttonS = new AudioClip { name = "button" };
 			ms.uAr = Tex("upArrow"); ms.dAr = Tex("downArrow"); ms.Del = Tex("delete"); ms.title = Tex("title"); ms.levelIco = Tex("levelIcon");
-			ms.tools = new Texture2D[14];
+			ms.tools = new Texture2D[16];
 			for (int i = 0; i < ms.tools.Length; i++) ms.tools[i] = Tex("tool" + i);
 			ms.worlds = new Texture2D[9];
 			for (int i = 0; i < 9; i++) ms.worlds[i] = Tex(planets[i]);

@@ -332,6 +332,8 @@ public class MenuScript : MonoBehaviour {
                     sounds.PlayOneShot(buttonS,sfVol);
                     ps.level = i;
                     ps.levelN = "CustomLevel"+levels.Count.ToString();
+                    for (int n = levels.Count; File.Exists(Application.dataPath + "/uData/Levels/World9/"+ps.levelN); n++)
+                        ps.levelN = "CustomLevel"+(n+1);
                     fade.fOut();
                     gameReq = true;
                 }

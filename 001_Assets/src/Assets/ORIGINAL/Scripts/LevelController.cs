@@ -503,7 +503,8 @@ public partial class LevelController : MonoBehaviour {
 				break;
 			case 2:
         updateObjData(infoObj, 2);
-				s = string.Join(" ", objects[((CollectScript)infoObj.GetComponent(typeof(CollectScript))).objId]);
+				var cs = (CollectScript)infoObj.GetComponent(typeof(CollectScript));
+				s = string.Join(" ", objects[(cs.type == 5 && cs.amExit ? (CollectScript)cs.exit.GetComponent(typeof(CollectScript)) : cs).objId]);
 				
 				if (((CollectScript)infoObj.GetComponent(typeof(CollectScript))).type == 5) {
 					if (((CollectScript)infoObj.GetComponent(typeof(CollectScript))).amExit) {

@@ -83,7 +83,7 @@ public class planetButton : MonoBehaviour
 
 	public virtual void OnMouseDown ()
 	{
-		if (!shrink && ms.camSc.settled) {
+		if (!shrink && ms.camSc.settled && (ps.admin || worldNum <= ps.saveData[9])) {
 			ms.moveMenu(worldNum,2);
 		}
 	}

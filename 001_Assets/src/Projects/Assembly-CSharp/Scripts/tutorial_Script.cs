@@ -79,13 +79,13 @@ public class tutScript : MonoBehaviour
             if (var == 0)
             {
             }
-            else if (var == 1) { curText.y = curText.y + (curText.y - txtR[pos].y) * 0.2f; if (!(txtR[pos].y - curText.y >= 0.5f)) curText.y = txtR[pos].y; }
+            else if (var == 1) { curText.y = curText.y + (txtR[pos].y - curText.y) * 0.2f; if (Mathf.Abs(txtR[pos].y - curText.y) < 0.5f) curText.y = txtR[pos].y; }
             if (pos >= txtR2.Count) return ;
             float var_1 = anim[pos].y % 10;
             if (var_1 == 0)
             {
             }
-            else if (var_1 == 1) { curText2.y = curText2.y + (curText2.y - txtR2[pos].y) * 0.2f; if (!(txtR2[pos].y - curText2.y >= 0.5f)) curText2.y = txtR2[pos].y; }
+            else if (var_1 == 1) { curText2.y = curText2.y + (txtR2[pos].y - curText2.y) * 0.2f; if (Mathf.Abs(txtR2[pos].y - curText2.y) < 0.5f) curText2.y = txtR2[pos].y; }
         }
     }
 
@@ -117,11 +117,11 @@ public class tutScript : MonoBehaviour
     {
         entering = true;
         if (pos >= texts.Count) return;
-        if ((anim[pos].y % 10)==0)
+        if ((anim[pos].x % 10)==0)
         {
             if (texts[pos] != null) curText = new Vector2(txtR[pos].x, txtR[pos].y);
         }
-        else if ((anim[pos].y % 10)==1) if (texts[pos] != null) curText = new Vector2(txtR[pos].x, Screen.height + txtR[pos].w);
+        else if ((anim[pos].x % 10)==1) if (texts[pos] != null) curText = new Vector2(txtR[pos].x, Screen.height + txtR[pos].w);
         if (pos < text2.Count)
             if ((anim[pos].y % 10)==0)
             {
