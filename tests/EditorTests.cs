@@ -204,7 +204,7 @@ public class EditorTests : RunnerTest
 		NoFault();
 	}
 
-	// A wormhole pair from a level file: copying its exit keeps the span; a rubber band deletes both.
+	// A wormhole pair from a level file: copying its exit keeps the span; a rubber band deletes both; undo brings a pair back once.
 	[Fact]
 	public void WormholePairCopyAndDelete()
 	{
@@ -214,6 +214,7 @@ public class EditorTests : RunnerTest
 		Do("frames 300", "clickobj Editor", "frames 100", "click 620 180", "frames 100", "key space", "key space", "frames 5");
 		Do("rclick 640 464");
 		Assert.Equal("Tele Exit", LC.infoObj.name);
+		Assert.InRange(LC.infoObj.Find("cRing").childCount, 1, 9); // the exit's goal ring has a collectible's few parts
 		Do("mouse 900 300", "hold LeftControl", "key C", "key V", "release LeftControl", "frames 30");
 		Assert.Equal(4, GameObject.FindGameObjectsWithTag("Collectible").Length);
 		Vector3 d = LC.infoObj.GetComponent<CollectScript>().exit.position - LC.infoObj.position;
@@ -222,6 +223,14 @@ public class EditorTests : RunnerTest
 		Assert.Equal(2, LC.mSelList.Count);
 		Do("key Delete", "frames 2");
 		Assert.Equal(2, GameObject.FindGameObjectsWithTag("Collectible").Length);
+		// undo brings each pair back once, also one deleted by its exit alone
+		Undo();
+		Assert.Equal(4, GameObject.FindGameObjectsWithTag("Collectible").Length);
+		Do("rclick 640 464", "key Delete", "frames 2");
+		Assert.Equal(2, GameObject.FindGameObjectsWithTag("Collectible").Length);
+		Undo();
+		Assert.Equal(4, GameObject.FindGameObjectsWithTag("Collectible").Length);
+		Assert.NotNull(GameObject.Find("Tele Exit"));
 		NoFault();
 	}
 }

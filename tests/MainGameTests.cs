@@ -49,6 +49,8 @@ public class MainGameTests : RunnerTest
 		Play(1);
 		Throw(150, -60);
 		Vector3 start = Body("Moon").position;
+		Vector3 arrow = Body("Moon").Find("vArrow").position - start;
+		Assert.True(Math.Abs(arrow.z) < .01f && arrow.x > 0 && arrow.y > 0, "velocity arrow at " + arrow); // in the plane, along the throw
 		Do("frames 20");
 		Vector3 p = Body("Moon").position;
 		Assert.True(p.x > start.x + 1 && p.y > start.y, "moon at " + p);

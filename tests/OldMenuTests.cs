@@ -17,7 +17,9 @@ public class OldMenuTests : RunnerTest
 	public void APlanetShowsItsRingAndFacts()
 	{
 		r.Start("Menus");
-		string s = Do("frames 60", "clickobj Mercury", "frames 60", "key up", "frames 60", "screen");
+		Do("frames 60", "clickobj Venus", "frames 60");
+		Assert.Equal(0, ((MenuScript)UnityEngine.Object.FindObjectOfType(typeof(MenuScript))).menu); // a locked world stays shut
+		string s = Do("clickobj Mercury", "frames 60", "key up", "frames 60", "screen");
 		Assert.True(((MenuScript)UnityEngine.Object.FindObjectOfType(typeof(MenuScript))).worldRings[0].showH);
 		Assert.Contains("\"Mercury\"", s);
 		Assert.Contains(File.ReadAllText(Data("Facts/00.txt")).Replace("\n", "\\n"), s);
@@ -57,6 +59,7 @@ public class OldMenuTests : RunnerTest
 	{
 		r.Start("Menus");
 		for (int i = 0; i < 25; i++) File.WriteAllText(Data("Levels/World9/Mine" + i.ToString("00")), "3 0 11 30 0 1 0 2 -1 -1 -1 70 70");
+		File.WriteAllText(Data("Levels/World9/CustomLevel27"), "3 0 11 30 0 1 0 2 -1 -1 -1 70 70"); // the name New would take for 27 levels
 		string s = Do("frames 60", "clickobj Editor", "frames 90", "screen");
 		Assert.Contains("Level Editor", s);
 		Assert.Contains("\"Mine00\"", s);
@@ -65,6 +68,8 @@ public class OldMenuTests : RunnerTest
 		Assert.Contains("\"Mine24\"", s);
 		Assert.DoesNotContain("\"Mine00\"", s);
 		Assert.Contains("\"2\"", s);
+		Do("button New");
+		Assert.Equal("CustomLevel28", Ps.levelN);
 	}
 
 	[Fact]

@@ -56,11 +56,12 @@ public class OnlineTests : RunnerTest
 	public void OnlinePageListsAndSearchesLevels()
 	{
 		Submit("Alpha", "ann", 0);
-		Submit("Beta", "bob", 1);
+		Submit("Beta", "bob", 15);
 		host.rateLevel(new Dictionary<string, string> { { "id", "2" }, { "rating", "8" }, { "diff", "4" } });
 		string screen = Online();
 		Assert.True(screen.IndexOf("\"Beta\"") > 0 && screen.IndexOf("\"Beta\"") < screen.IndexOf("\"Alpha\""), screen);
 		Assert.Contains("\"4.0/5\"", screen);
+		Assert.Contains("\"tool15\"", screen); // the Redirect tool's icon
 		r.Do("button Name");
 		screen = r.Do("screen");
 		Assert.True(screen.IndexOf("\"Alpha\"") > 0 && screen.IndexOf("\"Alpha\"") < screen.IndexOf("\"Beta\""), screen);

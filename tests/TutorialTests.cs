@@ -89,6 +89,29 @@ public class TutorialTests : RunnerTest
 		Assert.DoesNotContain("Click anywhere to go on", Do("screen"));
 		Assert.Null(GameObject.Find("TutorSteps(Clone)"));
 		Assert.DoesNotContain("Exception", log);
+
+		// animation codes 0,1: text 1 stands in its place, text 2 slides down from above into its own
+		first = r;
+		string steps = Path.Combine(Application.dataPath, "uData", "Tutorial", "0", "1", "Text.txt");
+		File.WriteAllText(steps, File.ReadAllText(steps).Replace("0,0 0,0", "0,1 0,0"));
+		Start(0, 1, Application.dataPath);
+		Do("frames 5");
+		float text1 = LabelY("Drag the moon to the right"), sliding = LabelY("then let go to throw it");
+		Do("frames 60");
+		Assert.Equal(text1, LabelY("Drag the moon to the right"));
+		Assert.InRange(text1, 0, 720);
+		float placed = LabelY("then let go to throw it");
+		Assert.True(float.IsNaN(sliding) || sliding < placed - 100, sliding + " then " + placed); // still above the screen, or well above its place
+		Assert.InRange(placed, text1, 720);
+	}
+
+	// The top of the last label drawn with the text (NaN when none is on the screen).
+	float LabelY(string text)
+	{
+		float y = float.NaN;
+		foreach (string line in Do("screen").Split('\n'))
+			if (line.StartsWith("Label [") && line.Contains("] \"" + text + "\"")) y = float.Parse(line.Split(',', ' ')[2], System.Globalization.CultureInfo.InvariantCulture);
+		return y;
 	}
 
 	[Fact]
