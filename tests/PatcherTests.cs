@@ -61,12 +61,23 @@ public class PatcherTests : IDisposable
 			Entry(zip, "patch.ver.add", Encoding.ASCII.GetBytes("0.2"));
 			Entry(zip, "old.rem", Encoding.ASCII.GetBytes("gone.txt"));
 		}
-		Runner r = Run(Serve(), "frames 120");
+		// A second patch that removes nothing.
+		using (ZipArchive zip = ZipFile.Open(Path.Combine(dir, "site", "patches", "0.3.patch"), ZipArchiveMode.Create))
+		{
+			Entry(zip, "level3.txt.add", Encoding.ASCII.GetBytes("level three"));
+			Entry(zip, "patch.ver.add", Encoding.ASCII.GetBytes("0.3"));
+		}
+		string url = Serve();
+		// The server's answer may end its last line.
+		Func<System.Collections.Generic.Dictionary<string, string>, string> verCheck = host.paths["scripts/verCheck.php"];
+		host.paths["scripts/verCheck.php"] = f => verCheck(f) + "\n";
+		Runner r = Run(url, "frames 120");
 		Assert.Contains("Up to Date!", Screen(r));
-		string patched = Path.Combine(game, "Linux_0.2_Data");
+		string patched = Path.Combine(game, "Linux_0.3_Data");
 		Assert.Equal(newLevel, File.ReadAllBytes(Path.Combine(patched, "level1.txt")));
 		Assert.Equal("level two", File.ReadAllText(Path.Combine(patched, "level2.txt")));
 		Assert.False(File.Exists(Path.Combine(patched, "gone.txt")));
+		Assert.Equal("level three", File.ReadAllText(Path.Combine(patched, "level3.txt")));
 		Assert.False(Directory.Exists(data));
 	}
 
@@ -81,6 +92,19 @@ public class PatcherTests : IDisposable
 		Runner r = Run(Serve(), "frames 60");
 		Assert.Contains("Up to date!", Screen(r));
 		Assert.Equal("old level one", File.ReadAllText(Path.Combine(data, "level1.txt")));
+	}
+
+	[Fact]
+	public void FailedDownloadChangesNothing()
+	{
+		string url = Serve();
+		host.paths["scripts/verCheck.php"] = f => "../patches/0.2.patch";
+		Runner r = Run(url, "frames 60");
+		string s = Screen(r);
+		Assert.Contains("Could not download patch 1.", s);
+		Assert.Contains("Launch!", s);
+		Assert.Equal("old level one", File.ReadAllText(Path.Combine(data, "level1.txt")));
+		Assert.True(Directory.Exists(data));
 	}
 
 	[Fact]

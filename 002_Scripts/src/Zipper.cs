@@ -16,6 +16,8 @@ public class Zipper {
 				if (progress != null)
 					progress(entry.FullName);
 				string path = Path.GetFullPath(Path.Combine(root, entry.FullName));
+				if (!path.StartsWith(Path.TrimEndingDirectorySeparator(root) + Path.DirectorySeparatorChar))
+					throw new IOException("Entry is outside the target directory: " + entry.FullName);
 				if (entry.FullName.EndsWith("/"))
 				{
 					Directory.CreateDirectory(path);

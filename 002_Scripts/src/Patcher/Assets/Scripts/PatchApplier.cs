@@ -347,7 +347,7 @@ public class PatchApplier : MonoBehaviour {
 			yield break;
     	} 
     	Debug.Log(get.text);
-    	string[] urls = get.text.Split("\n".ToCharArray());
+    	string[] urls = get.text.Split("\n".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 		
     	patchesNum = urls.Length;
     	if (patchesNum == 0 || urls[0].Length <= 1)
@@ -369,6 +369,11 @@ public class PatchApplier : MonoBehaviour {
        	 	output = "Downloading patch...";
        		yield return zip;
         	
+        	if (!string.IsNullOrEmpty(zip.error)) {
+        		output = "Could not download patch " + curPatch + ".\nConnect to the server for free updates and patches.";
+        		done = true;
+        		yield break;
+        	}
         	
         	byte[] data = zip.bytes;
         
@@ -415,6 +420,7 @@ public class PatchApplier : MonoBehaviour {
 	{
         DirectoryInfo dir = new DirectoryInfo(patches);
         FileInfo[] files = dir.GetFiles("*.rem");
+        if (files.Length == 0) return;
 
         string file;
         string[] names = File.ReadAllText(files[0].FullName).Split("\n".ToCharArray());
