@@ -244,4 +244,24 @@ public class MainGameTests : RunnerTest
 		Assert.Equal(.25f, LC.audio.volume, 3);
 		Assert.Equal(0, LC.gameMode);
 	}
+
+	// A custom level (World9) beaten again with more golds: its golds count for no world, and saveData[9], the unlocked worlds, stays.
+	[Fact]
+	public void CustomLevelRecordLeavesTheUnlockedWorlds()
+	{
+		r = new Runner { world = 9, level = 1 };
+		r.Start("MainGame");
+		string ud = Path.Combine(Application.dataPath, "uData");
+		File.Copy(Path.Combine(ud, "Levels", "World0", "01FirstThrow"), Path.Combine(ud, "Levels", "World9", "01Orbit"));
+		Directory.CreateDirectory(Path.Combine(ud, "Saves", "World9"));
+		File.WriteAllText(Path.Combine(ud, "Saves", "World9", "01Orbit"), "1 10.000");
+		r.dataDir = Application.dataPath;
+		log = r.Start("MainGame");
+		Do("frames 5", "key space", "key space", "frames 30");
+		Throw(300, -8);
+		Do("frames 120");
+		Assert.Contains("Ending: 4", log);
+		Assert.StartsWith("3 ", File.ReadAllText(Path.Combine(ud, "Saves", "World9", "01Orbit")));
+		Assert.Equal(0, GameObject.Find("Passer").GetComponent<PassScript>().saveData[9]);
+	}
 }

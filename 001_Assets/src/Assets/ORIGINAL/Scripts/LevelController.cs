@@ -69,7 +69,7 @@ public partial class LevelController : MonoBehaviour {
 					}
 					
 					if (golds > recordG) {
-						if (curWorld <= 9) {
+						if (curWorld < 9) {
 							var i = Passed.saveData[curWorld]%100;
 							var v = (golds-recordG);
 							
