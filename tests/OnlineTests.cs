@@ -131,4 +131,19 @@ public class OnlineTests : RunnerTest
 		Assert.Equal(new[] { 1, 2 }, host.levelIds());
 		Assert.Contains("Updated level 2", log);
 	}
+
+	// A first submit that the server answers with a message, not an id: the next submit creates the level, as none was made.
+	[Fact]
+	public void SubmitAfterAMessageCreatesTheLevel()
+	{
+		host.paths["scripts/submitLevel.php"] = f => "Level service busy";
+		r = new Runner(null, url);
+		log = r.Start();
+		Do("frames 200", "clickobj Editor", "frames 120", "button New", "frames 200", "click 1245 515", "frames 5", "click 640 332", "type carol", "button Submit", "frames 200");
+		Assert.Contains("Level service busy", log);
+		host.paths["scripts/submitLevel.php"] = host.submitLevel;
+		Do("click 1245 515", "frames 5", "button Submit", "frames 200");
+		Assert.Contains("Success! ID is: 1", log);
+		Assert.Equal(new[] { 1 }, host.levelIds());
+	}
 }

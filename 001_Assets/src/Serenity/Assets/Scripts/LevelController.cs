@@ -33,8 +33,10 @@ public partial class LevelController : MonoBehaviour
 			}
 			else
 			{
-				if (int.TryParse(www.text.Trim(), out id))
+				int nid;
+				if (int.TryParse(www.text.Trim(), out nid))
 				{
+					id = nid;
 					Debug.Log("Success! ID is: " + id);
 					StartCoroutine(saveLevel(0));
 				}
