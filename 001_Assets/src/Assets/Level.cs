@@ -532,7 +532,7 @@ public partial class LevelController : MonoBehaviour
                     newObjCS2.target = newObj.position;
                     thing[8] = uName(thing[8]);
                     newObj.name = thing[8];
-                    if (exitingObj != null) exitingObj.name = thing[8] + " Exit";
+                    if (exitingObj != null) exitingObj.name = thing[8] + (nullFix2 == 7 ? " EPT" : " Exit");
 
                     if (nullFix < 4)
                     {

@@ -401,7 +401,7 @@ public partial class LevelController : MonoBehaviour {
 					cs.target = c.position;
 					ar[8] = uName(ar[8]);
 					c.name = ar[8];
-					if( eScript != null) eScript.name = ar[8] + " Exit";
+					if( ePiece != null) eScript.name = ar[8] + (val == 7 ? " EPT" : " Exit");
 					if( val < 4){
 						if( ar.Length < 10){ //old version
 							ar = (String.Join(" " , ar) + " 2").Split(" "[0]);
