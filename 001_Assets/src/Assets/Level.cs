@@ -403,7 +403,7 @@ public partial class LevelController : MonoBehaviour
                     if (nullFix2 == 0)
                     {
                         newObj = oPool.getC(0);
-                        null_type = (int)(nullFix * 10 % 10);
+                        null_type = Mathf.RoundToInt(nullFix * 10) % 10;
 
                         if (null_type > 0) ((CollectScript)newObj.GetComponent(typeof(CollectScript))).setModel(null_type);
                         else ((CollectScript)newObj.GetComponent(typeof(CollectScript))).randModel(); 
@@ -411,7 +411,7 @@ public partial class LevelController : MonoBehaviour
                     else if (nullFix2 == 1)
                     {
                         newObj = oPool.getC(1);
-                        null_type = (int)(nullFix * 10 % 10);
+                        null_type = Mathf.RoundToInt(nullFix * 10) % 10;
 
                         if (null_type > 0) ((CollectScript)newObj.GetComponent(typeof(CollectScript))).setModel(null_type);
                         else ((CollectScript)newObj.GetComponent(typeof(CollectScript))).randModel(); 

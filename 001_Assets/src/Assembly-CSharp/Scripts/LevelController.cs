@@ -10,7 +10,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         int iVt = UnityEngine.Mathf.FloorToInt(vt);
         if (iVt == 0) {
             temp = oPool.getC(0);
-            int vSm = (int)(vt * 10 % 10);
+            int vSm = UnityEngine.Mathf.RoundToInt(vt * 10) % 10;
             if (vSm > 0) {
                 ((CollectScript)(object)temp.GetComponent(typeof(CollectScript))).setModel(vSm);
             } else {
@@ -19,7 +19,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         } else {
             if (iVt == 1) {
                 temp = oPool.getC(1);
-                int vSm = (int)(vt * 10 % 10);
+                int vSm = UnityEngine.Mathf.RoundToInt(vt * 10) % 10;
                 if (vSm > 0) {
                     ((CollectScript)(object)temp.GetComponent(typeof(CollectScript))).setModel(vSm);
                 } else {
@@ -126,7 +126,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         obs[8] = uName(obs[8]);
         temp.name = obs[8];
         if (exs != null) {
-            ((UnityEngine.Object)exs).name = obs[8] + " Exit";
+            ((UnityEngine.Object)exs).name = obs[8] + (iVt == 7 ? " EPT" : " Exit");
         }
         objects.Add(obs);
         cs.reSizeRing();

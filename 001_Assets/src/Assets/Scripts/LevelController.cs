@@ -316,12 +316,12 @@ public partial class LevelController : MonoBehaviour {
 					int loc;
 					switch( val ){
 						case 0: c = oPool.getC(0); 
-							temp = (int)((ty * 10) % 10);
+							temp = Mathf.RoundToInt(ty * 10) % 10;
 							if( temp > 0) c.gameObject.GetComponent<CollectScript>().setModel(temp);
 							else c.gameObject.GetComponent<CollectScript>().randModel();
 							break;
 						case 1: c = oPool.getC(1); 
-							temp = (int)((ty * 10) % 10);
+							temp = Mathf.RoundToInt(ty * 10) % 10;
 							if( temp > 0) c.gameObject.GetComponent<CollectScript>().setModel(temp);
 							else c.gameObject.GetComponent<CollectScript>().randModel();
 							break;
