@@ -274,4 +274,15 @@ public class MainGameTests : RunnerTest
 		Assert.NotNull(GameObject.Find("Wall EPT"));
 		Assert.Null(GameObject.Find("Gold Exit"));
 	}
+
+	// A selectable planet from a line without the static field moves freely, also after a restart rebuilds it from the kept line.
+	[Fact]
+	public void OldPlanetLineStaysFreeAfterRestart()
+	{
+		Fx("0", Moon4, "0 0 -12 0 0 .48685 3.03 50 1 Venus 0 1 2");
+		Assert.False(Body("Venus").GetComponent<PlanetScript>().isStatic);
+		Do("key space", "frames 5");
+		Assert.Contains("Restarting", log);
+		Assert.False(Body("Venus").GetComponent<PlanetScript>().isStatic);
+	}
 }

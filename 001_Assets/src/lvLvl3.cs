@@ -352,7 +352,7 @@ public partial class LevelController
 		if (sA.Length < 14)
 		{
 			p.isStatic = !p.selectable;
-			sA = (string.Join(" ", sA) + " 1").Split(" ".ToCharArray());
+			sA = (string.Join(" ", sA) + (p.isStatic ? " 1" : " 0")).Split(" ".ToCharArray());
 		}
 		else p.isStatic = (int.Parse(sA[13]) == 1);
 		

@@ -241,7 +241,7 @@ public partial class LevelController : MonoBehaviour
                     if (thing.Length < 14)
                     {
                         pScr.isStatic = !pScr.selectable;
-                        thing = (string.Join(" ", thing) + " 1").Split(" ".ToCharArray());
+                        thing = (string.Join(" ", thing) + (pScr.isStatic ? " 1" : " 0")).Split(" ".ToCharArray());
                         objectList[index] = thing;
                     }
                     else pScr.isStatic = (Int32.Parse(thing[13]) == 1);

@@ -207,7 +207,7 @@ public partial class LevelController : MonoBehaviour {
 					ps.target = p.position;
 					if( ar.Length < 14){ //old version
 						ps.isStatic = !ps.selectable;
-						ar = (String.Join(" " , ar) + " 1").Split(" "[0]);
+						ar = (String.Join(" " , ar) + (ps.isStatic ? " 1" : " 0")).Split(" "[0]);
 						objList[oi] = ar;
 					} else ps.isStatic = int.Parse(ar[13]) == 1;
 					vArrow = p.FindChild("vArrow");
