@@ -233,4 +233,18 @@ public class EditorTests : RunnerTest
 		Assert.NotNull(GameObject.Find("Tele Exit"));
 		NoFault();
 	}
+
+	// A new mass for one planet keeps its goal the same amount above the mass, as for moons and groups.
+	[Fact]
+	public void PlanetMassKeepsItsGoalMargin()
+	{
+		Open();
+		Vector3 p = Add(null, null, 640, 200);
+		PlanetScript ps = Body("Mercury").GetComponent<PlanetScript>();
+		float margin = ps.goalMass - Body("Mercury").rigidbody.mass;
+		Do("key A", "rclick " + At(p), "click 560 362", "type 5", "click 825 272");
+		Assert.Equal(0.0005f, Body("Mercury").rigidbody.mass, 5);
+		Assert.Equal(margin, ps.goalMass - Body("Mercury").rigidbody.mass, 5);
+		NoFault();
+	}
 }

@@ -156,6 +156,7 @@ public partial class LevelController : MonoBehaviour  {
 							infoObj.rigidbody.mass = nM/10000;//Set New
 							if(ioType == 1)
 								((MoonScript)infoObj.GetComponent(typeof(MoonScript))).goalWeight = nM/10000 + oldW;
+							else if(ioType == 0) ((PlanetScript)infoObj.GetComponent(typeof(PlanetScript))).goalMass = nM/10000 + oldW;
 						}
 						else{
 							tempV= null;
