@@ -133,6 +133,7 @@ public partial class LevelController : MonoBehaviour
 		catch (Exception e)
 		{
 			errorStr = e.Message;
+			yield break;
 		}
 		if (action == 1 && !confirmOverWin)
 		{
