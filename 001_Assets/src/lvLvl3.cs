@@ -149,7 +149,7 @@ public partial class LevelController
 				}
 			}
 		}
-		if (selects.Count > 0) selectObj(selects[0], 1);
+		if (selects.Count > 0) selectObj(selects[0], selects[0].GetComponent(typeof(PlanetScript)) != null ? 0 : 1);
 	}
 
 	public virtual void remSelectable(Transform n)
