@@ -473,7 +473,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         if (endAvail[rng].Count <= 0) {
             repop(rng, tal);
         }
-        int lst1t = endAvail[rng].Count - 1;
+        int lst1t = endAvail[rng].Count;
         int tot;
         if (fNum > 0) {
             tot = endAvail[fNum].Count + lst1t;
@@ -483,7 +483,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         int tReturn = default(int);
         int index = default(int);
         while (true) {
-            index = UnityEngine.Mathf.FloorToInt(UnityEngine.Random.value * tot);
+            index = UnityEngine.Random.Range(0, tot);
             if ((!(index < lst1t)) && (index != 0)) {
                 tReturn = endAvail[fNum][index - lst1t] + tal;
                 endAvail[fNum].RemoveAt(index - lst1t);
