@@ -244,4 +244,45 @@ public class MainGameTests : RunnerTest
 		Assert.Equal(.25f, LC.audio.volume, 3);
 		Assert.Equal(0, LC.gameMode);
 	}
+
+	// A custom level (World9) beaten again with more golds: its golds count for no world, and saveData[9], the unlocked worlds, stays.
+	[Fact]
+	public void CustomLevelRecordLeavesTheUnlockedWorlds()
+	{
+		r = new Runner { world = 9, level = 1 };
+		r.Start("MainGame");
+		string ud = Path.Combine(Application.dataPath, "uData");
+		File.Copy(Path.Combine(ud, "Levels", "World0", "01FirstThrow"), Path.Combine(ud, "Levels", "World9", "01Orbit"));
+		Directory.CreateDirectory(Path.Combine(ud, "Saves", "World9"));
+		File.WriteAllText(Path.Combine(ud, "Saves", "World9", "01Orbit"), "1 10.000");
+		r.dataDir = Application.dataPath;
+		log = r.Start("MainGame");
+		Do("frames 5", "key space", "key space", "frames 30");
+		Throw(300, -8);
+		Do("frames 120");
+		Assert.Contains("Ending: 4", log);
+		Assert.StartsWith("3 ", File.ReadAllText(Path.Combine(ud, "Saves", "World9", "01Orbit")));
+		Assert.Equal(0, GameObject.Find("Passer").GetComponent<PassScript>().saveData[9]);
+	}
+
+	// Each exit piece keeps its own name after later collectibles load: a wormhole's "Exit", a death wall's "EPT".
+	[Fact]
+	public void ExitPiecesKeepTheirNames()
+	{
+		Fx("0", Moon4, "2 5 -6 0 0 0 2 1 Tele 2 6 6", "2 7 6 4 0 0 2 1 Wall 1 6 8", "2 2 4 -4 0 0 2 1 Gold 2");
+		Assert.NotNull(GameObject.Find("Tele Exit"));
+		Assert.NotNull(GameObject.Find("Wall EPT"));
+		Assert.Null(GameObject.Find("Gold Exit"));
+	}
+
+	// A selectable planet from a line without the static field moves freely, also after a restart rebuilds it from the kept line.
+	[Fact]
+	public void OldPlanetLineStaysFreeAfterRestart()
+	{
+		Fx("0", Moon4, "0 0 -12 0 0 .48685 3.03 50 1 Venus 0 1 2");
+		Assert.False(Body("Venus").GetComponent<PlanetScript>().isStatic);
+		Do("key space", "frames 5");
+		Assert.Contains("Restarting", log);
+		Assert.False(Body("Venus").GetComponent<PlanetScript>().isStatic);
+	}
 }

@@ -241,7 +241,7 @@ public partial class LevelController : MonoBehaviour
                     if (thing.Length < 14)
                     {
                         pScr.isStatic = !pScr.selectable;
-                        thing = (string.Join(" ", thing) + " 1").Split(" ".ToCharArray());
+                        thing = (string.Join(" ", thing) + (pScr.isStatic ? " 1" : " 0")).Split(" ".ToCharArray());
                         objectList[index] = thing;
                     }
                     else pScr.isStatic = (Int32.Parse(thing[13]) == 1);
@@ -403,7 +403,7 @@ public partial class LevelController : MonoBehaviour
                     if (nullFix2 == 0)
                     {
                         newObj = oPool.getC(0);
-                        null_type = (int)(nullFix * 10 % 10);
+                        null_type = Mathf.RoundToInt(nullFix * 10) % 10;
 
                         if (null_type > 0) ((CollectScript)newObj.GetComponent(typeof(CollectScript))).setModel(null_type);
                         else ((CollectScript)newObj.GetComponent(typeof(CollectScript))).randModel(); 
@@ -411,7 +411,7 @@ public partial class LevelController : MonoBehaviour
                     else if (nullFix2 == 1)
                     {
                         newObj = oPool.getC(1);
-                        null_type = (int)(nullFix * 10 % 10);
+                        null_type = Mathf.RoundToInt(nullFix * 10) % 10;
 
                         if (null_type > 0) ((CollectScript)newObj.GetComponent(typeof(CollectScript))).setModel(null_type);
                         else ((CollectScript)newObj.GetComponent(typeof(CollectScript))).randModel(); 
@@ -532,7 +532,7 @@ public partial class LevelController : MonoBehaviour
                     newObjCS2.target = newObj.position;
                     thing[8] = uName(thing[8]);
                     newObj.name = thing[8];
-                    if (exitingObj != null) exitingObj.name = thing[8] + " Exit";
+                    if (exitingObj != null) exitingObj.name = thing[8] + (nullFix2 == 7 ? " EPT" : " Exit");
 
                     if (nullFix < 4)
                     {

@@ -10,7 +10,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         int iVt = UnityEngine.Mathf.FloorToInt(vt);
         if (iVt == 0) {
             temp = oPool.getC(0);
-            int vSm = (int)(vt * 10 % 10);
+            int vSm = UnityEngine.Mathf.RoundToInt(vt * 10) % 10;
             if (vSm > 0) {
                 ((CollectScript)(object)temp.GetComponent(typeof(CollectScript))).setModel(vSm);
             } else {
@@ -19,7 +19,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         } else {
             if (iVt == 1) {
                 temp = oPool.getC(1);
-                int vSm = (int)(vt * 10 % 10);
+                int vSm = UnityEngine.Mathf.RoundToInt(vt * 10) % 10;
                 if (vSm > 0) {
                     ((CollectScript)(object)temp.GetComponent(typeof(CollectScript))).setModel(vSm);
                 } else {
@@ -126,7 +126,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         obs[8] = uName(obs[8]);
         temp.name = obs[8];
         if (exs != null) {
-            ((UnityEngine.Object)exs).name = obs[8] + " Exit";
+            ((UnityEngine.Object)exs).name = obs[8] + (iVt == 7 ? " EPT" : " Exit");
         }
         objects.Add(obs);
         cs.reSizeRing();
@@ -473,7 +473,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         if (endAvail[rng].Count <= 0) {
             repop(rng, tal);
         }
-        int lst1t = endAvail[rng].Count - 1;
+        int lst1t = endAvail[rng].Count;
         int tot;
         if (fNum > 0) {
             tot = endAvail[fNum].Count + lst1t;
@@ -483,7 +483,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         int tReturn = default(int);
         int index = default(int);
         while (true) {
-            index = UnityEngine.Mathf.FloorToInt(UnityEngine.Random.value * tot);
+            index = UnityEngine.Random.Range(0, tot);
             if ((!(index < lst1t)) && (index != 0)) {
                 tReturn = endAvail[fNum][index - lst1t] + tal;
                 endAvail[fNum].RemoveAt(index - lst1t);

@@ -207,7 +207,7 @@ public partial class LevelController : MonoBehaviour {
 					ps.target = p.position;
 					if( ar.Length < 14){ //old version
 						ps.isStatic = !ps.selectable;
-						ar = (String.Join(" " , ar) + " 1").Split(" "[0]);
+						ar = (String.Join(" " , ar) + (ps.isStatic ? " 1" : " 0")).Split(" "[0]);
 						objList[oi] = ar;
 					} else ps.isStatic = int.Parse(ar[13]) == 1;
 					vArrow = p.FindChild("vArrow");
@@ -316,12 +316,12 @@ public partial class LevelController : MonoBehaviour {
 					int loc;
 					switch( val ){
 						case 0: c = oPool.getC(0); 
-							temp = (int)((ty * 10) % 10);
+							temp = Mathf.RoundToInt(ty * 10) % 10;
 							if( temp > 0) c.gameObject.GetComponent<CollectScript>().setModel(temp);
 							else c.gameObject.GetComponent<CollectScript>().randModel();
 							break;
 						case 1: c = oPool.getC(1); 
-							temp = (int)((ty * 10) % 10);
+							temp = Mathf.RoundToInt(ty * 10) % 10;
 							if( temp > 0) c.gameObject.GetComponent<CollectScript>().setModel(temp);
 							else c.gameObject.GetComponent<CollectScript>().randModel();
 							break;
@@ -401,7 +401,7 @@ public partial class LevelController : MonoBehaviour {
 					cs.target = c.position;
 					ar[8] = uName(ar[8]);
 					c.name = ar[8];
-					if( eScript != null) eScript.name = ar[8] + " Exit";
+					if( ePiece != null) eScript.name = ar[8] + (val == 7 ? " EPT" : " Exit");
 					if( val < 4){
 						if( ar.Length < 10){ //old version
 							ar = (String.Join(" " , ar) + " 2").Split(" "[0]);

@@ -33,8 +33,10 @@ public partial class LevelController : MonoBehaviour
 			}
 			else
 			{
-				if (int.TryParse(www.text.Trim(), out id))
+				int nid;
+				if (int.TryParse(www.text.Trim(), out nid))
 				{
+					id = nid;
 					Debug.Log("Success! ID is: " + id);
 					StartCoroutine(saveLevel(0));
 				}
@@ -131,6 +133,7 @@ public partial class LevelController : MonoBehaviour
 		catch (Exception e)
 		{
 			errorStr = e.Message;
+			yield break;
 		}
 		if (action == 1 && !confirmOverWin)
 		{
