@@ -62,6 +62,25 @@ public class MenuNewTests
 	}
 
 	[Fact]
+	public void MercuryGivesItsInfo()
+	{
+		using (Runner fresh = new Runner())
+		{
+			fresh.Start();
+			File.WriteAllText(Path.Combine(Engine.dataPath, "uData", "Saves", "Data"), "1207 0 0 0 0 0 0 0 0 0");
+			using (Runner r = new Runner(Engine.dataPath))
+			{
+				r.Start();
+				r.Do("frames 120");
+				r.Do("clickobj Mercury");
+				r.Do("frames 60");
+				Assert.Equal(0, Menu().worlds.cur);
+				Assert.Equal("80%/7/45", Menu().worlds.getpInfo());
+			}
+		}
+	}
+
+	[Fact]
 	public void ALockedWorldStaysLocked()
 	{
 		using (Runner fresh = new Runner())

@@ -18,7 +18,7 @@ public class tutAr : MonoBehaviour
 	public virtual void Update() //[H]
 	{
 		
-		ang += Time.fixedDeltaTime * 3;
+		ang += (Time.timeScale > 0 ? Time.deltaTime / Time.timeScale : Time.fixedDeltaTime) * 3;
 		if(ang > 360) ang -= 360;
 		
 		Vector2 me = (Vector2)transform.position;

@@ -408,7 +408,7 @@ public class tutSc : MonoBehaviour
 			tutNums[i] = new List<int>();
 		for(int i = 0; i < saveData.Count; i++){
 			float f;
-			if(float.TryParse(saveData[i],out f)){
+			if(float.TryParse(saveData[i],System.Globalization.NumberStyles.Float,System.Globalization.CultureInfo.InvariantCulture,out f)){
 				int w = Mathf.FloorToInt(f);
 				if(w < 9) maxW = Mathf.Max(maxW,w);
 				if(curW < w){

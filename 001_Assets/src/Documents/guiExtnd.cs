@@ -39,7 +39,7 @@ public class guiExtnd : MonoBehaviour
 	{
 		show = false;
 		scroll = Vector2.zero;
-		if (RuntimeServices.EqualityOperator(h, null))
+		if (h == 0)
 		{
 			h = 100;
 		}
@@ -187,7 +187,7 @@ public class guiExtnd : MonoBehaviour
 		int num = default(int);
 		if (label.Length > 0)
 		{
-			num = (int)(pos.x + 7 * label.Length + 5);
+			num = (int)(pos.x + 7 * label.Length + 10);
 		}
 		else
 		{

@@ -149,7 +149,7 @@ public class infoWinSc : MonoBehaviour
 		{
 			sphereMat.mainTexture = ptexs[newW];
 		}
-		loadInfo(newW);
+		loadInfo(menus.ps.saveData[newW]);
 		string path = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(UnityEngine.Application.dataPath, "/uData/Facts/"), newW.ToString("0#")), ".txt");
 		if (File.Exists(path))
 		{

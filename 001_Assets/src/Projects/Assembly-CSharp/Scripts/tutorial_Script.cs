@@ -1,6 +1,7 @@
 using Boo.Lang.Runtime;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityScript.Lang;
@@ -154,13 +155,13 @@ public class tutScript : MonoBehaviour
             for (i = 0; i < arr2.Length; i++)
             {
                 string[] arr3 = arr2[i].Split(",".ToCharArray());
-                txtR.Add(new Vector4(float.Parse(arr3[0]), float.Parse(arr3[1]), float.Parse(arr3[2]), float.Parse(arr3[3])));
+                txtR.Add(new Vector4(float.Parse(arr3[0], CultureInfo.InvariantCulture), float.Parse(arr3[1], CultureInfo.InvariantCulture), float.Parse(arr3[2], CultureInfo.InvariantCulture), float.Parse(arr3[3], CultureInfo.InvariantCulture)));
             }
             arr2 = arr1[1].Split(" ".ToCharArray());
             for (i = 0; i < arr2.Length; i++)
             {
                 string[] arr3 = arr2[i].Split(",".ToCharArray());
-                txtR2.Add(new Vector4(float.Parse(arr3[0]), float.Parse(arr3[1]), float.Parse(arr3[2]), float.Parse(arr3[3])));
+                txtR2.Add(new Vector4(float.Parse(arr3[0], CultureInfo.InvariantCulture), float.Parse(arr3[1], CultureInfo.InvariantCulture), float.Parse(arr3[2], CultureInfo.InvariantCulture), float.Parse(arr3[3], CultureInfo.InvariantCulture)));
             }
             arr2 = arr1[2].Split(" ".ToCharArray());
             for (i = 0; i < arr2.Length; i++) switchOn.Add(int.Parse(arr2[i]));
@@ -174,7 +175,7 @@ public class tutScript : MonoBehaviour
                 string[] arr3 = arr2[i].Split(",".ToCharArray());
                 var arr4 = new float[6];
                 int j;
-                for (j = 0; j < 6; j++) arr4[j] = float.Parse(arr3[j]);
+                for (j = 0; j < 6; j++) arr4[j] = float.Parse(arr3[j], CultureInfo.InvariantCulture);
                 arr.Add(arr4);
             }
             arr2 = arr1[6].Split(" ".ToCharArray());

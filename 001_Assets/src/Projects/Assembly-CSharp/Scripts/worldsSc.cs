@@ -127,7 +127,7 @@ public class worldsSc : MonoBehaviour
 
     public virtual string getpInfo()
     {
-        if (cur > 0 && cur < 9) return planetInfo[cur].inf();
+        if (cur >= 0 && cur < 9) return planetInfo[cur].inf();
         return string.Empty;
     }
 

@@ -106,7 +106,7 @@ public class orbitButtonSc : MonoBehaviour {
         }
         else if(!reverse && transform.localScale.x < scale.x*1.1f) {
             transform.localScale *= 1.01f;
-            if(Mathf.Approximately(transform.localScale.x, scale.x*1.1f))
+            if(Mathf.Approximately(transform.localScale.x, scale.x*1.1f) || transform.localScale.x > scale.x*1.1f)
                 transform.localScale = scale*1.1f;
         }
 

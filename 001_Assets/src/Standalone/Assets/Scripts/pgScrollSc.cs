@@ -18,7 +18,7 @@ public class pgScrollSc : MonoBehaviour {
     
     // Update is called once per frame
     void Update () {
-        float delta = Time.fixedDeltaTime;
+        float delta = Time.deltaTime;
         if(ntime < goalTime && a.speed > 0) {
             ntime += delta*a.speed;
             if(ntime > goalTime) ntime = goalTime;
