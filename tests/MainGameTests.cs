@@ -244,4 +244,31 @@ public class MainGameTests : RunnerTest
 		Assert.Equal(.25f, LC.audio.volume, 3);
 		Assert.Equal(0, LC.gameMode);
 	}
+
+	// A heavy moon (Luna) bends the path: the body then flies through the drawn line's point 1 s ahead (500 steps of .02 s, a point each 10).
+	const string Luna = "1 -4 -3 0 0 .3 .8685 110 0 Luna 2 11 .3";
+	void Passes(string name, Vector3 at)
+	{
+		float near = 1e9f;
+		for (int f = 0; f < 200; f++) { Do("frames 1"); near = Math.Min(near, (Body(name).position - at).magnitude); }
+		Assert.True(near < .5f, name + " misses its drawn path at " + at + " by " + near);
+	}
+
+	[Fact]
+	public void ThrowLineBendsRoundTheOtherMoon()
+	{
+		PlayWith(5, "Levels/World0/05Fx", "3 0 11 30 0 1 0 2 -1 -1 -1 70 70\n1 -12 0 0 0 .007 .8685 110 1 Moon 2 11 .0076\n" + Luna);
+		Throw(150, -60);
+		Passes("Moon", Body("Moon").GetComponent<MoonScript>().traj.GetComponent<LineRenderer>().positions[5]);
+	}
+
+	// A moving moon that can't be thrown shows its path, in light red, from the level's start.
+	[Fact]
+	public void GhostLineBendsRoundTheOtherMoon()
+	{
+		PlayWith(5, "Levels/World0/05Fx", "3 0 11 30 0 1 0 2 -1 -1 -1 70 70\n1 -12 8 0 0 .007 .8685 110 1 Moon 2 11 .0076\n1 -12 0 7 1 .007 .8685 110 0 Io 2 11 .0076\n" + Luna);
+		LineRenderer line = Array.Find(GameObject.FindGameObjectsWithTag("trajGuess"), g => g.GetComponent<LineRenderer>().startColor.g < .5f).GetComponent<LineRenderer>();
+		Do("key space");
+		Passes("Io", line.positions[5]);
+	}
 }

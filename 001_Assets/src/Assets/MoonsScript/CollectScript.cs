@@ -589,7 +589,7 @@ public class CollectScript : MonoBehaviour {
 							GameObject[] artR;
 							artR = GameObject.FindGameObjectsWithTag("Moon");
 							for (int ar2 = 0; ar2 < artR.Length; ar2++) {
-								Vector3 dif = artR[ar2].rigidbody.position - rig.position;
+								Vector3 dif = artR[ar2].rigidbody.position - pos;
 								float forceF = G * artR[ar2].rigidbody.mass * rig.mass / (dif.magnitude * dif.magnitude);
 								forceAdd = forceF * dif.normalized;
 								force += dt * (1 / rig.mass) * forceAdd;
@@ -599,7 +599,7 @@ public class CollectScript : MonoBehaviour {
 							GameObject[] artRe;
 							artRe = GameObject.FindGameObjectsWithTag("tempG");
 							for (int ar2 = 0; ar2 < artRe.Length; ar2++) {
-								Vector3 dif = artRe[ar2].rigidbody.position - rig.position;
+								Vector3 dif = artRe[ar2].rigidbody.position - pos;
 								float forceF = G * artRe[ar2].rigidbody.mass * rig.mass / (dif.magnitude * dif.magnitude);
 								forceAdd = forceF * dif.normalized;
 								force += dt * (1 / rig.mass) * forceAdd;
@@ -849,7 +849,7 @@ public class CollectScript : MonoBehaviour {
 					GameObject[] artR;
 					artR = GameObject.FindGameObjectsWithTag("Moon");
 					for (int ar2 = 0; ar2 < artR.Length; ar2++) {
-						Vector3 dif = artR[ar2].rigidbody.position - rig.position;
+						Vector3 dif = artR[ar2].rigidbody.position - pos;
 						if (dif.magnitude <= 0) {
 							continue;
 						}
@@ -862,7 +862,7 @@ public class CollectScript : MonoBehaviour {
 					GameObject[] artRe;
 					artRe = GameObject.FindGameObjectsWithTag("tempG");
 					for (int ar2 = 0; ar2 < artRe.Length; ar2++) {
-						Vector3 dif = artRe[ar2].rigidbody.position - rig.position;
+						Vector3 dif = artRe[ar2].rigidbody.position - pos;
 						float forceF = G * artRe[ar2].rigidbody.mass * rig.mass / (dif.magnitude * dif.magnitude);
 						forceAdd = forceF * dif.normalized;
 						force += dt * (1 / rig.mass) * forceAdd;

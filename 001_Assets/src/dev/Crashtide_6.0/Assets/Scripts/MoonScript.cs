@@ -541,15 +541,15 @@ public class MoonScript : MonoBehaviour {
 							}
 							GameObject[] moons = GameObject.FindGameObjectsWithTag("Moon");
 							foreach(GameObject moon in moons){ //same as above but with all the Moon scripts
-								dir=moon.rigidbody.position-rig.position;
-								if(dir.magnitude<=0) continue;
+								dir=moon.rigidbody.position-pos;
+								if(moon==gameObject || dir.magnitude<=0) continue;
 								float dirMag=G*moon.rigidbody.mass*rig.mass/(dir.magnitude*dir.magnitude);
 								dire=(dirMag*dir.normalized);
 								vel=vel+(timeBase*(1/rig.mass)*dire);
 							}
 							GameObject[] tempG = GameObject.FindGameObjectsWithTag("tempG");
 							foreach (GameObject p in tempG) { //gravity singularities pull like normal masses
-								dir=p.rigidbody.position-rig.position;
+								dir=p.rigidbody.position-pos;
 								float dirMag=G*p.rigidbody.mass*rig.mass/(dir.magnitude*dir.magnitude);
 								dire=(dirMag*dir.normalized);
 								vel=vel+(timeBase*(1/rig.mass)*dire);
@@ -657,15 +657,15 @@ public class MoonScript : MonoBehaviour {
 					}
 					GameObject[] moons = GameObject.FindGameObjectsWithTag("Moon");
 					foreach(GameObject moon in moons){
-						dir=moon.rigidbody.position-rig.position;
-						if(dir.magnitude<=0) continue;
+						dir=moon.rigidbody.position-pos;
+						if(moon==gameObject || dir.magnitude<=0) continue;
 						float dirMag=G*moon.rigidbody.mass*rig.mass/(dir.magnitude*dir.magnitude);
 						dire=(dirMag*dir.normalized);
 						vel=vel+(timeBase*(1/rig.mass)*dire);
 					}
 					GameObject[] tempG = GameObject.FindGameObjectsWithTag("tempG");
 					foreach (GameObject p in tempG) {
-						dir=p.rigidbody.position-rig.position;
+						dir=p.rigidbody.position-pos;
 						float dirMag=G*p.rigidbody.mass*rig.mass/(dir.magnitude*dir.magnitude);
 						dire=(dirMag*dir.normalized);
 						vel=vel+(timeBase*(1/rig.mass)*dire);
@@ -703,15 +703,15 @@ public class MoonScript : MonoBehaviour {
 					}
 					GameObject[] moons = GameObject.FindGameObjectsWithTag("Moon");
 					foreach(GameObject moon in moons){
-						dir=moon.rigidbody.position-rig.position;
-						if(dir.magnitude<=0) continue;
+						dir=moon.rigidbody.position-pos;
+						if(moon==gameObject || dir.magnitude<=0) continue;
 						float dirMag=G*moon.rigidbody.mass*rig.mass/(dir.magnitude*dir.magnitude);
 						dir=(dirMag*dir.normalized);
 						vel=vel+(timeBase*(1/rig.mass)*dir);
 					}
 					GameObject[] tempG = GameObject.FindGameObjectsWithTag("tempG");
 					foreach (GameObject p in tempG) {
-						dir=p.rigidbody.position-rig.position;
+						dir=p.rigidbody.position-pos;
 						float dirMag=G*p.rigidbody.mass*rig.mass/(dir.magnitude*dir.magnitude);
 						dir=(dirMag*dir.normalized);
 						vel=vel+(timeBase*(1/rig.mass)*dir);
