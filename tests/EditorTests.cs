@@ -233,4 +233,37 @@ public class EditorTests : RunnerTest
 		Assert.NotNull(GameObject.Find("Tele Exit"));
 		NoFault();
 	}
+
+	// A heavy moon (Luna) in the middle bends the velocity line a drag draws, and the body then flies through the line's point 1.4 s ahead.
+	Vector3 Pull()
+	{
+		r = new Runner();
+		log = r.Start();
+		File.WriteAllText(Level("Levels", "APull"), "3 0 11 30 0 1 0 2 -1 -1 -1 70 70\n1 0 0 0 0 .3 .8685 110 0 Luna 2 11 .3\n1 8 -5 0 0 .007 .8685 110 1 Moon 2 11 .0076\n2 0 -8 5 0 0 2 0 Rock 1");
+		Do("frames 300", "clickobj Editor", "frames 100", "click 620 180", "frames 100", "key space", "key space", "frames 5", "key Alpha2");
+		return new Vector3(5, 0, 0);
+	}
+	static Vector3 Ahead(Transform traj) { return traj.GetComponent<LineRenderer>().positions[7]; }
+
+	[Fact]
+	public void CollectibleVelocityLineBendsRoundTheMoon()
+	{
+		Vector3 v = Pull(), p = Body("Rock").position;
+		Do("rclick " + At(p), "drag " + At(p) + " " + At(p + v));
+		Vector3 at = Ahead(Body("Rock").GetComponent<CollectScript>().traj);
+		Do("key space");
+		Passes("Rock", at);
+	}
+
+	[Fact]
+	public void GroupVelocityLinesBendRoundTheMoon()
+	{
+		Vector3 v = Pull(), p = Body("Rock").position, q = Body("Moon").position, c = new Vector3(1, 1, 0);
+		Do("hold LeftShift", "drag " + At(p + c) + " " + At(p - c), "release LeftShift", "drag " + At(p) + " " + At(p + v));
+		Do("click 200 600", "hold LeftShift", "drag " + At(q + c) + " " + At(q - c), "release LeftShift", "drag " + At(q) + " " + At(q - v));
+		Assert.Equal("Moon", string.Join(" ", LC.mSelList.ConvertAll(t => t.name)));
+		Vector3 rock = Ahead(Body("Rock").GetComponent<CollectScript>().traj), moon = Ahead(Body("Moon").GetComponent<MoonScript>().traj);
+		Do("key space");
+		Passes("Rock Moon", rock, moon);
+	}
 }

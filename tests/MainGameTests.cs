@@ -247,13 +247,6 @@ public class MainGameTests : RunnerTest
 
 	// A heavy moon (Luna) bends the path: the body then flies through the drawn line's point 1 s ahead (500 steps of .02 s, a point each 10).
 	const string Luna = "1 -4 -3 0 0 .3 .8685 110 0 Luna 2 11 .3";
-	void Passes(string name, Vector3 at)
-	{
-		float near = 1e9f;
-		for (int f = 0; f < 200; f++) { Do("frames 1"); near = Math.Min(near, (Body(name).position - at).magnitude); }
-		Assert.True(near < .5f, name + " misses its drawn path at " + at + " by " + near);
-	}
-
 	[Fact]
 	public void ThrowLineBendsRoundTheOtherMoon()
 	{

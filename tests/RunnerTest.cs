@@ -15,4 +15,18 @@ public abstract class RunnerTest : IDisposable
 
 	protected static Transform Body(string name) { return GameObject.Find(name).transform; }
 	protected static LevelController LC { get { return (LevelController)UnityEngine.Object.FindObjectOfType(typeof(LevelController)); } }
+
+	// Runs 200 frames, one at a time: each named body (names split by spaces) comes within .5 of its point (one of its drawn trajectory line).
+	protected void Passes(string names, params Vector3[] at)
+	{
+		string[] n = names.Split(' ');
+		float[] near = new float[at.Length];
+		for (int i = 0; i < at.Length; i++) near[i] = 1e9f;
+		for (int f = 0; f < 200; f++)
+		{
+			Do("frames 1");
+			for (int i = 0; i < at.Length; i++) near[i] = Math.Min(near[i], (Body(n[i]).position - at[i]).magnitude);
+		}
+		for (int i = 0; i < at.Length; i++) Xunit.Assert.True(near[i] < .5f, n[i] + " misses its drawn path at " + at[i] + " by " + near[i]);
+	}
 }
