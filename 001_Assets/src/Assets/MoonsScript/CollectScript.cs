@@ -931,7 +931,7 @@ public class CollectScript : MonoBehaviour {
 	
 	public virtual void randModel() {
 		if (models.Length > 0) {
-			modelNum = Mathf.FloorToInt(models.Length * UnityEngine.Random.value);
+			modelNum = Mathf.Min(Mathf.FloorToInt(models.Length * UnityEngine.Random.value), models.Length - 1);
 			for (int i = 0; i < models.Length; i++) {
 				if (i == modelNum)
 					models[i].enabled = true;

@@ -340,13 +340,13 @@ public class MoonScript : MonoBehaviour {
 	}
 	public void OnCollisionEnter(Collision other){
 		GameObject other2 = other.gameObject; // shorter named reference to the collided object
-		int mlt; //multiplyer for the mass
+		float mlt; //multiplyer for the mass
 		Vector3 velo; //tester for velocity of a collided object
 		bool allowed; 
 		if(other2.CompareTag("Moon")) { //if the object has the tag Moon
 			if(Controller.mFusion) { //if we're using fusion mass physics
 				if(other2.rigidbody.mass==rig.mass){ //if both object have the same mass
-					if(rig.velocity.magnitude>other2.rigidbody.velocity.magnitude){ // the faster mass absorbs the other one
+					if(rig.velocity.magnitude>other2.rigidbody.velocity.magnitude || (rig.velocity.magnitude==other2.rigidbody.velocity.magnitude && GetInstanceID()>other2.GetInstanceID())){ // the faster mass absorbs the other one (at equal speeds, the one with the higher instance id)
 					    mlt = 1; // goal mass multipliers
 					    velo=(rig.mass*rig.velocity+other2.rigidbody.mass*other2.rigidbody.velocity)/(rig.mass+other2.rigidbody.mass); // averages two velocities for the two combined objects
 						rig.mass=rig.mass+other2.rigidbody.mass; // combines the masses
@@ -363,7 +363,7 @@ public class MoonScript : MonoBehaviour {
 						Destroy(this.gameObject);
 					}
 				} else if(rig.mass>other2.rigidbody.mass){ // for when they're not the same mass, the heavier one absorbs the other
-					mlt = (int) (other2.rigidbody.mass/rig.mass);
+					mlt = other2.rigidbody.mass/rig.mass;
 					velo=(rig.mass*rig.velocity+other2.rigidbody.mass*other2.rigidbody.velocity)/(rig.mass+other2.rigidbody.mass); //same as above with two masses
 					rig.mass=rig.mass+other2.rigidbody.mass; //same as above with two masses
 					rig.velocity=velo; //same as above with two masses
