@@ -266,4 +266,16 @@ public class EditorTests : RunnerTest
 		Do("key space");
 		Passes("Rock Moon", rock, moon);
 	}
+
+	// In velocity mode (2) a collectible not yet selected takes the drag, and undo gives back its velocity.
+	[Fact]
+	public void UnselectedCollectibleTakesTheVelocityDrag()
+	{
+		Vector3 v = Pull(), p = Body("Rock").position;
+		Do("drag " + At(p) + " " + At(p + v));
+		Assert.True(Body("Rock").rigidbody.velocity.x > 1);
+		Undo();
+		Assert.Equal(Vector3.zero, Body("Rock").rigidbody.velocity);
+		NoFault();
+	}
 }

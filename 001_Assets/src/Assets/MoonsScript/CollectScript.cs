@@ -485,9 +485,8 @@ public class CollectScript : MonoBehaviour {
 		// Move
 		if (Controller.gameMode == 0 && Controller.edit && Controller.dragMode == 1) {
 			
-			// Save velocity
-			if (!Controller.holdDrag)
-				Controller.saveVel();
+			// Save velocity (once the dragged one is selected)
+			bool saveV = !Controller.holdDrag;
 			Controller.holdDrag = true;
 			
 			if (!Controller.mSel) {
@@ -497,6 +496,8 @@ public class CollectScript : MonoBehaviour {
 					vel = new Vector3(vel.x, vel.y, 0);
 					if (vel.magnitude > 15)
 						vel = vel.normalized * 15;
+					if (saveV)
+						Controller.saveVel();
 					Controller.setVSel(vel);
 				} else if (!isStatic) {
 					// Move singular
@@ -504,6 +505,8 @@ public class CollectScript : MonoBehaviour {
 					Controller.selectObj(tran, 2);
 					if (Controller.gameMode == 0 && Controller.edit)
 						Controller.selectObj(tran, 2);
+					if (saveV)
+						Controller.saveVel();
 					
 					vArrow.renderer.enabled = true;
 					
