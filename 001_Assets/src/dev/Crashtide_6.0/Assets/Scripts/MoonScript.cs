@@ -210,7 +210,7 @@ public class MoonScript : MonoBehaviour {
 							temp.localScale=(tran.localScale.x*.5f)*temp.localScale; // scales the laser to the mass
 							temp.position = tran.position + tran.lossyScale.x*new Vector3(0,.53f,0)+new Vector3(0,temp.transform.localScale.y*1.2f,0); //same as above
 							temp.RotateAround(tran.position,new Vector3(0,0,1),ang-90); // same as above
-							temp.rigidbody.AddForce( tran.lossyScale.x*dirM.normalized * 2.5f); // pushes the laser towards the mouse
+							temp.rigidbody.velocity=tran.lossyScale.x*dirM.normalized * 2.5f*(Time.fixedDeltaTime/temp.rigidbody.mass); // pushes the laser towards the mouse (the speed this force gives in one step)
 							//accurately applies the velocity of the mass object to the laser when it is fired making it more logical as well
 							if(((temp.rigidbody.velocity.magnitude<rig.velocity.magnitude))){
 								if(temp.rigidbody.velocity.y>0 && rig.velocity.y>0){
