@@ -485,9 +485,8 @@ public class CollectScript : MonoBehaviour {
 		// Move
 		if (Controller.gameMode == 0 && Controller.edit && Controller.dragMode == 1) {
 			
-			// Save velocity
-			if (!Controller.holdDrag)
-				Controller.saveVel();
+			// Save velocity (once the dragged one is selected)
+			bool saveV = !Controller.holdDrag;
 			Controller.holdDrag = true;
 			
 			if (!Controller.mSel) {
@@ -497,6 +496,8 @@ public class CollectScript : MonoBehaviour {
 					vel = new Vector3(vel.x, vel.y, 0);
 					if (vel.magnitude > 15)
 						vel = vel.normalized * 15;
+					if (saveV)
+						Controller.saveVel();
 					Controller.setVSel(vel);
 				} else if (!isStatic) {
 					// Move singular
@@ -504,6 +505,8 @@ public class CollectScript : MonoBehaviour {
 					Controller.selectObj(tran, 2);
 					if (Controller.gameMode == 0 && Controller.edit)
 						Controller.selectObj(tran, 2);
+					if (saveV)
+						Controller.saveVel();
 					
 					vArrow.renderer.enabled = true;
 					
@@ -589,7 +592,7 @@ public class CollectScript : MonoBehaviour {
 							GameObject[] artR;
 							artR = GameObject.FindGameObjectsWithTag("Moon");
 							for (int ar2 = 0; ar2 < artR.Length; ar2++) {
-								Vector3 dif = artR[ar2].rigidbody.position - rig.position;
+								Vector3 dif = artR[ar2].rigidbody.position - pos;
 								float forceF = G * artR[ar2].rigidbody.mass * rig.mass / (dif.magnitude * dif.magnitude);
 								forceAdd = forceF * dif.normalized;
 								force += dt * (1 / rig.mass) * forceAdd;
@@ -599,7 +602,7 @@ public class CollectScript : MonoBehaviour {
 							GameObject[] artRe;
 							artRe = GameObject.FindGameObjectsWithTag("tempG");
 							for (int ar2 = 0; ar2 < artRe.Length; ar2++) {
-								Vector3 dif = artRe[ar2].rigidbody.position - rig.position;
+								Vector3 dif = artRe[ar2].rigidbody.position - pos;
 								float forceF = G * artRe[ar2].rigidbody.mass * rig.mass / (dif.magnitude * dif.magnitude);
 								forceAdd = forceF * dif.normalized;
 								force += dt * (1 / rig.mass) * forceAdd;
@@ -849,7 +852,7 @@ public class CollectScript : MonoBehaviour {
 					GameObject[] artR;
 					artR = GameObject.FindGameObjectsWithTag("Moon");
 					for (int ar2 = 0; ar2 < artR.Length; ar2++) {
-						Vector3 dif = artR[ar2].rigidbody.position - rig.position;
+						Vector3 dif = artR[ar2].rigidbody.position - pos;
 						if (dif.magnitude <= 0) {
 							continue;
 						}
@@ -862,7 +865,7 @@ public class CollectScript : MonoBehaviour {
 					GameObject[] artRe;
 					artRe = GameObject.FindGameObjectsWithTag("tempG");
 					for (int ar2 = 0; ar2 < artRe.Length; ar2++) {
-						Vector3 dif = artRe[ar2].rigidbody.position - rig.position;
+						Vector3 dif = artRe[ar2].rigidbody.position - pos;
 						float forceF = G * artRe[ar2].rigidbody.mass * rig.mass / (dif.magnitude * dif.magnitude);
 						forceAdd = forceF * dif.normalized;
 						force += dt * (1 / rig.mass) * forceAdd;
@@ -931,7 +934,7 @@ public class CollectScript : MonoBehaviour {
 	
 	public virtual void randModel() {
 		if (models.Length > 0) {
-			modelNum = Mathf.FloorToInt(models.Length * UnityEngine.Random.value);
+			modelNum = Mathf.Min(Mathf.FloorToInt(models.Length * UnityEngine.Random.value), models.Length - 1);
 			for (int i = 0; i < models.Length; i++) {
 				if (i == modelNum)
 					models[i].enabled = true;

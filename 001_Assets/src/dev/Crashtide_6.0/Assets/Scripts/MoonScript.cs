@@ -210,7 +210,7 @@ public class MoonScript : MonoBehaviour {
 							temp.localScale=(tran.localScale.x*.5f)*temp.localScale; // scales the laser to the mass
 							temp.position = tran.position + tran.lossyScale.x*new Vector3(0,.53f,0)+new Vector3(0,temp.transform.localScale.y*1.2f,0); //same as above
 							temp.RotateAround(tran.position,new Vector3(0,0,1),ang-90); // same as above
-							temp.rigidbody.AddForce( tran.lossyScale.x*dirM.normalized * 2.5f); // pushes the laser towards the mouse
+							temp.rigidbody.velocity=tran.lossyScale.x*dirM.normalized * 2.5f*(Time.fixedDeltaTime/temp.rigidbody.mass); // pushes the laser towards the mouse (the speed this force gives in one step)
 							//accurately applies the velocity of the mass object to the laser when it is fired making it more logical as well
 							if(((temp.rigidbody.velocity.magnitude<rig.velocity.magnitude))){
 								if(temp.rigidbody.velocity.y>0 && rig.velocity.y>0){
@@ -340,13 +340,13 @@ public class MoonScript : MonoBehaviour {
 	}
 	public void OnCollisionEnter(Collision other){
 		GameObject other2 = other.gameObject; // shorter named reference to the collided object
-		int mlt; //multiplyer for the mass
+		float mlt; //multiplyer for the mass
 		Vector3 velo; //tester for velocity of a collided object
 		bool allowed; 
 		if(other2.CompareTag("Moon")) { //if the object has the tag Moon
 			if(Controller.mFusion) { //if we're using fusion mass physics
 				if(other2.rigidbody.mass==rig.mass){ //if both object have the same mass
-					if(rig.velocity.magnitude>other2.rigidbody.velocity.magnitude){ // the faster mass absorbs the other one
+					if(rig.velocity.magnitude>other2.rigidbody.velocity.magnitude || (rig.velocity.magnitude==other2.rigidbody.velocity.magnitude && GetInstanceID()>other2.GetInstanceID())){ // the faster mass absorbs the other one (at equal speeds, the one with the higher instance id)
 					    mlt = 1; // goal mass multipliers
 					    velo=(rig.mass*rig.velocity+other2.rigidbody.mass*other2.rigidbody.velocity)/(rig.mass+other2.rigidbody.mass); // averages two velocities for the two combined objects
 						rig.mass=rig.mass+other2.rigidbody.mass; // combines the masses
@@ -363,7 +363,7 @@ public class MoonScript : MonoBehaviour {
 						Destroy(this.gameObject);
 					}
 				} else if(rig.mass>other2.rigidbody.mass){ // for when they're not the same mass, the heavier one absorbs the other
-					mlt = (int) (other2.rigidbody.mass/rig.mass);
+					mlt = other2.rigidbody.mass/rig.mass;
 					velo=(rig.mass*rig.velocity+other2.rigidbody.mass*other2.rigidbody.velocity)/(rig.mass+other2.rigidbody.mass); //same as above with two masses
 					rig.mass=rig.mass+other2.rigidbody.mass; //same as above with two masses
 					rig.velocity=velo; //same as above with two masses
@@ -541,15 +541,15 @@ public class MoonScript : MonoBehaviour {
 							}
 							GameObject[] moons = GameObject.FindGameObjectsWithTag("Moon");
 							foreach(GameObject moon in moons){ //same as above but with all the Moon scripts
-								dir=moon.rigidbody.position-rig.position;
-								if(dir.magnitude<=0) continue;
+								dir=moon.rigidbody.position-pos;
+								if(moon==gameObject || dir.magnitude<=0) continue;
 								float dirMag=G*moon.rigidbody.mass*rig.mass/(dir.magnitude*dir.magnitude);
 								dire=(dirMag*dir.normalized);
 								vel=vel+(timeBase*(1/rig.mass)*dire);
 							}
 							GameObject[] tempG = GameObject.FindGameObjectsWithTag("tempG");
 							foreach (GameObject p in tempG) { //gravity singularities pull like normal masses
-								dir=p.rigidbody.position-rig.position;
+								dir=p.rigidbody.position-pos;
 								float dirMag=G*p.rigidbody.mass*rig.mass/(dir.magnitude*dir.magnitude);
 								dire=(dirMag*dir.normalized);
 								vel=vel+(timeBase*(1/rig.mass)*dire);
@@ -657,15 +657,15 @@ public class MoonScript : MonoBehaviour {
 					}
 					GameObject[] moons = GameObject.FindGameObjectsWithTag("Moon");
 					foreach(GameObject moon in moons){
-						dir=moon.rigidbody.position-rig.position;
-						if(dir.magnitude<=0) continue;
+						dir=moon.rigidbody.position-pos;
+						if(moon==gameObject || dir.magnitude<=0) continue;
 						float dirMag=G*moon.rigidbody.mass*rig.mass/(dir.magnitude*dir.magnitude);
 						dire=(dirMag*dir.normalized);
 						vel=vel+(timeBase*(1/rig.mass)*dire);
 					}
 					GameObject[] tempG = GameObject.FindGameObjectsWithTag("tempG");
 					foreach (GameObject p in tempG) {
-						dir=p.rigidbody.position-rig.position;
+						dir=p.rigidbody.position-pos;
 						float dirMag=G*p.rigidbody.mass*rig.mass/(dir.magnitude*dir.magnitude);
 						dire=(dirMag*dir.normalized);
 						vel=vel+(timeBase*(1/rig.mass)*dire);
@@ -703,15 +703,15 @@ public class MoonScript : MonoBehaviour {
 					}
 					GameObject[] moons = GameObject.FindGameObjectsWithTag("Moon");
 					foreach(GameObject moon in moons){
-						dir=moon.rigidbody.position-rig.position;
-						if(dir.magnitude<=0) continue;
+						dir=moon.rigidbody.position-pos;
+						if(moon==gameObject || dir.magnitude<=0) continue;
 						float dirMag=G*moon.rigidbody.mass*rig.mass/(dir.magnitude*dir.magnitude);
 						dir=(dirMag*dir.normalized);
 						vel=vel+(timeBase*(1/rig.mass)*dir);
 					}
 					GameObject[] tempG = GameObject.FindGameObjectsWithTag("tempG");
 					foreach (GameObject p in tempG) {
-						dir=p.rigidbody.position-rig.position;
+						dir=p.rigidbody.position-pos;
 						float dirMag=G*p.rigidbody.mass*rig.mass/(dir.magnitude*dir.magnitude);
 						dir=(dirMag*dir.normalized);
 						vel=vel+(timeBase*(1/rig.mass)*dir);
