@@ -393,9 +393,17 @@ public partial class LevelController: MonoBehaviour {
 
 						{
 
+							var rw = bordWidth;
+
+							var rh = bordHeight;
+
 							var pop = Int32.TryParse(bwStr, out bordWidth);
 
 							var pop2 = Int32.TryParse(bhStr, out bordHeight);
+
+							bordWidth = pop ? bordWidth : rw;
+
+							bordHeight = pop2 ? bordHeight : rh;
 
 							if (pop2 || pop) {
 
@@ -487,6 +495,10 @@ public partial class LevelController: MonoBehaviour {
 
 							camSc.setZ(-camZoom);
 
+						} else {
+
+							camZoom = ryl;
+
 						}
 
 					}
@@ -518,6 +530,10 @@ public partial class LevelController: MonoBehaviour {
 							velSc = velMax / 20.0f;
 
 							reVar = true;
+
+						} else {
+
+							velMax = r2;
 
 						}
 
@@ -805,9 +821,9 @@ public partial class LevelController: MonoBehaviour {
 
 			Passed.inv = GUI.Toggle(new Rect(Screen.width / 2 - 80, Screen.height / 2 + 70, 200, 30), Passed.inv, "  Inverted Rockets ");
 
-			GUI.Label(new Rect(Screen.width / 2 + 115, Screen.height / 2 - 65, 80, 50), (sfVol * 100).ToString("##"));
+			GUI.Label(new Rect(Screen.width / 2 + 115, Screen.height / 2 - 65, 80, 50), (sfVol * 100).ToString("0"));
 
-			GUI.Label(new Rect(Screen.width / 2 + 115, Screen.height / 2 - 20, 80, 50), (mVol * 100).ToString("##"));
+			GUI.Label(new Rect(Screen.width / 2 + 115, Screen.height / 2 - 20, 80, 50), (mVol * 100).ToString("0"));
 
 			GUI.Label(new Rect(Screen.width / 2 - 190, Screen.height / 2 + 25, 80, 50), "Slide Sensitivity");
 
@@ -867,7 +883,7 @@ public partial class LevelController: MonoBehaviour {
 
 			if (exitWin) {
 
-				exitWinRect = GUI.Window(0, exitWinRect, exitWindow, "Save Before exiting?");
+				exitWinRect = GUI.Window(6, exitWinRect, exitWindow, "Save Before exiting?");
 
 			}
 

@@ -151,17 +151,17 @@ public partial class LevelController: MonoBehaviour {
 			if(changedPos) {
 				if(curAction != 0 || hist.lastT() != infoObj.name)
 					hist.addE(hio, 0, new string[]{""}, new Vector3[]{infoObj.position});
-				if(!float.TryParse(posX, out moonScrp.target.x) && posX != "-" && posX != "" && posX != ".")//let us put negative numbers and get zero if empty string 
+				if(!float.TryParse(posX, out moonScrp.target.x) && posX != "-" && posX != "" && posX != "." && posX != "-.")//let us put negative numbers and get zero if empty string 
 					posX = moonScrp.target.x.ToString() ;//default, planets should never be sent where they can't go
-				if(!float.TryParse(posY, out moonScrp.target.y) && posY != "-" && posY != "" && posY != ".")
+				if(!float.TryParse(posY, out moonScrp.target.y) && posY != "-" && posY != "" && posY != "." && posY != "-.")
 					posY = moonScrp.target.y.ToString() ;
 			}
 			if(changedVel) {
 				if(curAction != 1 || hist.lastT() != infoObj.name)
 					hist.addE(hio, 1, new string[]{""}, new Vector3[]{infoObj.rigidbody.velocity});
-				if(!float.TryParse(velX, out velXF) && velX != "-" && velX != "" && velX != ".")
+				if(!float.TryParse(velX, out velXF) && velX != "-" && velX != "" && velX != "." && velX != "-.")
 					velX = infoObj.rigidbody.velocity.x.ToString() ;//put back to style
-				if(!float.TryParse(velY, out velYF) && velY != "-" && velY != "" && velY != ".")
+				if(!float.TryParse(velY, out velYF) && velY != "-" && velY != "" && velY != "." && velY != "-.")
 					velY = infoObj.rigidbody.velocity.y.ToString();
 				
 				infoObj.rigidbody.velocity = new Vector3(velXF, velYF,0);
@@ -179,6 +179,8 @@ public partial class LevelController: MonoBehaviour {
 				
 				if( GUI.Button(new Rect(10,245,80,25),"Clear V")){
 					buttonSound();
+					velX = "0";//set graphics back to 0
+					velY = "0";
 					hist.addE(hio, 1, new string[]{""}, new Vector3[]{infoObj.rigidbody.velocity});
 					infoObj.rigidbody.velocity = new Vector3(0,0,0);
 					infoObj.FindChild("vArrow").renderer.enabled = false;
@@ -234,17 +236,17 @@ public partial class LevelController: MonoBehaviour {
 				if(curAction != 0 || hist.lastT() != infoObj.name)
 					hist.addE(hio, 0, new string[]{""}, new Vector3[]{infoObj.position});
 				
-				if(!float.TryParse(posX, out colScrp.target.x) && posX != "-" && posX != "" && posX != ".")//let us put negative numbers and get zero if empty string 
+				if(!float.TryParse(posX, out colScrp.target.x) && posX != "-" && posX != "" && posX != "." && posX != "-.")//let us put negative numbers and get zero if empty string 
 					posX = colScrp.target.x.ToString() ;//default, planets should never be sent where they can't go
-				if(!float.TryParse(posY, out colScrp.target.y) && posY != "-" && posY != "" && posY != ".")
+				if(!float.TryParse(posY, out colScrp.target.y) && posY != "-" && posY != "" && posY != "." && posY != "-.")
 					posY = colScrp.target.y.ToString() ;
 			}
 			if(changedVel) {
 				if(curAction != 1 || hist.lastT() != infoObj.name)
 					hist.addE(hio, 1, new string[]{""}, new Vector3[]{infoObj.rigidbody.velocity});
-				if(!float.TryParse(velX, out velXF) && velX != "-" && velX != "" && velX != ".")
+				if(!float.TryParse(velX, out velXF) && velX != "-" && velX != "" && velX != "." && velX != "-.")
 					velX = infoObj.rigidbody.velocity.x.ToString();//put back to style
-				if(!float.TryParse(velY, out velYF) && velY != "-" && velY != "" && velY != ".")
+				if(!float.TryParse(velY, out velYF) && velY != "-" && velY != "" && velY != "." && velY != "-.")
 					velY = infoObj.rigidbody.velocity.y.ToString();
 				
 				infoObj.rigidbody.velocity = new Vector3(velXF, velYF,0);
@@ -253,10 +255,9 @@ public partial class LevelController: MonoBehaviour {
 			GUI.changed = false;
 				GUI.Label(new Rect(10,120,100,25),"Scale: " );
 				colScStr = GUI.TextField(new Rect(60,120,40,25),colScStr);
-				if(GUI.changed) {//changed a number in the text field
+				if(GUI.changed && float.TryParse(colScStr, out setSc)) {//changed a number in the text field
 					if(curAction != 2 || hist.lastT() != infoObj.name)
 						hist.addE(hio, 2, new string[]{""}, new Vector3[]{infoObj.localScale});
-					float.TryParse(colScStr, out setSc);
 					infoObj.localScale = new Vector3(setSc, setSc, setSc);
 					infoObj.GetComponent<CollectScript>().reSizeRing();
 					if(colScrp.type == 5 || colScrp.type == 7) {
@@ -295,6 +296,8 @@ public partial class LevelController: MonoBehaviour {
 				
 			if(GUI.Button(new Rect(10,235,80,25),"Clear V")){
 				buttonSound();
+				velX = "0";//set graphics back to 0
+				velY = "0";
 				hist.addE(hio, 1, new string[]{""}, new Vector3[]{infoObj.rigidbody.velocity});
 				infoObj.rigidbody.velocity = new Vector3(0,0,0);
 				infoObj.FindChild("vArrow").renderer.enabled = false;
@@ -313,9 +316,9 @@ public partial class LevelController: MonoBehaviour {
 		{
 			//grab changes in velocity
 			if(changedVel) {
-				if(!float.TryParse(velX, out velXF) && velX != "-" && velX != "" && velX != ".")
+				if(!float.TryParse(velX, out velXF) && velX != "-" && velX != "" && velX != "." && velX != "-.")
 					velX = infoObj.rigidbody.velocity.x.ToString();//put back to style
-				if(!float.TryParse(velY, out velYF) && velY != "-" && velY != "" && velY != ".")
+				if(!float.TryParse(velY, out velYF) && velY != "-" && velY != "" && velY != "." && velY != "-.")
 					velY = infoObj.rigidbody.velocity.y.ToString();
 				i = 0;
 				undoVArr = new Vector3[mSelList.Count];
@@ -460,8 +463,7 @@ public partial class LevelController: MonoBehaviour {
 				GUI.changed = false;
 				GUI.Label(new Rect(10,120,100,25),"Scale: " );
 				colScStr = GUI.TextField(new Rect(75,120,40,25),colScStr);
-				if(GUI.changed) {//changed a number in the text field
-					float.TryParse(colScStr, out setSc);
+				if(GUI.changed && float.TryParse(colScStr, out setSc)) {//changed a number in the text field
 					i = 0;
 					undoVArr = new Vector3[mSelList.Count];
 					foreach(Transform c in mSelList) {
@@ -477,6 +479,8 @@ public partial class LevelController: MonoBehaviour {
 			
 			if(GUI.Button(new Rect(10, 280,80,25),"Clear V")){
 				buttonSound();
+				velX = "0";//set graphics back to 0
+				velY = "0";
 				i = 0;
 				undoVArr = new Vector3[mSelList.Count];
 				foreach(Transform c in mSelList) {
