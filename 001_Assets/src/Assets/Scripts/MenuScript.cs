@@ -91,7 +91,7 @@ public class MenuScript : MonoBehaviour {
             levels = new List<FileInfo>(); //create a list of all files in the directory
             foreach (FileInfo f in files) if (f.Extension != ".meta") levels.Add(f); //add files to list as long as they are not meta data
             levels.Sort(ByName); //sort list by name
-        }else Debug.LogError(folder+" Could not be found");
+        }else { levels = new List<FileInfo>(); Debug.LogError(folder+" Could not be found"); }
         cpage = 0;
 
         menuCo = new Vector2(-Screen.width,0); //set the main slide interger off screen on the left
@@ -480,6 +480,7 @@ public class MenuScript : MonoBehaviour {
                 mVol = ps.musicVol/100.0f;
                 mouseMult = ps.mmult/100.0f;
                 music.volume = mVol;
+                introM.volume = mVol;
                 sounds.volume = sfVol;
                 moveMenu(ps.world,oldM);
                 sounds.PlayOneShot(buttonS,sfVol);
@@ -493,7 +494,7 @@ public class MenuScript : MonoBehaviour {
             GUI.BeginGroup(new Rect(140,creditsY,500,1000));
             GUI.Label (new Rect(10,10,480,980),creditsStr,GUI.skin.customStyles[0]);
             GUI.EndGroup();
-            if (creditsY > -930) creditsY -= 0.5f;
+            if (Event.current.type == EventType.Repaint && creditsY > -930) creditsY -= 0.5f;
         }else if (menu == 6) { //ingame menu
 
         }
@@ -738,7 +739,7 @@ public class MenuScript : MonoBehaviour {
     
     public void  checkScArrs (int world) { //if its the last planet or there are no more levels, then reveal arrows or arrow sides
         if (world == 9) {
-            if (cpage < Mathf.FloorToInt(levels.Count/20.0f)) pgS.showDn(); else pgS.hideDn();
+            if ((cpage+1)*20 < levels.Count) pgS.showDn(); else pgS.hideDn();
             if (cpage > 0) pgS.showUp(); else pgS.hideUp();
         }else if (world == 10) {
             if (ps.nextPage()) pgS.showDn(); else pgS.hideDn();

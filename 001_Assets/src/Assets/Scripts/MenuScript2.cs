@@ -293,6 +293,7 @@ public class MenuScript2 : MonoBehaviour
 			
 		}
 		else{
+			clevels = new List<FileInfo>();
 			Debug.LogError(path+" Could not be found");
 		}	
 		

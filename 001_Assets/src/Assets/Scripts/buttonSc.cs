@@ -27,7 +27,7 @@ public Renderer text;
 public virtual void Start () {
 	scale = transform.localScale;
 	reverse = true;
-	if(goal == null)
+	if(goal == Vector3.zero)
 		goal = transform.position;
 	if(rot)
 		transform.localEulerAngles += (Vector3)new Vector2(0, 360*Random.value);

@@ -27,6 +27,6 @@ public virtual void Update () {
 		}
 	}
 	if(anim.size < endSize)
-		anim.size = (int)(anim.size + (endSize-anim.size)*0.2f);
+		anim.size = (int)(anim.size + Mathf.Max(1, (endSize-anim.size)*0.2f));
 }
 }

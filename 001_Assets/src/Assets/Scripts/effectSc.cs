@@ -223,7 +223,7 @@ public class effectSc : MonoBehaviour {
 					this.frame = this.end-1;
 				}
 			}
-		}else if(this.frame>0&&this.reverse){
+		}else if(this.reverse){
 			this.frame = this.numFrames-1 -  Mathf.RoundToInt(this.frameLag*this.frameRate);
 			if(this.frame<this.start){
 				if(re){

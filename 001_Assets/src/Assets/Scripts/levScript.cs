@@ -162,7 +162,7 @@ public class levScript : MonoBehaviour // levScript
 	{
 		disp = true;
 		foreach (Transform a in stars)
-			((levStarScript)a.GetComponent(typeof(levStarScript))).setDyn();
+			((levStarScript)a.GetComponent(typeof(levStarScript))).loadInfo();
 	}
 	
 	public virtual void freeze(Transform p)

@@ -74,7 +74,7 @@ public class levStarScript : MonoBehaviour
 		}
 		else if (tween <= 0.25f)
 			setG();
-		float dt = Time.fixedDeltaTime;
+		float dt = Time.deltaTime;
 		if (still)
 		{
 			tracked = false;

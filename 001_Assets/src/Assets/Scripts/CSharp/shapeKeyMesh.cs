@@ -28,8 +28,8 @@ public class shapeKeyMesh : MonoBehaviour
 						foreach (String line in p3) {
 							String[] p4 = line.Split(" ".ToCharArray());
 							if (line.Length>3) {
-								sk.@base.Add(new Vector3(float.Parse (p4[0]),float.Parse(p4[1]),float.Parse(p4[2])));
-								sk.end.Add(new Vector3(float.Parse (p4[3]),float.Parse(p4[4]),float.Parse(p4[5])));
+								sk.@base.Add(new Vector3(float.Parse (p4[0], System.Globalization.CultureInfo.InvariantCulture),float.Parse(p4[1], System.Globalization.CultureInfo.InvariantCulture),float.Parse(p4[2], System.Globalization.CultureInfo.InvariantCulture)));
+								sk.end.Add(new Vector3(float.Parse (p4[3], System.Globalization.CultureInfo.InvariantCulture),float.Parse(p4[4], System.Globalization.CultureInfo.InvariantCulture),float.Parse(p4[5], System.Globalization.CultureInfo.InvariantCulture)));
 							}
 						}
 						sk.verts = getIDs(sk.@base);
@@ -44,10 +44,8 @@ public class shapeKeyMesh : MonoBehaviour
 	public virtual void Update ()
 	{
 		if (Input.GetKeyDown(KeyCode.Semicolon)) {
-			setKey(0,keys[0].pos+0.1f);
-			setKey(1,keys[1].pos+0.1f);
-			setKey(2,keys[2].pos+0.1f);
-			setKey(3,keys[3].pos+0.1f);
+			for (int k = 0; k < Mathf.Min(4, keys.Count); k++)
+				setKey(k,keys[k].pos+0.1f);
 		}
 	}
 
