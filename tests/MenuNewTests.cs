@@ -87,4 +87,18 @@ public class MenuNewTests
 			Assert.Equal(3, Menu().world);
 		}
 	}
+
+	[Fact]
+	public void TheEditorPageOpensWithoutTheCustomLevelFolder()
+	{
+		using (Runner fresh = new Runner())
+		{
+			fresh.Start();
+			Directory.Delete(Path.Combine(Engine.dataPath, "uData", "Levels", "World9"), true);
+			Runner r = new Runner(Engine.dataPath);
+			string log = r.Start() + r.Do("frames 120") + r.Do("clickobj Editor") + r.Do("frames 60");
+			Assert.DoesNotContain("Exception", log);
+			Assert.Contains("\"New\"", r.Do("screen"));
+		}
+	}
 }

@@ -145,4 +145,14 @@ public class OldMenuTests : RunnerTest
 		Do("key s");
 		Assert.True(Ps.admin);
 	}
+
+	[Fact]
+	public void TheEditorPageOpensWithoutTheCustomLevelFolder()
+	{
+		r.Start("Menus");
+		Directory.Delete(Data("Levels/World9"), true);
+		string s = Do("frames 60", "clickobj Editor", "frames 90", "screen");
+		Assert.DoesNotContain("Exception", log);
+		Assert.Contains("\"New\"", s);
+	}
 }

@@ -267,6 +267,7 @@ namespace UnityEngine
 
 		// ---- helpers for GameObject.AddComponent ----
 		// As Unity's serializer does: a script's public string, List and array fields start empty, not null.
+		// (Lists and arrays of System types other than primitives and string are not serialized, so they stay null.)
 		internal static void SerializerDefaults(MonoBehaviour b)
 		{
 			for (Type t = b.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
@@ -274,6 +275,8 @@ namespace UnityEngine
 				{
 					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || f.GetValue(b) != null) continue;
 					Type ft = f.FieldType;
+					Type et = ft.IsArray ? ft.GetElementType() : ft.IsGenericType ? ft.GetGenericArguments()[0] : null;
+					if (et != null && et.Assembly == typeof(object).Assembly && !et.IsPrimitive && et != typeof(string)) continue; // a System type (FileInfo) it does not serialize: left null
 					if (ft == typeof(string)) f.SetValue(b, "");
 					else if (ft.IsArray) f.SetValue(b, Array.CreateInstance(ft.GetElementType(), 0));
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(b, Activator.CreateInstance(ft));
