@@ -131,4 +131,15 @@ public class OnlineTests : RunnerTest
 		Assert.Equal(new[] { 1, 2 }, host.levelIds());
 		Assert.Contains("Updated level 2", log);
 	}
+
+	[Fact]
+	public void RatingsReadTheSameUnderACommaLocale()
+	{
+		Submit("Alpha", "ann", 0);
+		host.rateLevel(new Dictionary<string, string> { { "id", "1" }, { "rating", "8" }, { "diff", "4" } });
+		System.Globalization.CultureInfo c = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try { Assert.Contains("\"4,0/5\"", Online()); }
+		finally { System.Globalization.CultureInfo.CurrentCulture = c; }
+	}
 }

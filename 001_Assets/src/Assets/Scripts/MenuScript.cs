@@ -402,9 +402,9 @@ public class MenuScript : MonoBehaviour {
                         dd = int.Parse(sd.Substring(0,1));
                     }
 
-                    float ra = float.Parse(li[2]);
+                    float ra = float.Parse(li[2], System.Globalization.CultureInfo.InvariantCulture);
                     int ct = int.Parse(li[3]);
-                    float diff = float.Parse(li[7]);
+                    float diff = float.Parse(li[7], System.Globalization.CultureInfo.InvariantCulture);
 
                     string r1;
                     string r2;

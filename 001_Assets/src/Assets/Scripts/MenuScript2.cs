@@ -784,7 +784,7 @@ public class MenuScript2 : MonoBehaviour
 					int nOve;
 					float avg;
 					float diff;
-					if(Q.Length < 8 || !int.TryParse(Q[1], out lvID) || !float.TryParse(Q[2], out avg) || !int.TryParse(Q[3], out nOve) || !int.TryParse(Q[6], out Tool) || !float.TryParse(Q[7], out diff))
+					if(Q.Length < 8 || !int.TryParse(Q[1], out lvID) || !float.TryParse(Q[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out avg) || !int.TryParse(Q[3], out nOve) || !int.TryParse(Q[6], out Tool) || !float.TryParse(Q[7], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out diff))
 						continue;
 					
 					
