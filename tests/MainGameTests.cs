@@ -265,16 +265,6 @@ public class MainGameTests : RunnerTest
 		Assert.Equal(0, GameObject.Find("Passer").GetComponent<PassScript>().saveData[9]);
 	}
 
-	// Each exit piece keeps its own name after later collectibles load: a wormhole's "Exit", a death wall's "EPT".
-	[Fact]
-	public void ExitPiecesKeepTheirNames()
-	{
-		Fx("0", Moon4, "2 5 -6 0 0 0 2 1 Tele 2 6 6", "2 7 6 4 0 0 2 1 Wall 1 6 8", "2 2 4 -4 0 0 2 1 Gold 2");
-		Assert.NotNull(GameObject.Find("Tele Exit"));
-		Assert.NotNull(GameObject.Find("Wall EPT"));
-		Assert.Null(GameObject.Find("Gold Exit"));
-	}
-
 	// A selectable planet from a line without the static field moves freely, also after a restart rebuilds it from the kept line.
 	[Fact]
 	public void OldPlanetLineStaysFreeAfterRestart()

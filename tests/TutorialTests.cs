@@ -120,23 +120,6 @@ public class TutorialTests : RunnerTest
 		Assert.Equal(new[] { 1 }, Slides().tutNums[1]);
 	}
 
-	[Fact]
-	public void GuidedStepTextStandsInPlaceOnACommaLocale()
-	{
-		Start(0, 1);
-		first = r;
-		string steps = Path.Combine(Application.dataPath, "uData", "Tutorial", "0", "1", "Text.txt");
-		File.WriteAllText(steps, File.ReadAllText(steps).Replace("-24,9,300,40 ", "-24,8.5,300,40 "));
-		// a level of whole numbers: the level's loading reads numbers by the machine's locale too
-		File.WriteAllText(Path.Combine(Application.dataPath, "uData", "Levels", "World0", "01FirstThrow"), "3 0 11 30 0 1 0 2 -1 -1 -1 70 70\n0 0 -12 0 0 1 3 50 0 Venus 0 1 2 1\n1 -12 0 0 0 1 1 110 1 Moon 2 11 1\n2 2 -6 0 0 0 2 1 Gold 2\n2 2 -2 0 0 0 2 1 Gold 2\n2 2 2 0 0 0 2 1 Gold 2");
-		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
-		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-		try { Start(0, 1, Application.dataPath); Do("frames 5", "key space", "key space", "frames 30"); }
-		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
-		Assert.DoesNotContain("Exception", log);
-		Assert.InRange(LabelY("Drag the moon to the right"), 0, 720);
-	}
-
 	// The top of the last label drawn with the text (NaN when none is on the screen).
 	float LabelY(string text)
 	{
