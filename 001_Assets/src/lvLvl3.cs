@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public partial class LevelController
 {
@@ -316,11 +317,11 @@ public partial class LevelController
 				break;
 		}
 		p.pTy = ty;
-		n.position = new Vector3(float.Parse(sA[1]), float.Parse(sA[2]), 0);
+		n.position = new Vector3(float.Parse(sA[1], CultureInfo.InvariantCulture), float.Parse(sA[2], CultureInfo.InvariantCulture), 0);
 		n.rigidbody.isKinematic = false;
-		n.rigidbody.velocity = new Vector2(float.Parse(sA[3]), float.Parse(sA[4]));
-		n.rigidbody.mass = float.Parse(sA[5]);
-		p.goalMass = float.Parse(sA[10]);
+		n.rigidbody.velocity = new Vector2(float.Parse(sA[3], CultureInfo.InvariantCulture), float.Parse(sA[4], CultureInfo.InvariantCulture));
+		n.rigidbody.mass = float.Parse(sA[5], CultureInfo.InvariantCulture);
+		p.goalMass = float.Parse(sA[10], CultureInfo.InvariantCulture);
 		p.faceRot = p.face.rotation;
 		p.gRotate();
 		maxGoalP = Mathf.Max(maxGoalP, Mathf.RoundToInt(10000 * (p.goalMass - n.rigidbody.mass)));
@@ -334,14 +335,14 @@ public partial class LevelController
 			n.rigidbody.mass = (n.rigidbody.mass) / 10000;
 			p.goalMass = (p.goalMass) / 10000;
 		}
-		float p5 = float.Parse(sA[6]);
+		float p5 = float.Parse(sA[6], CultureInfo.InvariantCulture);
 		n.localScale = new Vector3(p5, p5, p5);
 		p.fixGlow();
 		if (isStatic)
 		{
 			p.rotationalV = 0;
 		}
-		else p.rotationalV = float.Parse(sA[7]);
+		else p.rotationalV = float.Parse(sA[7], CultureInfo.InvariantCulture);
 		p.cam = cam;
 		p.selectable = (int.Parse(sA[8]) == 1);
 		p.objId = objects.Count;
@@ -397,15 +398,15 @@ public partial class LevelController
 		string[] sA = s.Split(" ".ToCharArray());
 
 		Transform n = oPool.getM();
-		n.position = new Vector3(float.Parse(sA[1]), float.Parse(sA[2]), 0);
+		n.position = new Vector3(float.Parse(sA[1], CultureInfo.InvariantCulture), float.Parse(sA[2], CultureInfo.InvariantCulture), 0);
 		n.rigidbody.isKinematic = false;
-		n.rigidbody.velocity = new Vector2(float.Parse(sA[3]), float.Parse(sA[4]));
-		n.rigidbody.mass = float.Parse(sA[5]);
-		float sI = float.Parse(sA[6]);
+		n.rigidbody.velocity = new Vector2(float.Parse(sA[3], CultureInfo.InvariantCulture), float.Parse(sA[4], CultureInfo.InvariantCulture));
+		n.rigidbody.mass = float.Parse(sA[5], CultureInfo.InvariantCulture);
+		float sI = float.Parse(sA[6], CultureInfo.InvariantCulture);
 		n.localScale = new Vector3(sI, sI, sI);
 		var p = n.gameObject.GetComponent(typeof(MoonScript)) as MoonScript;
 		p.baseR = sI;
-		p.rotationalV = float.Parse(sA[7]);
+		p.rotationalV = float.Parse(sA[7], CultureInfo.InvariantCulture);
 		p.Controller = this;
 		p.cam = cam;
 		p.selectable = (int.Parse(sA[8]) == 1);
@@ -418,7 +419,7 @@ public partial class LevelController
 		var tt = MTexs[tex];
 		p.sphere.renderer.material.mainTexture = tt;
 		p.texture = int.Parse(sA[11]);
-		p.goalWeight = float.Parse(sA[12]);
+		p.goalWeight = float.Parse(sA[12], CultureInfo.InvariantCulture);
 		p.setR1(0, 0, 0);
 		p.reSizeRing();
 		maxGoal = Mathf.Max(maxGoal, Mathf.RoundToInt(10000 * (p.goalWeight - n.rigidbody.mass)));

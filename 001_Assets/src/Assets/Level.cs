@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -204,21 +205,21 @@ public partial class LevelController : MonoBehaviour
                     pScr.pTy = pTy;
 
                     //set planet values
-                    newObj.position = new Vector3(float.Parse(thing[1]), float.Parse(thing[2]), 0);
+                    newObj.position = new Vector3(float.Parse(thing[1], CultureInfo.InvariantCulture), float.Parse(thing[2], CultureInfo.InvariantCulture), 0);
                     newObj.rigidbody.isKinematic = false;
-                    newObj.rigidbody.velocity = new Vector2(float.Parse(thing[3]), float.Parse(thing[4]));
+                    newObj.rigidbody.velocity = new Vector2(float.Parse(thing[3], CultureInfo.InvariantCulture), float.Parse(thing[4], CultureInfo.InvariantCulture));
 
-                    newObj.rigidbody.mass = float.Parse(thing[5]);
+                    newObj.rigidbody.mass = float.Parse(thing[5], CultureInfo.InvariantCulture);
 
-                    pScr.goalMass = float.Parse(thing[10]);
+                    pScr.goalMass = float.Parse(thing[10], CultureInfo.InvariantCulture);
 
-                    float theScale = float.Parse(thing[6]);
+                    float theScale = float.Parse(thing[6], CultureInfo.InvariantCulture);
                     newObj.localScale = new Vector3(theScale, theScale, theScale);
 
                     pScr.fixGlow();
 
                     if (is_moon) pScr.rotationalV = 0;
-                    else pScr.rotationalV = float.Parse(thing[7]);
+                    else pScr.rotationalV = float.Parse(thing[7], CultureInfo.InvariantCulture);
 
                     pScr.cam = cam;
                     //0 for not selectable, 1 for selectable
@@ -280,24 +281,24 @@ public partial class LevelController : MonoBehaviour
                     Transform newObj = oPool.getM();
                     MoonScript mScr = (MoonScript)newObj.gameObject.GetComponent(typeof(MoonScript));
 
-                    newObj.position = new Vector3(float.Parse(thing[1]), float.Parse(thing[2]), 0);
+                    newObj.position = new Vector3(float.Parse(thing[1], CultureInfo.InvariantCulture), float.Parse(thing[2], CultureInfo.InvariantCulture), 0);
 
                     //set values and stuff
                     newObj.rigidbody.isKinematic = false;
-                    newObj.rigidbody.velocity = new Vector2(float.Parse(thing[3]), float.Parse(thing[4]));
+                    newObj.rigidbody.velocity = new Vector2(float.Parse(thing[3], CultureInfo.InvariantCulture), float.Parse(thing[4], CultureInfo.InvariantCulture));
 
-                    newObj.rigidbody.mass = float.Parse(thing[5]);
+                    newObj.rigidbody.mass = float.Parse(thing[5], CultureInfo.InvariantCulture);
 
 
-                    mScr.goalWeight = float.Parse(thing[12]);
+                    mScr.goalWeight = float.Parse(thing[12], CultureInfo.InvariantCulture);
                     mScr.setR1(0, 0, 0);
 
 
-                    float theScale = float.Parse(thing[6]);
+                    float theScale = float.Parse(thing[6], CultureInfo.InvariantCulture);
                     newObj.localScale = new Vector3(theScale, theScale, theScale);
                     mScr.baseR = theScale;
 
-                    mScr.rotationalV = float.Parse(thing[7]);
+                    mScr.rotationalV = float.Parse(thing[7], CultureInfo.InvariantCulture);
                     mScr.Controller = this;
                     mScr.cam = cam;
                     //0 for not selectable, 1 for selectable
@@ -395,7 +396,7 @@ public partial class LevelController : MonoBehaviour
                     Transform newObj = null;
                     Transform exitingObj = null;
 
-                    float nullFix = float.Parse(thing[1]);
+                    float nullFix = float.Parse(thing[1], CultureInfo.InvariantCulture);
                     int nullFix2 = Mathf.FloorToInt(nullFix);
                     float theScale = 0f;
                     int null_type = 0;
@@ -435,7 +436,7 @@ public partial class LevelController : MonoBehaviour
 
                         if (thing.Length < 12)
                         {
-                            exitingObj.position = new Vector3(float.Parse(thing[9]), float.Parse(thing[10]), 0);
+                            exitingObj.position = new Vector3(float.Parse(thing[9], CultureInfo.InvariantCulture), float.Parse(thing[10], CultureInfo.InvariantCulture), 0);
 
                             string put_this = string.Join(" ", thing);
 
@@ -448,8 +449,8 @@ public partial class LevelController : MonoBehaviour
                         }
                         else
                         {
-                            exitingObj.position = new Vector3(float.Parse(thing[10]), float.Parse(thing[11]), 0);
-                            theScale = float.Parse(thing[9]);
+                            exitingObj.position = new Vector3(float.Parse(thing[10], CultureInfo.InvariantCulture), float.Parse(thing[11], CultureInfo.InvariantCulture), 0);
+                            theScale = float.Parse(thing[9], CultureInfo.InvariantCulture);
                             exitingObj.localScale = new Vector3(theScale, theScale, theScale);
                             newObj.localScale = new Vector3(theScale, theScale, theScale);
                         }
@@ -485,7 +486,7 @@ public partial class LevelController : MonoBehaviour
                         //Trampoline :: listen fuckkkk okay ;-;
                         newObj = oPool.getC(7);
                         exitingObj = oPool.getC(7);
-                        exitingObj.position = new Vector3(float.Parse(thing[10]), float.Parse(thing[11]), 0);
+                        exitingObj.position = new Vector3(float.Parse(thing[10], CultureInfo.InvariantCulture), float.Parse(thing[11], CultureInfo.InvariantCulture), 0);
 
                         //sorry for this
                         CollectScript newObjCS = (CollectScript)exitingObj.gameObject.GetComponent(typeof(CollectScript));
@@ -498,9 +499,9 @@ public partial class LevelController : MonoBehaviour
                         newObjCS.exit = newObj;
                         newObjCS.amExit = true;
 
-                        exitingObj.rigidbody.mass = float.Parse(thing[6]) / 10000f;
+                        exitingObj.rigidbody.mass = float.Parse(thing[6], CultureInfo.InvariantCulture) / 10000f;
 
-                        theScale = float.Parse(thing[9]);
+                        theScale = float.Parse(thing[9], CultureInfo.InvariantCulture);
                         exitingObj.localScale = new Vector3(theScale, theScale, theScale);
                         newObj.localScale = new Vector3(theScale, theScale, theScale);
 
@@ -516,19 +517,19 @@ public partial class LevelController : MonoBehaviour
                         ((CollectScript)newObj.gameObject.GetComponent(typeof(CollectScript))).exit = exitingObj;
                     }
 
-                    newObj.position = new Vector3(float.Parse(thing[2]), float.Parse(thing[3]), 0);
+                    newObj.position = new Vector3(float.Parse(thing[2], CultureInfo.InvariantCulture), float.Parse(thing[3], CultureInfo.InvariantCulture), 0);
                     newObj.rigidbody.isKinematic = false;
-                    newObj.rigidbody.velocity = new Vector2(float.Parse(thing[4]), float.Parse(thing[5]));
-                    newObj.rigidbody.mass = float.Parse(thing[6])/10000f;
+                    newObj.rigidbody.velocity = new Vector2(float.Parse(thing[4], CultureInfo.InvariantCulture), float.Parse(thing[5], CultureInfo.InvariantCulture));
+                    newObj.rigidbody.mass = float.Parse(thing[6], CultureInfo.InvariantCulture)/10000f;
 
                     CollectScript newObjCS2 = (CollectScript)newObj.gameObject.GetComponent(typeof(CollectScript));
-                    newObjCS2.isStatic = float.Parse(thing[7]) == 1;
+                    newObjCS2.isStatic = float.Parse(thing[7], CultureInfo.InvariantCulture) == 1;
                     if (newObjCS2.staticMark != null) newObjCS2.staticMark.setS(newObjCS2.isStatic);
 
                     newObjCS2.Controller = this;
                     newObjCS2.objId = objId;
                     newObjCS2.cam = cam;
-                    newObjCS2.type = Mathf.FloorToInt(float.Parse(thing[1]));
+                    newObjCS2.type = Mathf.FloorToInt(float.Parse(thing[1], CultureInfo.InvariantCulture));
                     newObjCS2.target = newObj.position;
                     thing[8] = uName(thing[8]);
                     newObj.name = thing[8];
@@ -543,11 +544,11 @@ public partial class LevelController : MonoBehaviour
                         }
                         else
                         {
-                            theScale = float.Parse(thing[9]);
+                            theScale = float.Parse(thing[9], CultureInfo.InvariantCulture);
                             if (theScale == 0)
                             {
                                 theScale = 2f;
-                                thing[9] = theScale.ToString();
+                                thing[9] = theScale.ToString(CultureInfo.InvariantCulture);
                             }
                             newObj.transform.localScale = new Vector3(theScale, theScale, theScale);
                         }
@@ -561,7 +562,7 @@ public partial class LevelController : MonoBehaviour
 
                         if (thing.Length < 12)
                         {
-                            newObjCS2.boost = new Vector2(float.Parse(thing[9]), float.Parse(thing[10]));
+                            newObjCS2.boost = new Vector2(float.Parse(thing[9], CultureInfo.InvariantCulture), float.Parse(thing[10], CultureInfo.InvariantCulture));
 
                             string put_this = string.Join(" ", thing);
 
@@ -575,9 +576,9 @@ public partial class LevelController : MonoBehaviour
                         }
                         else
                         {
-                            newObjCS2.boost = new Vector2(float.Parse(thing[10]), float.Parse(thing[11]));
+                            newObjCS2.boost = new Vector2(float.Parse(thing[10], CultureInfo.InvariantCulture), float.Parse(thing[11], CultureInfo.InvariantCulture));
 
-                            theScale = float.Parse(thing[9]);
+                            theScale = float.Parse(thing[9], CultureInfo.InvariantCulture);
                             newObj.localScale = new Vector3(theScale, theScale, theScale);
                         }
 
@@ -687,7 +688,7 @@ public partial class LevelController : MonoBehaviour
 
                     if (thing[4].Length > 1)
                     {
-                        velMax = float.Parse(thing[4].Substring(0, thing[4].Length - 1));
+                        velMax = float.Parse(thing[4].Substring(0, thing[4].Length - 1), CultureInfo.InvariantCulture);
                         mFusion = Int32.Parse(thing[4].Substring(thing[4].Length - 1)) == 1;
                     }
                     else
@@ -722,7 +723,7 @@ public partial class LevelController : MonoBehaviour
 
                     if (val.Length > 1)
                     {
-                        setGR = new Vector3(float.Parse(val[0]), float.Parse(val[1]), 0);
+                        setGR = new Vector3(float.Parse(val[0], CultureInfo.InvariantCulture), float.Parse(val[1], CultureInfo.InvariantCulture), 0);
                         global_rotation = setGR;
                         saveRot = true;
                     }
@@ -737,7 +738,7 @@ public partial class LevelController : MonoBehaviour
                     fbar.setF(fuel);
                     fuelString = thing[7];
 
-                    float setTime = float.Parse(thing[8]);
+                    float setTime = float.Parse(thing[8], CultureInfo.InvariantCulture);
                     if (setTime < 0)
                     {
                         useLvTime = false;
@@ -751,7 +752,7 @@ public partial class LevelController : MonoBehaviour
                         timeScStr = thing[8];
                     }
 
-                    float setCam = float.Parse(thing[9]);
+                    float setCam = float.Parse(thing[9], CultureInfo.InvariantCulture);
                     if (setCam < 0)
                     {
                         useLvCam = false;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -117,18 +118,18 @@ public partial class LevelController : MonoBehaviour
             switch (copyType)
             {
 				case 0:
-					string objPlanet = "0 " + pos.x + " " + pos.y + " " + copyObj;
+					string objPlanet = "0 " + pos.x.ToString(CultureInfo.InvariantCulture) + " " + pos.y.ToString(CultureInfo.InvariantCulture) + " " + copyObj;
 					addPlanet (objPlanet,true);
 					break;
 				case 1:
-					string objMoon = "1 " + pos.x + " " + pos.y + " " + copyObj;
+					string objMoon = "1 " + pos.x.ToString(CultureInfo.InvariantCulture) + " " + pos.y.ToString(CultureInfo.InvariantCulture) + " " + copyObj;
 					addMoon (objMoon,true);
 					break;
 				case 2:
-					string objCollect = "2 " + cSubTy + " " + pos.x + " " + pos.y + " " + copyObj;
+					string objCollect = "2 " + cSubTy + " " + pos.x.ToString(CultureInfo.InvariantCulture) + " " + pos.y.ToString(CultureInfo.InvariantCulture) + " " + copyObj;
 					if (cSubTy == "5" || cSubTy == "7") {
 						pos += copyVec;
-						objCollect += " " + pos.x + " " + pos.y;
+						objCollect += " " + pos.x.ToString(CultureInfo.InvariantCulture) + " " + pos.y.ToString(CultureInfo.InvariantCulture);
 					}
 					addCollect (objCollect,true);
 					break;
@@ -145,8 +146,8 @@ public partial class LevelController : MonoBehaviour
 			foreach(string[] data in copyLs){
 				t = int.Parse (data [0]);
 				if (t < 2) {
-					v = pos + new Vector2 (float.Parse (data [1]), float.Parse (data [2])) - centerPos;
-					string s = data [0] + " " + v.x + " " + v.y + " ";
+					v = pos + new Vector2 (float.Parse (data [1], CultureInfo.InvariantCulture), float.Parse (data [2], CultureInfo.InvariantCulture)) - centerPos;
+					string s = data [0] + " " + v.x.ToString(CultureInfo.InvariantCulture) + " " + v.y.ToString(CultureInfo.InvariantCulture) + " ";
 					for (int i2 = 3; i2 < data.Length; i2++) {
 						s += data [i2] + " ";
 					}
@@ -159,9 +160,9 @@ public partial class LevelController : MonoBehaviour
 						mSelList.Add (infoObj);
 					}
 				} else {
-					v = pos + new Vector2 (float.Parse (data [2]), float.Parse (data [3])) - centerPos;
-					string s = data [0] + " " + data [1] + " " + v.x + " " + v.y + " ";
-					int ty = Mathf.FloorToInt(float.Parse(data[1]));
+					v = pos + new Vector2 (float.Parse (data [2], CultureInfo.InvariantCulture), float.Parse (data [3], CultureInfo.InvariantCulture)) - centerPos;
+					string s = data [0] + " " + data [1] + " " + v.x.ToString(CultureInfo.InvariantCulture) + " " + v.y.ToString(CultureInfo.InvariantCulture) + " ";
+					int ty = Mathf.FloorToInt(float.Parse(data[1], CultureInfo.InvariantCulture));
 					for (int i2 = 4; i2 < data.Length; i2++) {
 						if (i2 >= 10 && (ty == 5 || ty == 7)) {
 							continue;
@@ -170,8 +171,8 @@ public partial class LevelController : MonoBehaviour
 					}
 					s.TrimEnd ();
 					if (ty == 5 || ty == 7) {
-						v = v + new Vector2 (float.Parse (data [10]), float.Parse (data [11])) - new Vector2 (float.Parse (data [2]), float.Parse (data [3]));
-						s += v.x + " " + v.y;
+						v = v + new Vector2 (float.Parse (data [10], CultureInfo.InvariantCulture), float.Parse (data [11], CultureInfo.InvariantCulture)) - new Vector2 (float.Parse (data [2], CultureInfo.InvariantCulture), float.Parse (data [3], CultureInfo.InvariantCulture));
+						s += v.x.ToString(CultureInfo.InvariantCulture) + " " + v.y.ToString(CultureInfo.InvariantCulture);
 					}
 					addCollect (s,true);
 					mSelList.Add (infoObj);

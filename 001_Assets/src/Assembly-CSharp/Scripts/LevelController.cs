@@ -6,7 +6,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         UnityEngine.Transform temp = null;
         UnityEngine.Transform ex = null;
         CollectScript exs = null;
-        float vt = float.Parse(obs[1]);
+        float vt = float.Parse(obs[1], System.Globalization.CultureInfo.InvariantCulture);
         int iVt = UnityEngine.Mathf.FloorToInt(vt);
         if (iVt == 0) {
             temp = oPool.getC(0);
@@ -38,7 +38,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
                             if (iVt == 5) {
                                 temp = oPool.getC(5);
                                 ex = oPool.getC(5);
-                                ex.position = new UnityEngine.Vector3(float.Parse(obs[10]), float.Parse(obs[11]), 0);
+                                ex.position = new UnityEngine.Vector3(float.Parse(obs[10], System.Globalization.CultureInfo.InvariantCulture), float.Parse(obs[11], System.Globalization.CultureInfo.InvariantCulture), 0);
                                 exs = (CollectScript)(object)ex.gameObject.GetComponent(typeof(CollectScript));
                                 exs.isStatic = true;
                                 exs.Controller = this;
@@ -59,8 +59,8 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
                                     if (iVt == 7) {
                                         temp = oPool.getC(7);
                                         ex = oPool.getC(7);
-                                        ex.position = new UnityEngine.Vector3(float.Parse(obs[10]), float.Parse(obs[11]), 0);
-                                        ex.rigidbody.mass = float.Parse(obs[6]) / 10000;
+                                        ex.position = new UnityEngine.Vector3(float.Parse(obs[10], System.Globalization.CultureInfo.InvariantCulture), float.Parse(obs[11], System.Globalization.CultureInfo.InvariantCulture), 0);
+                                        ex.rigidbody.mass = float.Parse(obs[6], System.Globalization.CultureInfo.InvariantCulture) / 10000;
                                         exs = (CollectScript)(object)ex.gameObject.GetComponent(typeof(CollectScript));
                                         exs.target = ex.position;
                                         exs.isStatic = true;
@@ -70,7 +70,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
                                         ((UnityEngine.Object)exs).name = obs[8] + " EPT";
                                         exs.exit = temp;
                                         exs.amExit = true;
-                                        float ts = float.Parse(obs[9]);
+                                        float ts = float.Parse(obs[9], System.Globalization.CultureInfo.InvariantCulture);
                                         ex.localScale = new UnityEngine.Vector3(ts, ts, ts);
                                         UnityEngine.Transform vt3 = ex.FindChild("vArrow");
                                         UnityEngine.Transform vt2 = vt3.FindChild("shaft");
@@ -88,14 +88,14 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
                 }
             }
         }
-        temp.position = new UnityEngine.Vector3(float.Parse(obs[2]), float.Parse(obs[3]), 0);
+        temp.position = new UnityEngine.Vector3(float.Parse(obs[2], System.Globalization.CultureInfo.InvariantCulture), float.Parse(obs[3], System.Globalization.CultureInfo.InvariantCulture), 0);
         temp.rigidbody.isKinematic = false;
-        temp.rigidbody.velocity = new UnityEngine.Vector2(float.Parse(obs[4]), float.Parse(obs[5]));
-        temp.rigidbody.mass = float.Parse(obs[6]) / 10000;
-        float scale = float.Parse(obs[9]);
+        temp.rigidbody.velocity = new UnityEngine.Vector2(float.Parse(obs[4], System.Globalization.CultureInfo.InvariantCulture), float.Parse(obs[5], System.Globalization.CultureInfo.InvariantCulture));
+        temp.rigidbody.mass = float.Parse(obs[6], System.Globalization.CultureInfo.InvariantCulture) / 10000;
+        float scale = float.Parse(obs[9], System.Globalization.CultureInfo.InvariantCulture);
         temp.localScale = new UnityEngine.Vector3(scale, scale, scale);
         CollectScript cs = (CollectScript)(object)temp.gameObject.GetComponent(typeof(CollectScript));
-        cs.isStatic = (float.Parse(obs[7]) == 1);
+        cs.isStatic = (float.Parse(obs[7], System.Globalization.CultureInfo.InvariantCulture) == 1);
         if (cs.staticMark != null) {
             cs.staticMark.setS(cs.isStatic);
         }
@@ -104,7 +104,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         cs.objId = objects.Count;
         float angC;
         if ((cs.type == 4) || (cs.type == 6)) {
-            cs.boost = new UnityEngine.Vector2(float.Parse(obs[10]), float.Parse(obs[11]));
+            cs.boost = new UnityEngine.Vector2(float.Parse(obs[10], System.Globalization.CultureInfo.InvariantCulture), float.Parse(obs[11], System.Globalization.CultureInfo.InvariantCulture));
             angC = UnityEngine.Mathf.Atan2(cs.boost.y, cs.boost.x) * 57.29578f;
             cs.rotMe(angC);
         } else {

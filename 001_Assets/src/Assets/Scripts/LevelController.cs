@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -185,16 +186,16 @@ public partial class LevelController : MonoBehaviour {
 					}
 					
 					ps.pTy = tyy;
-					p.position = new Vector3( float.Parse(ar[1]), float.Parse(ar[2]), 0);
+					p.position = new Vector3( float.Parse(ar[1], CultureInfo.InvariantCulture), float.Parse(ar[2], CultureInfo.InvariantCulture), 0);
 					p.rigidbody.isKinematic = false;
-					p.rigidbody.velocity = new Vector2( float.Parse(ar[3]), float.Parse(ar[4]));
-					p.rigidbody.mass = float.Parse(ar[5]);
-					ps.goalMass = float.Parse(ar[10]);
-					sc =  float.Parse(ar[6]);
+					p.rigidbody.velocity = new Vector2( float.Parse(ar[3], CultureInfo.InvariantCulture), float.Parse(ar[4], CultureInfo.InvariantCulture));
+					p.rigidbody.mass = float.Parse(ar[5], CultureInfo.InvariantCulture);
+					ps.goalMass = float.Parse(ar[10], CultureInfo.InvariantCulture);
+					sc =  float.Parse(ar[6], CultureInfo.InvariantCulture);
 					p.localScale = new Vector3( sc, sc, sc);
 					ps.fixGlow();
 					if( ignoreRot ) ps.rotationalV = 0;
-					else ps.rotationalV = float.Parse(ar[7]);
+					else ps.rotationalV = float.Parse(ar[7], CultureInfo.InvariantCulture);
 					
 					ps.cam = cam;
 					ps.selectable = int.Parse (ar[8]) == 1;
@@ -233,16 +234,16 @@ public partial class LevelController : MonoBehaviour {
 				else if( int.Parse(ar[0]) == 1 ){
 					Transform m = oPool.getM(); 
 					MoonScript ms = m.gameObject.GetComponent<MoonScript>();
-					m.position = new Vector3( float.Parse(ar[1]), float.Parse(ar[2]), 0);
+					m.position = new Vector3( float.Parse(ar[1], CultureInfo.InvariantCulture), float.Parse(ar[2], CultureInfo.InvariantCulture), 0);
 					m.rigidbody.isKinematic = false;
-					m.rigidbody.velocity = new Vector2( float.Parse(ar[3]), float.Parse(ar[4]));
-					m.rigidbody.mass = float.Parse(ar[5]);
-					ms.goalWeight = float.Parse(ar[12]);
+					m.rigidbody.velocity = new Vector2( float.Parse(ar[3], CultureInfo.InvariantCulture), float.Parse(ar[4], CultureInfo.InvariantCulture));
+					m.rigidbody.mass = float.Parse(ar[5], CultureInfo.InvariantCulture);
+					ms.goalWeight = float.Parse(ar[12], CultureInfo.InvariantCulture);
 					ms.setR1(0,0,0);
-					sc =  float.Parse(ar[6]);
+					sc =  float.Parse(ar[6], CultureInfo.InvariantCulture);
 					m.localScale = new Vector3( sc, sc, sc);
 					ms.baseR = sc;
-					ms.rotationalV = float.Parse(ar[7]);
+					ms.rotationalV = float.Parse(ar[7], CultureInfo.InvariantCulture);
 					ms.Controller = this;
 					ms.cam = cam;
 					ms.selectable = int.Parse (ar[8]) == 1;
@@ -310,7 +311,7 @@ public partial class LevelController : MonoBehaviour {
 				else if( int.Parse(ar[0]) == 2){
 					Transform c = null;
 					Transform ePiece = null;
-					float ty = float.Parse(ar[1]);
+					float ty = float.Parse(ar[1], CultureInfo.InvariantCulture);
 					int val = Mathf.FloorToInt(ty);
 					string tempy;
 					int loc;
@@ -330,7 +331,7 @@ public partial class LevelController : MonoBehaviour {
 							case 4: c = oPool.getC(4); break;
 							case 5: c = oPool.getC(5); ePiece = oPool.getC(5);
 							 	if( ar.Length < 12){ //old version
-							 		ePiece.position = new Vector3( float.Parse(ar[9]), float.Parse(ar[10]), 0);
+							 		ePiece.position = new Vector3( float.Parse(ar[9], CultureInfo.InvariantCulture), float.Parse(ar[10], CultureInfo.InvariantCulture), 0);
 									tempy = String.Join(" " , ar);
 									loc = tempy.LastIndexOf(" ");
 									loc = tempy.LastIndexOf(" ", loc - 1);
@@ -338,8 +339,8 @@ public partial class LevelController : MonoBehaviour {
 									ar = tempy.Split(" "[0]);
 									objList[oi] = ar;
 								} else {
-									ePiece.position = new Vector3( float.Parse(ar[10]), float.Parse(ar[11]), 0);
-									sc =  float.Parse(ar[9]);
+									ePiece.position = new Vector3( float.Parse(ar[10], CultureInfo.InvariantCulture), float.Parse(ar[11], CultureInfo.InvariantCulture), 0);
+									sc =  float.Parse(ar[9], CultureInfo.InvariantCulture);
 									ePiece.localScale = new Vector3( sc, sc, sc);
 									c.localScale = ePiece.localScale;
 								}
@@ -364,7 +365,7 @@ public partial class LevelController : MonoBehaviour {
 						case 6: c = oPool.getC(6); break;
 						case 7: c = oPool.getC(7); ePiece = oPool.getC(7); 
 							//black holes
-							ePiece.position = new Vector3( float.Parse(ar[10]), float.Parse(ar[11]), 0);
+							ePiece.position = new Vector3( float.Parse(ar[10], CultureInfo.InvariantCulture), float.Parse(ar[11], CultureInfo.InvariantCulture), 0);
 							eScript = ePiece.gameObject.GetComponent<CollectScript>();
 							eScript.target = ePiece.position;
 							eScript.isStatic = true;
@@ -374,8 +375,8 @@ public partial class LevelController : MonoBehaviour {
 							eScript.name = ar[8] + " EPT";
 							eScript.exit = c;
 							eScript.amExit = true;
-							ePiece.rigidbody.mass = float.Parse(ar[6]) / 10000;
-							sc =  float.Parse(ar[9]);
+							ePiece.rigidbody.mass = float.Parse(ar[6], CultureInfo.InvariantCulture) / 10000;
+							sc =  float.Parse(ar[9], CultureInfo.InvariantCulture);
 							ePiece.localScale = new Vector3( sc, sc, sc);
 							c.localScale = new Vector3( sc, sc, sc);
 							if( eScript.dtthis != null) Destroy(eScript.dtthis.gameObject);
@@ -386,18 +387,18 @@ public partial class LevelController : MonoBehaviour {
 							c.gameObject.GetComponent<CollectScript>().exit = ePiece;
 						break;
 					}
-					c.position = new Vector3( float.Parse(ar[2]), float.Parse(ar[3]), 0);
+					c.position = new Vector3( float.Parse(ar[2], CultureInfo.InvariantCulture), float.Parse(ar[3], CultureInfo.InvariantCulture), 0);
 					c.rigidbody.isKinematic = false;
-					c.rigidbody.velocity = new Vector2( float.Parse(ar[4]), float.Parse(ar[5]));
-					c.rigidbody.mass = float.Parse(ar[6]) / 10000;
+					c.rigidbody.velocity = new Vector2( float.Parse(ar[4], CultureInfo.InvariantCulture), float.Parse(ar[5], CultureInfo.InvariantCulture));
+					c.rigidbody.mass = float.Parse(ar[6], CultureInfo.InvariantCulture) / 10000;
 					CollectScript cs = c.gameObject.GetComponent<CollectScript>();
 					
-					cs.isStatic = float.Parse(ar[7]) == 1;
+					cs.isStatic = float.Parse(ar[7], CultureInfo.InvariantCulture) == 1;
 					if( cs.staticMark != null) cs.staticMark.setS( cs.isStatic);
 					cs.Controller = this;
 					cs.objId = i;
 					cs.cam = cam;
-					cs.type = Mathf.FloorToInt(float.Parse(ar[1]));
+					cs.type = Mathf.FloorToInt(float.Parse(ar[1], CultureInfo.InvariantCulture));
 					cs.target = c.position;
 					ar[8] = uName(ar[8]);
 					c.name = ar[8];
@@ -407,10 +408,10 @@ public partial class LevelController : MonoBehaviour {
 							ar = (String.Join(" " , ar) + " 2").Split(" "[0]);
 							objList[oi] = ar;
 						} else {
-							sc =  float.Parse(ar[9]);
+							sc =  float.Parse(ar[9], CultureInfo.InvariantCulture);
 							if( sc == 0){
 								sc = 2;
-								ar[9] = sc.ToString();
+								ar[9] = sc.ToString(CultureInfo.InvariantCulture);
 							}
 							c.transform.localScale = new Vector3( sc, sc, sc);
 						}
@@ -419,7 +420,7 @@ public partial class LevelController : MonoBehaviour {
 						if( ty == 4 && cs.isStatic ) cs.seff.effectNum = 34;
 						else if( ty == 4 && !cs.isStatic ) cs.seff.effectNum = 4;
 						if( ar.Length < 12){ //old version
-							cs.boost = new Vector2( float.Parse(ar[9]), float.Parse(ar[10]));
+							cs.boost = new Vector2( float.Parse(ar[9], CultureInfo.InvariantCulture), float.Parse(ar[10], CultureInfo.InvariantCulture));
 							tempy = String.Join(" " , ar);
 							loc = tempy.LastIndexOf(" ");
 							loc = tempy.LastIndexOf(" ", loc - 1);
@@ -427,8 +428,8 @@ public partial class LevelController : MonoBehaviour {
 							ar = tempy.Split(" "[0]);
 							objList[oi] = ar;
 						} else {
-							cs.boost = new Vector2( float.Parse(ar[10]), float.Parse(ar[11]));
-							sc =  float.Parse(ar[9]);
+							cs.boost = new Vector2( float.Parse(ar[10], CultureInfo.InvariantCulture), float.Parse(ar[11], CultureInfo.InvariantCulture));
+							sc =  float.Parse(ar[9], CultureInfo.InvariantCulture);
 							c.localScale = new Vector3( sc, sc, sc);
 						}
 						angle = Mathf.Atan2(cs.boost.y, cs.boost.x) * Mathf.Rad2Deg;
@@ -507,7 +508,7 @@ public partial class LevelController : MonoBehaviour {
 						timeLim = int.Parse(ar[3]);
 						timeString = ar[3];
 						if( ar[4].Length > 1){ //velMax FUSION!!!!!
-							velMax = float.Parse( ar[4].Substring(0, ar[4].Length - 1) );
+							velMax = float.Parse( ar[4].Substring(0, ar[4].Length - 1), CultureInfo.InvariantCulture );
 							mFusion = int.Parse( ar[4].Substring(ar[4].Length - 1) ) == 1;
 						} else {
 							velMax = -1;
@@ -529,7 +530,7 @@ public partial class LevelController : MonoBehaviour {
 						}
 						tmp = ar[6].Split(',');
 						if( tmp.Length > 1) {
-							setGR = new Vector3(float.Parse(tmp[0]), float.Parse(tmp[1]), 0);
+							setGR = new Vector3(float.Parse(tmp[0], CultureInfo.InvariantCulture), float.Parse(tmp[1], CultureInfo.InvariantCulture), 0);
 							global_rotation = setGR;
 							saveRot = true;
 						}
@@ -541,7 +542,7 @@ public partial class LevelController : MonoBehaviour {
 						maxFuel = fuel;
 						fbar.setF(fuel);
 						fuelString = ar[7];
-						float test = float.Parse(ar[8]);
+						float test = float.Parse(ar[8], CultureInfo.InvariantCulture);
 						if( test < 0 ){
 							useLvTime = false;
 							timeScStr = ar[8];
@@ -551,7 +552,7 @@ public partial class LevelController : MonoBehaviour {
 							timeSpd = test;
 							timeScStr = ar[8];
 						}
-						test = float.Parse(ar[9]);
+						test = float.Parse(ar[9], CultureInfo.InvariantCulture);
 						if( test < 0){
 							useLvCam = false;
 							camStr = "30";

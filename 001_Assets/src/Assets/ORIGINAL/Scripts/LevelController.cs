@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
 using System;
+using System.Globalization;
 
 public partial class LevelController : MonoBehaviour {
 	
@@ -539,10 +540,10 @@ public partial class LevelController : MonoBehaviour {
 			a = objects[ps.objId];
 			if (a == null) return;
 			p = ps.target;
-			a[7] = ps.rotationalV.ToString();
+			a[7] = ps.rotationalV.ToString(CultureInfo.InvariantCulture);
 			a[8] = ps.selectable ? "1" : "0";
 			a[9] = t.name;
-			a[10] = ps.goalMass.ToString();
+			a[10] = ps.goalMass.ToString(CultureInfo.InvariantCulture);
 			a[11] = ps.texture.ToString();
 			a[12] = ps.pTy.ToString();
 			a[13] = ps.isStatic ? "1" : "0";
@@ -551,12 +552,12 @@ public partial class LevelController : MonoBehaviour {
 			a = objects[ms.objId];
 			if (a == null) return;
 			p = ms.target;
-			a[7] = ms.rotationalV.ToString();
+			a[7] = ms.rotationalV.ToString(CultureInfo.InvariantCulture);
 			a[8] = ms.selectable ? "1" : "0";
 			a[9] = t.name;
 			a[10] = ms.fuel.ToString();
 			a[11] = ms.texture.ToString();
-			a[12] = ms.goalWeight.ToString();
+			a[12] = ms.goalWeight.ToString(CultureInfo.InvariantCulture);
 		} else if (type == 2) {
 			var cs = (CollectScript)t.GetComponent(typeof(CollectScript));
 			if (cs.amExit) {
@@ -565,23 +566,23 @@ public partial class LevelController : MonoBehaviour {
 			}
 			a = objects[cs.objId];
 			if (a == null) return;
-			a[2] = cs.target.x.ToString();
-			a[3] = cs.target.y.ToString();
-			a[4] = t.rigidbody.velocity.x.ToString();
-			a[5] = t.rigidbody.velocity.y.ToString();
-			a[6] = (t.rigidbody.mass*10000).ToString();
+			a[2] = cs.target.x.ToString(CultureInfo.InvariantCulture);
+			a[3] = cs.target.y.ToString(CultureInfo.InvariantCulture);
+			a[4] = t.rigidbody.velocity.x.ToString(CultureInfo.InvariantCulture);
+			a[5] = t.rigidbody.velocity.y.ToString(CultureInfo.InvariantCulture);
+			a[6] = (t.rigidbody.mass*10000).ToString(CultureInfo.InvariantCulture);
 			a[7] = cs.isStatic ? "1" : "0";
 			a[8] = t.name;
-			if (a.Length > 9) a[9] = t.localScale.x.ToString();
+			if (a.Length > 9) a[9] = t.localScale.x.ToString(CultureInfo.InvariantCulture);
 			Vector2 b = cs.boost;
 			if (cs.type == 5 || cs.type == 7) b = ((CollectScript)cs.exit.GetComponent(typeof(CollectScript))).target;
 			if (cs.type >= 4 && a.Length > 11) {
-				a[10] = b.x.ToString();
-				a[11] = b.y.ToString();
+				a[10] = b.x.ToString(CultureInfo.InvariantCulture);
+				a[11] = b.y.ToString(CultureInfo.InvariantCulture);
 			}
 			return;
 		} else {
-			a = new string[] {"3", tool.ToString(), (staticCam ? "1" : "0")+(selectAll ? "1" : "0"), timeLim.ToString(), velMax+(mFusion ? "1" : "0"), bgTex+"."+musicT, saveRot ? setGR.x+","+setGR.y : "0", fbar.maxfuel.ToString(), (useLvTime ? timeSpd : -1).ToString(), (useLvCam ? camZoom : -1).ToString(), id.ToString(), bordWidth.ToString(), bordHeight.ToString()};
+			a = new string[] {"3", tool.ToString(), (staticCam ? "1" : "0")+(selectAll ? "1" : "0"), timeLim.ToString(), velMax.ToString(CultureInfo.InvariantCulture)+(mFusion ? "1" : "0"), bgTex+"."+musicT, saveRot ? setGR.x.ToString(CultureInfo.InvariantCulture)+","+setGR.y.ToString(CultureInfo.InvariantCulture) : "0", fbar.maxfuel.ToString(), (useLvTime ? timeSpd : -1).ToString(CultureInfo.InvariantCulture), (useLvCam ? camZoom : -1).ToString(CultureInfo.InvariantCulture), id.ToString(), bordWidth.ToString(), bordHeight.ToString()};
 			for (var i = 0; i < objects.Count; i++) {
 				if (objects[i] != null && objects[i][0] != "" && int.Parse(objects[i][0]) > 2) {
 					objects[i] = a;
@@ -591,12 +592,12 @@ public partial class LevelController : MonoBehaviour {
 			objects.Add(a);
 			return;
 		}
-		a[1] = p.x.ToString();
-		a[2] = p.y.ToString();
-		a[3] = t.rigidbody.velocity.x.ToString();
-		a[4] = t.rigidbody.velocity.y.ToString();
-		a[5] = t.rigidbody.mass.ToString();
-		a[6] = t.localScale.x.ToString();
+		a[1] = p.x.ToString(CultureInfo.InvariantCulture);
+		a[2] = p.y.ToString(CultureInfo.InvariantCulture);
+		a[3] = t.rigidbody.velocity.x.ToString(CultureInfo.InvariantCulture);
+		a[4] = t.rigidbody.velocity.y.ToString(CultureInfo.InvariantCulture);
+		a[5] = t.rigidbody.mass.ToString(CultureInfo.InvariantCulture);
+		a[6] = t.localScale.x.ToString(CultureInfo.InvariantCulture);
 	}
 	
 	public virtual void multSel (Vector2 a, Vector2 b) {

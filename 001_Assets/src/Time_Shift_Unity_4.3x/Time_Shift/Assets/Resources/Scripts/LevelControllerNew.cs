@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
  
 public partial class LevelController : MonoBehaviour{
 
@@ -490,39 +491,39 @@ public virtual void Update(){
 						{
 						switch(subT){//planet type
 			                	case 0:{//==type-0 inputs== mercury
-										addPlanet("0 " + old.x + " " + old.y + " 0 0 .033 1.22 50 1 Mercury 0 1 1 " + (ccStatic ? 1 : 0), true);
+										addPlanet("0 " + old.x.ToString(CultureInfo.InvariantCulture) + " " + old.y.ToString(CultureInfo.InvariantCulture) + " 0 0 .033 1.22 50 1 Mercury 0 1 1 " + (ccStatic ? 1 : 0), true);
 										break;}
 			                	case 1:{//==type-1 inputs== venus
-										addPlanet("0 " + old.x + " " + old.y + " 0 0 .48685 3.03 50 1 Venus 0 2 2 " + (ccStatic ? 1 : 0), true);
+										addPlanet("0 " + old.x.ToString(CultureInfo.InvariantCulture) + " " + old.y.ToString(CultureInfo.InvariantCulture) + " 0 0 .48685 3.03 50 1 Venus 0 2 2 " + (ccStatic ? 1 : 0), true);
 										break;}
 			                	case 2:{//==type-2 inputs== earth
-										addPlanet("0 " + old.x + " " + old.y + " 0 0 .59736 3.18 50 1 Earth 0 3 3 " + (ccStatic ? 1 : 0), true);
+										addPlanet("0 " + old.x.ToString(CultureInfo.InvariantCulture) + " " + old.y.ToString(CultureInfo.InvariantCulture) + " 0 0 .59736 3.18 50 1 Earth 0 3 3 " + (ccStatic ? 1 : 0), true);
 										break;}
 			                	case 3:{//==type-3 inputs== mars
-										addPlanet("0 " + old.x + " " + old.y + " 0 0 .06419 1.7 50 1 Mars 0 4 4 " + (ccStatic ? 1 : 0), true);
+										addPlanet("0 " + old.x.ToString(CultureInfo.InvariantCulture) + " " + old.y.ToString(CultureInfo.InvariantCulture) + " 0 0 .06419 1.7 50 1 Mars 0 4 4 " + (ccStatic ? 1 : 0), true);
 										break;}
 			                	case 4:{//==type-4 inputs== jupiter
-										addPlanet("0 " + old.x + " " + old.y + " 0 0 189.86 35 50 1 Jupiter 0 5 5 " + (ccStatic ? 1 : 0), true);
+										addPlanet("0 " + old.x.ToString(CultureInfo.InvariantCulture) + " " + old.y.ToString(CultureInfo.InvariantCulture) + " 0 0 189.86 35 50 1 Jupiter 0 5 5 " + (ccStatic ? 1 : 0), true);
 										break;}
 			                	case 5:{//==type-5 inputs== saturn
-										addPlanet("0 " + old.x + " " + old.y + " 0 0 56.846 28.5 50 1 Saturn 0 6 6 " + (ccStatic ? 1 : 0), true);
+										addPlanet("0 " + old.x.ToString(CultureInfo.InvariantCulture) + " " + old.y.ToString(CultureInfo.InvariantCulture) + " 0 0 56.846 28.5 50 1 Saturn 0 6 6 " + (ccStatic ? 1 : 0), true);
 										break;}
 			                	case 6:{//==type-6 inputs== uranus
-										addPlanet("0 " + old.x + " " + old.y + " 0 0 8.681 12.7 50 1 Uranus 0 7 7 " + (ccStatic ? 1 : 0), true);
+										addPlanet("0 " + old.x.ToString(CultureInfo.InvariantCulture) + " " + old.y.ToString(CultureInfo.InvariantCulture) + " 0 0 8.681 12.7 50 1 Uranus 0 7 7 " + (ccStatic ? 1 : 0), true);
 										break;}
 			                	case 7:{//==type-7 inputs== neptune
-										addPlanet("0 " + old.x + " " + old.y + " 0 0 10.243 12.4 50 1 Neptune 0 8 8 " + (ccStatic ? 1 : 0), true);
+										addPlanet("0 " + old.x.ToString(CultureInfo.InvariantCulture) + " " + old.y.ToString(CultureInfo.InvariantCulture) + " 0 0 10.243 12.4 50 1 Neptune 0 8 8 " + (ccStatic ? 1 : 0), true);
 										break;}
 								case 8:{//==type-8 inputs== pluto
-					        			addPlanet("0 " + old.x + " " + old.y + " 0 0 .00131 .58 50 1 Pluto 0 9 9 " + (ccStatic ? 1 : 0), true);
+					        			addPlanet("0 " + old.x.ToString(CultureInfo.InvariantCulture) + " " + old.y.ToString(CultureInfo.InvariantCulture) + " 0 0 .00131 .58 50 1 Pluto 0 9 9 " + (ccStatic ? 1 : 0), true);
 					        			break;}
 								case 9:{//==type-9 inputs== generic planet
-							        		addPlanet("0 " + old.x + " " + old.y + " 0 0 .59736 3.18 50 1 Planet 0 0 0 " + (ccStatic ? 1 : 0), true);
+							        		addPlanet("0 " + old.x.ToString(CultureInfo.InvariantCulture) + " " + old.y.ToString(CultureInfo.InvariantCulture) + " 0 0 .59736 3.18 50 1 Planet 0 0 0 " + (ccStatic ? 1 : 0), true);
 					        			break;}
 			                }
 							break;}
 			        	case 1:{//moons
-							        string temp = "1 " + old.x + " " + old.y + " 0 0 ";
+							        string temp = "1 " + old.x.ToString(CultureInfo.InvariantCulture) + " " + old.y.ToString(CultureInfo.InvariantCulture) + " 0 0 ";
 			        				switch(subT){//choice of 35
 			        					case 0:{temp+=".00014 .2895 110 "+ (ccStatic ? 1 : 0) +" Ariel 2 0 .00114";break;}
 			        					case 1:{temp+=".00012 .2924 110 "+ (ccStatic ? 1 : 0) +" Umbriel 2 0 .00112";break;}
@@ -564,11 +565,11 @@ public virtual void Update(){
 							        addMoon(temp,true);
 				        			break;}
 			        	case 2:{//options
-							    if(subT==3)addCollect("2 "+subT+" "+old.x+" "+old.y+" 0 0 4 "+(ccStatic ? 1 : 0) + " " + tyString[subT] +" 2", true);//'reset' type's auto type 2
-							    else if(subT<4)addCollect("2 "+subT+" "+old.x+" "+old.y+" 0 0 2 "+(ccStatic ? 1 : 0) + " " + tyString[subT] +" 2", true);//3 objectives, type 2
-							    else if (subT==4) addCollect("2 "+subT+" "+old.x+" "+old.y+" 0 0 2 "+(ccStatic ? 1 : 0) + " " + tyString[subT] +" 2 -10 0", true);//number-goal for this type only
-			        			else if (subT==6) addCollect("2 "+subT+" "+old.x+" "+old.y+" 0 0 2 "+(ccStatic ? 1 : 0) + " " + tyString[subT] +" 2 -10 0", true);//4 objectives, type 2
-			        			else addCollect("2 "+subT+" "+old.x+" "+old.y+" 0 0 2 "+(ccStatic ? 1 : 0) + " " + tyString[subT] +" 2 "+old.x+" "+(old.y-2), true);//further options
+							    if(subT==3)addCollect("2 "+subT+" "+old.x.ToString(CultureInfo.InvariantCulture)+" "+old.y.ToString(CultureInfo.InvariantCulture)+" 0 0 4 "+(ccStatic ? 1 : 0) + " " + tyString[subT] +" 2", true);//'reset' type's auto type 2
+							    else if(subT<4)addCollect("2 "+subT+" "+old.x.ToString(CultureInfo.InvariantCulture)+" "+old.y.ToString(CultureInfo.InvariantCulture)+" 0 0 2 "+(ccStatic ? 1 : 0) + " " + tyString[subT] +" 2", true);//3 objectives, type 2
+							    else if (subT==4) addCollect("2 "+subT+" "+old.x.ToString(CultureInfo.InvariantCulture)+" "+old.y.ToString(CultureInfo.InvariantCulture)+" 0 0 2 "+(ccStatic ? 1 : 0) + " " + tyString[subT] +" 2 -10 0", true);//number-goal for this type only
+			        			else if (subT==6) addCollect("2 "+subT+" "+old.x.ToString(CultureInfo.InvariantCulture)+" "+old.y.ToString(CultureInfo.InvariantCulture)+" 0 0 2 "+(ccStatic ? 1 : 0) + " " + tyString[subT] +" 2 -10 0", true);//4 objectives, type 2
+			        			else addCollect("2 "+subT+" "+old.x.ToString(CultureInfo.InvariantCulture)+" "+old.y.ToString(CultureInfo.InvariantCulture)+" 0 0 2 "+(ccStatic ? 1 : 0) + " " + tyString[subT] +" 2 "+old.x.ToString(CultureInfo.InvariantCulture)+" "+(old.y-2).ToString(CultureInfo.InvariantCulture), true);//further options
 			        			
 			        			break;}
 			        	}
