@@ -305,4 +305,20 @@ public class MainGameTests : RunnerTest
 		Do("key space");
 		Passes("Io", line.positions[5]);
 	}
+
+	// On a comma locale (de-DE) the level's '.' numbers load as written, also again on a restart.
+	[Fact]
+	public void LoadsAndRestartsTheLevelOnACommaLocale()
+	{
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try { Play(1); Do("key space", "frames 1", "key space", "frames 5"); }
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+		Assert.DoesNotContain("Exception", log);
+		Assert.Contains("Restarting", log);
+		Assert.Equal(new Vector3(0, -12, 0), Body("Venus").position);
+		Assert.Equal(new Vector3(-12, 0, 0), Body("Moon").position);
+		Assert.Equal(.48685f, Body("Venus").rigidbody.mass);
+		Assert.Equal(.8685f, Body("Moon").localScale.x);
+	}
 }
