@@ -297,17 +297,14 @@ public class EditorTests : RunnerTest
 	[Fact]
 	public void SavedLevelOpensAgainOnACommaLocale()
 	{
-		Vector3 m;
-		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
-		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-		try
+		Vector3 m = Vector3.zero;
+		OnCommaLocale(() =>
 		{
 			Open();
 			m = Add("Moon", "Calisto", 500, 360);
 			Do("key A", "click 220 25", "type Trip", "click 1245 235", "frames 10", "key Escape", "button No", "frames 120");
 			Do("click 620 230", "frames 100", "key space", "key space", "frames 5");
-		}
-		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+		});
 		Assert.DoesNotContain(",", File.ReadAllText(Level("Levels", "UntitledTrip")));
 		Near(m, Body("Calisto").position);
 		Assert.Equal(.0108f, Body("Calisto").rigidbody.mass);

@@ -300,10 +300,7 @@ public class MainGameTests : RunnerTest
 	[Fact]
 	public void LoadsAndRestartsTheLevelOnACommaLocale()
 	{
-		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
-		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-		try { Play(1); Do("key space", "frames 1", "key space", "frames 5"); }
-		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+		OnCommaLocale(() => { Play(1); Do("key space", "frames 1", "key space", "frames 5"); });
 		Assert.DoesNotContain("Exception", log);
 		Assert.Contains("Restarting", log);
 		Assert.Equal(new Vector3(0, -12, 0), Body("Venus").position);

@@ -114,10 +114,12 @@ public class MenuNewTests
 		{
 			fresh.Start();
 			Directory.Delete(Path.Combine(Engine.dataPath, "uData", "Levels", "World9"), true);
-			Runner r = new Runner(Engine.dataPath);
-			string log = r.Start() + r.Do("frames 120") + r.Do("clickobj Editor") + r.Do("frames 60");
-			Assert.DoesNotContain("Exception", log);
-			Assert.Contains("\"New\"", r.Do("screen"));
+			using (Runner r = new Runner(Engine.dataPath))
+			{
+				string log = r.Start() + r.Do("frames 120") + r.Do("clickobj Editor") + r.Do("frames 60");
+				Assert.DoesNotContain("Exception", log);
+				Assert.Contains("\"New\"", r.Do("screen"));
+			}
 		}
 	}
 }

@@ -152,9 +152,6 @@ public class OnlineTests : RunnerTest
 	{
 		Submit("Alpha", "ann", 0);
 		host.rateLevel(new Dictionary<string, string> { { "id", "1" }, { "rating", "8" }, { "diff", "4" } });
-		System.Globalization.CultureInfo c = System.Globalization.CultureInfo.CurrentCulture;
-		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-		try { Assert.Contains("\"4,0/5\"", Online()); }
-		finally { System.Globalization.CultureInfo.CurrentCulture = c; }
+		OnCommaLocale(() => Assert.Contains("\"4,0/5\"", Online()));
 	}
 }

@@ -16,6 +16,15 @@ public abstract class RunnerTest : IDisposable
 	protected static Transform Body(string name) { return GameObject.Find(name).transform; }
 	protected static LevelController LC { get { return (LevelController)UnityEngine.Object.FindObjectOfType(typeof(LevelController)); } }
 
+	// Runs the steps as on a machine whose locale writes decimals with a comma (de-DE), then puts the locale back.
+	protected static void OnCommaLocale(Action steps)
+	{
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try { steps(); }
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+	}
+
 	// Runs 200 frames, one at a time: each named body (names split by spaces) comes within .5 of its point (one of its drawn trajectory line).
 	protected void Passes(string names, params Vector3[] at)
 	{

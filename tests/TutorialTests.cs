@@ -113,10 +113,7 @@ public class TutorialTests : RunnerTest
 		Assert.Equal("1.01", File.ReadAllText(Path.Combine(Application.dataPath, "uData", "Saves", "tut")));
 		first = r;
 		r = new Runner(Application.dataPath);
-		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
-		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-		try { r.Start(); Do("frames 60", "clickobj Credits", "frames 200"); }
-		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+		OnCommaLocale(() => { r.Start(); Do("frames 60", "clickobj Credits", "frames 200"); });
 		Assert.Equal(new[] { 1 }, Slides().tutNums[1]);
 	}
 

@@ -8,7 +8,7 @@ public class Zipper {
 
 	public static void DecompressToDirectory(string compressedFile, string dir, ProgressDelegate progress)
 	{
-		string root = Path.GetFullPath(dir);
+		string root = Path.TrimEndingDirectorySeparator(Path.GetFullPath(dir)) + Path.DirectorySeparatorChar;
 		using (ZipArchive zip = ZipFile.OpenRead(compressedFile))
 		{
 			foreach (ZipArchiveEntry entry in zip.Entries)
@@ -16,7 +16,7 @@ public class Zipper {
 				if (progress != null)
 					progress(entry.FullName);
 				string path = Path.GetFullPath(Path.Combine(root, entry.FullName));
-				if (!path.StartsWith(Path.TrimEndingDirectorySeparator(root) + Path.DirectorySeparatorChar))
+				if (!path.StartsWith(root))
 					throw new IOException("Entry is outside the target directory: " + entry.FullName);
 				if (entry.FullName.EndsWith("/"))
 				{
