@@ -75,7 +75,7 @@ public class PatchApplier : MonoBehaviour {
 					touData = string.Empty;
 					
 					if(infoF.Length > 0) { OS = 1; appPath = infoF[0].FullName; }
-					else {string arch = "x86";	infoF = dir.GetFiles("*."+arch);	OS = 2; appPath = infoF[0].Name;	}	
+					else {infoF = dir.GetFiles("*.x86");	OS = 2; appPath = infoF[0].Name;	}	
 				}
 			}else{
 				DirectoryInfo dir = new DirectoryInfo(Application.dataPath+"/Game/");
@@ -87,7 +87,7 @@ public class PatchApplier : MonoBehaviour {
 				
 				touData = string.Empty;
 				if(infoF.Length > 0) { OS = 1; appPath = infoF[0].FullName; }
-				else {string arch = "x86";	infoF = dir.GetFiles("*."+arch);	OS = 2; appPath = infoF[0].Name;		}	
+				else {infoF = dir.GetFiles("*.x86");	OS = 2; appPath = infoF[0].Name;		}	
 			}
 		}
 		
@@ -130,7 +130,7 @@ public class PatchApplier : MonoBehaviour {
 					touData = string.Empty;
 					
 					if(infoF.Length > 0) { OS = 1; appPath = infoF[0].FullName; }
-					else {string arch = "x86";	infoF = dir.GetFiles("*."+arch);	OS = 2; appPath = infoF[0].Name;	}	
+					else {infoF = dir.GetFiles("*.x86");	OS = 2; appPath = infoF[0].Name;	}	
 				}
 			}else{
 				DirectoryInfo dir = new DirectoryInfo(Application.dataPath+"/Game/");
@@ -142,7 +142,7 @@ public class PatchApplier : MonoBehaviour {
 				
 				touData = string.Empty;
 				if(infoF.Length > 0) { OS = 1; appPath = infoF[0].FullName; }
-				else {string arch = "x86";	infoF = dir.GetFiles("*."+arch);	OS = 2; appPath = infoF[0].Name;		}	
+				else {infoF = dir.GetFiles("*.x86");	OS = 2; appPath = infoF[0].Name;		}	
 			}
 		}
     }
