@@ -1,4 +1,4 @@
-// Stands in for the Boo runtime helpers (Boo.Lang.Runtime.RuntimeServices) the decompiled UnityScript calls.
+// Stands in for the Boo runtime helpers (Boo.Lang.Runtime.RuntimeServices) the scripts call.
 using System;
 
 namespace Boo.Lang

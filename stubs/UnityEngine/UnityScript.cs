@@ -1,4 +1,4 @@
-// Stands in for the UnityScript runtime classes the decompiled scripts call (UnityScript.Lang.Array, UnityRuntimeServices, Extensions).
+// Stands in for the UnityScript runtime classes the scripts call (UnityScript.Lang.Array, UnityRuntimeServices, Extensions).
 using System.Collections;
 
 namespace UnityScript.Lang
