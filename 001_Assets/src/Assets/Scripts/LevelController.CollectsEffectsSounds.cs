@@ -12,18 +12,18 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
             temp = oPool.getC(0);
             int vSm = UnityEngine.Mathf.RoundToInt(vt * 10) % 10;
             if (vSm > 0) {
-                ((CollectScript)(object)temp.GetComponent(typeof(CollectScript))).setModel(vSm);
+                ((CollectScript)temp.GetComponent(typeof(CollectScript))).setModel(vSm);
             } else {
-                ((CollectScript)(object)temp.GetComponent(typeof(CollectScript))).randModel();
+                ((CollectScript)temp.GetComponent(typeof(CollectScript))).randModel();
             }
         } else {
             if (iVt == 1) {
                 temp = oPool.getC(1);
                 int vSm = UnityEngine.Mathf.RoundToInt(vt * 10) % 10;
                 if (vSm > 0) {
-                    ((CollectScript)(object)temp.GetComponent(typeof(CollectScript))).setModel(vSm);
+                    ((CollectScript)temp.GetComponent(typeof(CollectScript))).setModel(vSm);
                 } else {
-                    ((CollectScript)(object)temp.GetComponent(typeof(CollectScript))).randModel();
+                    ((CollectScript)temp.GetComponent(typeof(CollectScript))).randModel();
                 }
             } else {
                 if (iVt == 2) {
@@ -39,19 +39,19 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
                                 temp = oPool.getC(5);
                                 ex = oPool.getC(5);
                                 ex.position = new UnityEngine.Vector3(float.Parse(obs[10], System.Globalization.CultureInfo.InvariantCulture), float.Parse(obs[11], System.Globalization.CultureInfo.InvariantCulture), 0);
-                                exs = (CollectScript)(object)ex.gameObject.GetComponent(typeof(CollectScript));
+                                exs = (CollectScript)ex.gameObject.GetComponent(typeof(CollectScript));
                                 exs.isStatic = true;
                                 exs.Controller = this;
                                 exs.cam = cam;
                                 exs.type = 5;
-                                ((UnityEngine.Object)exs).name = obs[8] + " Exit";
+                                exs.name = obs[8] + " Exit";
                                 exs.exit = temp;
                                 exs.amExit = true;
                                 UnityEngine.Transform vt3 = ex.FindChild("vArrow");
                                 UnityEngine.Transform vt2 = vt3.FindChild("shaft");
                                 vt2.renderer.enabled = false;
                                 vt3.renderer.enabled = false;
-                                ((CollectScript)(object)temp.gameObject.GetComponent(typeof(CollectScript))).exit = ex;
+                                ((CollectScript)temp.gameObject.GetComponent(typeof(CollectScript))).exit = ex;
                             } else {
                                 if (iVt == 6) {
                                     temp = oPool.getC(6);
@@ -61,13 +61,13 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
                                         ex = oPool.getC(7);
                                         ex.position = new UnityEngine.Vector3(float.Parse(obs[10], System.Globalization.CultureInfo.InvariantCulture), float.Parse(obs[11], System.Globalization.CultureInfo.InvariantCulture), 0);
                                         ex.rigidbody.mass = float.Parse(obs[6], System.Globalization.CultureInfo.InvariantCulture) / 10000;
-                                        exs = (CollectScript)(object)ex.gameObject.GetComponent(typeof(CollectScript));
+                                        exs = (CollectScript)ex.gameObject.GetComponent(typeof(CollectScript));
                                         exs.target = ex.position;
                                         exs.isStatic = true;
                                         exs.Controller = this;
                                         exs.cam = cam;
                                         exs.type = 7;
-                                        ((UnityEngine.Object)exs).name = obs[8] + " EPT";
+                                        exs.name = obs[8] + " EPT";
                                         exs.exit = temp;
                                         exs.amExit = true;
                                         float ts = float.Parse(obs[9], System.Globalization.CultureInfo.InvariantCulture);
@@ -76,7 +76,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
                                         UnityEngine.Transform vt2 = vt3.FindChild("shaft");
                                         vt2.renderer.enabled = false;
                                         vt3.renderer.enabled = false;
-                                        ((CollectScript)(object)temp.gameObject.GetComponent(typeof(CollectScript))).exit = ex;
+                                        ((CollectScript)temp.gameObject.GetComponent(typeof(CollectScript))).exit = ex;
                                     } else {
                                         UnityEngine.Debug.Log("wat");
                                         temp = oPool.getC(0);
@@ -94,7 +94,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         temp.rigidbody.mass = float.Parse(obs[6], System.Globalization.CultureInfo.InvariantCulture) / 10000;
         float scale = float.Parse(obs[9], System.Globalization.CultureInfo.InvariantCulture);
         temp.localScale = new UnityEngine.Vector3(scale, scale, scale);
-        CollectScript cs = (CollectScript)(object)temp.gameObject.GetComponent(typeof(CollectScript));
+        CollectScript cs = (CollectScript)temp.gameObject.GetComponent(typeof(CollectScript));
         cs.isStatic = (float.Parse(obs[7], System.Globalization.CultureInfo.InvariantCulture) == 1);
         if (cs.staticMark != null) {
             cs.staticMark.setS(cs.isStatic);
@@ -114,7 +114,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
                     cs.dtthis = dw;
                     dw.parent = temp;
                     dw.localScale = UnityEngine.Vector3.one;
-                    deathwallSc dws = (deathwallSc)(object)dw.GetComponentInChildren(typeof(deathwallSc));
+                    deathwallSc dws = (deathwallSc)dw.GetComponentInChildren(typeof(deathwallSc));
                     dws.Controller = this;
                     dws.node1 = temp;
                     dws.node2 = ex;
@@ -126,7 +126,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         obs[8] = uName(obs[8]);
         temp.name = obs[8];
         if (exs != null) {
-            ((UnityEngine.Object)exs).name = obs[8] + (iVt == 7 ? " EPT" : " Exit");
+            exs.name = obs[8] + (iVt == 7 ? " EPT" : " Exit");
         }
         objects.Add(obs);
         cs.reSizeRing();
@@ -141,7 +141,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
                 angC = angC - (UnityEngine.Mathf.Atan2(cs.boost.y, cs.boost.x) * 57.29578f + 180);
             }
             UnityEngine.Vector2 shaftV = (UnityEngine.Vector2)temp.rigidbody.velocity * (15/velMax);
-            float shaftScale = -0.5f + shaftV.magnitude / ((UnityEngine.Component)vtarr).transform.lossyScale.x/10;
+            float shaftScale = -0.5f + shaftV.magnitude / vtarr.transform.lossyScale.x/10;
             shaft.localScale = new UnityEngine.Vector3(shaftScale, 1, 0.25f);
             shaft.localPosition = new UnityEngine.Vector3(-5 * shaftScale, 0, 0);
             shaft.renderer.material.mainTextureScale = new UnityEngine.Vector2(UnityEngine.Mathf.RoundToInt(shaftScale * 2.5f), 1);
@@ -164,7 +164,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
     public virtual  void addRD(UnityEngine.Vector2 pt, UnityEngine.Vector2 ang) {
         UnityEngine.Transform temp = null;
         temp = oPool.getC(6);
-        CollectScript tms = (CollectScript)(object)temp.gameObject.GetComponent(typeof(CollectScript));
+        CollectScript tms = (CollectScript)temp.gameObject.GetComponent(typeof(CollectScript));
         temp.position = pt;
         temp.rigidbody.isKinematic = false;
         temp.rigidbody.velocity = UnityEngine.Vector2.zero;
@@ -177,7 +177,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         tms.Controller = this;
         tms.cam = cam;
         tms.type = 6;
-        ((UnityEngine.Object)tms).name = "Redir";
+        tms.name = "Redir";
         tms.decay = 4;
         UnityEngine.Transform arrow = temp.FindChild("vArrow");
         arrow.renderer.enabled = false;
@@ -192,12 +192,12 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         temp = oPool.getC(5);
         UnityEngine.Transform exit = oPool.getC(5);
         exit.position = pt2;
-        CollectScript ms = (CollectScript)(object)exit.gameObject.GetComponent(typeof(CollectScript));
+        CollectScript ms = (CollectScript)exit.gameObject.GetComponent(typeof(CollectScript));
         ms.isStatic = true;
         ms.Controller = this;
         ms.cam = cam;
         ms.type = 5;
-        ((UnityEngine.Object)ms).name = "Wormhole Exit";
+        ms.name = "Wormhole Exit";
         ms.exit = temp;
         ms.amExit = true;
         ms.tempWorm = true;
@@ -206,7 +206,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         UnityEngine.Transform dm2 = dm.FindChild("shaft");
         dm2.renderer.enabled = false;
         dm.renderer.enabled = false;
-        CollectScript cs = (CollectScript)(object)temp.gameObject.GetComponent(typeof(CollectScript));
+        CollectScript cs = (CollectScript)temp.gameObject.GetComponent(typeof(CollectScript));
         cs.exit = exit;
         cs.eff.colord = true;
         cs.tempWorm = true;
@@ -223,7 +223,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         cs.Controller = this;
         cs.cam = cam;
         cs.type = 5;
-        ((UnityEngine.Object)temp).name = "Wormhole";
+        temp.name = "Wormhole";
         dm = temp.FindChild("vArrow");
         dm.renderer.enabled = false;
         dm.FindChild("shaft").renderer.enabled = false;
@@ -263,10 +263,10 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
 			float rot = UnityEngine.Random.Range(-180,180);
 			temp2.RotateAround(pt, UnityEngine.Vector3.forward, rot);
 			temp2.localScale = UnityEngine.Vector3.one * sc * 1.5f;
-			((UnityEngine.Component)temp2).particleSystem.startSize = sc;
-			((UnityEngine.Component)temp2).particleSystem.startSpeed = 10* sc;
+			temp2.particleSystem.startSize = sc;
+			temp2.particleSystem.startSpeed = 10* sc;
             int num = (int)(UnityEngine.Random.value*sc*0.25f + 2);
-            moarBooms mb = (moarBooms)(object)temp2.GetComponent(typeof(moarBooms));
+            moarBooms mb = (moarBooms)temp2.GetComponent(typeof(moarBooms));
             mb.num = num;
             mb.sc = sc;
             mb.Controller = this;
@@ -304,7 +304,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
 	public virtual UnityEngine.Transform growJ(UnityEngine.Vector2 pt, float sc) {
 		UnityEngine.Transform t = (UnityEngine.Transform)UnityEngine.Object.Instantiate(growthT);
 		t.position = pt;
-		BoomScript bsc = (BoomScript)(object)t.GetComponent(typeof(BoomScript));
+		BoomScript bsc = (BoomScript)t.GetComponent(typeof(BoomScript));
 		bsc.size = (int)(800 * (sc/2));
 		return t;
 	}
@@ -318,20 +318,20 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
 		UnityEngine.Vector3 teleScale = teleA.localScale;
 		teleScale.x = s;
 		teleA.localScale = teleScale;
-		((effectSc)(object)teleA.GetComponent(typeof(effectSc))).setRot(fixAng(UnityEngine.Mathf.Atan2(midp.y, midp.x) * 57.29578f));
+		((effectSc)teleA.GetComponent(typeof(effectSc))).setRot(fixAng(UnityEngine.Mathf.Atan2(midp.y, midp.x) * 57.29578f));
 		
 	}
 	
 	public virtual void speedJ(UnityEngine.Vector2 pt, UnityEngine.Vector2 vel) {
 		float ang = fixAng(UnityEngine.Mathf.Atan2(vel.y,vel.x) *  57.29578f);
 		UnityEngine.Transform temp = ec.spawn(5, pt, 1.5f);
-		((effectSc)(object)temp.GetComponent(typeof(effectSc))).setRot(ang);
+		((effectSc)temp.GetComponent(typeof(effectSc))).setRot(ang);
 	}
 	
 	public virtual void redirJ(UnityEngine.Vector2 pt, UnityEngine.Vector2 dir, float sc) {
 		float ang = fixAng(UnityEngine.Mathf.Atan2(dir.y,dir.x) * 57.29578f);
 		UnityEngine.Transform temp = ec.spawn(7, pt, sc);
-		((effectSc)(object)temp.GetComponent(typeof(effectSc))).setRot(ang);
+		((effectSc)temp.GetComponent(typeof(effectSc))).setRot(ang);
 		temp.position = temp.position + (UnityEngine.Vector3)dir.normalized * sc;
 		redirSound();
 	}
@@ -350,7 +350,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
 	public virtual UnityEngine.Transform shrinkJ(UnityEngine.Vector2 pt, float sc) {
 		UnityEngine.Transform t = (UnityEngine.Transform)UnityEngine.Object.Instantiate(shrinksT);
 		t.position = pt;
-		BoomScript bsc = (BoomScript)(object)t.GetComponent(typeof(BoomScript));
+		BoomScript bsc = (BoomScript)t.GetComponent(typeof(BoomScript));
 		bsc.size = (int)(2400 * (sc/2));
 		return t;
 	}
@@ -364,7 +364,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
 	public virtual void eatJ(UnityEngine.Vector2 pt, float sc, UnityEngine.Vector2 dir, MoonScript d) {
 		UnityEngine.Transform temp = ec.spawn(33, pt, d.sphere.lossyScale.x);
 		float ang = fixAng(UnityEngine.Mathf.Atan2(-dir.y,-dir.x) * 57.29578f);
-		((effectSc)(object)temp.GetComponent(typeof(effectSc))).setRot(ang);
+		((effectSc)temp.GetComponent(typeof(effectSc))).setRot(ang);
 		d.checkGoal();
 		temp.parent = d.sphere;
 	}
@@ -401,7 +401,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
 		UnityEngine.Transform temp = (UnityEngine.Transform)UnityEngine.Object.Instantiate(okF);
 		UnityEngine.Vector2 npt = cam.ScreenToWorldPoint((UnityEngine.Vector3)pt);
 		temp.position = new UnityEngine.Vector3(npt.x,npt.y,-1);
-		((foutSc)(object)temp.GetComponent(typeof(foutSc))).grow = grow;
+		((foutSc)temp.GetComponent(typeof(foutSc))).grow = grow;
 	}
 	
 	
