@@ -105,7 +105,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         float angC;
         if ((cs.type == 4) || (cs.type == 6)) {
             cs.boost = new UnityEngine.Vector2(float.Parse(obs[10], System.Globalization.CultureInfo.InvariantCulture), float.Parse(obs[11], System.Globalization.CultureInfo.InvariantCulture));
-            angC = UnityEngine.Mathf.Atan2(cs.boost.y, cs.boost.x) * 57.29578f;
+            angC = UnityEngine.Mathf.Atan2(cs.boost.y, cs.boost.x) * UnityEngine.Mathf.Rad2Deg;
             cs.rotMe(angC);
         } else {
             if (cs.type == 7) {
@@ -136,9 +136,9 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         float vtArScale = vtarr.lossyScale.x / temp.localScale.x;
         vtarr.localScale = new UnityEngine.Vector3(vtArScale, vtArScale, vtArScale);
         if (temp.rigidbody.velocity.magnitude > 0) {
-            angC = UnityEngine.Mathf.Atan2(temp.rigidbody.velocity.y, temp.rigidbody.velocity.x) * 57.29578f;
+            angC = UnityEngine.Mathf.Atan2(temp.rigidbody.velocity.y, temp.rigidbody.velocity.x) * UnityEngine.Mathf.Rad2Deg;
             if ((cs.type == 4) || (cs.type == 6)) {
-                angC = angC - (UnityEngine.Mathf.Atan2(cs.boost.y, cs.boost.x) * 57.29578f + 180);
+                angC = angC - (UnityEngine.Mathf.Atan2(cs.boost.y, cs.boost.x) * UnityEngine.Mathf.Rad2Deg + 180);
             }
             UnityEngine.Vector2 shaftV = (UnityEngine.Vector2)temp.rigidbody.velocity * (15/velMax);
             float shaftScale = -0.5f + shaftV.magnitude / vtarr.transform.lossyScale.x/10;
@@ -183,7 +183,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         arrow.renderer.enabled = false;
         arrow.FindChild("shaft").renderer.enabled = false;
         tms.boost = ang;
-        float angC = UnityEngine.Mathf.Atan2(ang.y, ang.x) * 57.29578f;
+        float angC = UnityEngine.Mathf.Atan2(ang.y, ang.x) * UnityEngine.Mathf.Rad2Deg;
         tms.rotMe(angC);
     }
 
@@ -318,18 +318,18 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
 		UnityEngine.Vector3 teleScale = teleA.localScale;
 		teleScale.x = s;
 		teleA.localScale = teleScale;
-		((effectSc)teleA.GetComponent(typeof(effectSc))).setRot(fixAng(UnityEngine.Mathf.Atan2(midp.y, midp.x) * 57.29578f));
+		((effectSc)teleA.GetComponent(typeof(effectSc))).setRot(fixAng(UnityEngine.Mathf.Atan2(midp.y, midp.x) * UnityEngine.Mathf.Rad2Deg));
 		
 	}
 	
 	public virtual void speedJ(UnityEngine.Vector2 pt, UnityEngine.Vector2 vel) {
-		float ang = fixAng(UnityEngine.Mathf.Atan2(vel.y,vel.x) *  57.29578f);
+		float ang = fixAng(UnityEngine.Mathf.Atan2(vel.y,vel.x) *  UnityEngine.Mathf.Rad2Deg);
 		UnityEngine.Transform temp = ec.spawn(5, pt, 1.5f);
 		((effectSc)temp.GetComponent(typeof(effectSc))).setRot(ang);
 	}
 	
 	public virtual void redirJ(UnityEngine.Vector2 pt, UnityEngine.Vector2 dir, float sc) {
-		float ang = fixAng(UnityEngine.Mathf.Atan2(dir.y,dir.x) * 57.29578f);
+		float ang = fixAng(UnityEngine.Mathf.Atan2(dir.y,dir.x) * UnityEngine.Mathf.Rad2Deg);
 		UnityEngine.Transform temp = ec.spawn(7, pt, sc);
 		((effectSc)temp.GetComponent(typeof(effectSc))).setRot(ang);
 		temp.position = temp.position + (UnityEngine.Vector3)dir.normalized * sc;
@@ -337,7 +337,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
 	}
 	
 	public virtual void slowJ(UnityEngine.Vector2 pt, UnityEngine.Vector2 vel) {
-		float ang = fixAng(UnityEngine.Mathf.Atan2(vel.y,vel.x) * 57.29578f);
+		float ang = fixAng(UnityEngine.Mathf.Atan2(vel.y,vel.x) * UnityEngine.Mathf.Rad2Deg);
 		UnityEngine.Transform temp = (UnityEngine.Transform)UnityEngine.Object.Instantiate(slowT);
 		temp.position = pt;
 		temp.RotateAround(pt, UnityEngine.Vector3.forward, ang);
@@ -363,7 +363,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
 	
 	public virtual void eatJ(UnityEngine.Vector2 pt, float sc, UnityEngine.Vector2 dir, MoonScript d) {
 		UnityEngine.Transform temp = ec.spawn(33, pt, d.sphere.lossyScale.x);
-		float ang = fixAng(UnityEngine.Mathf.Atan2(-dir.y,-dir.x) * 57.29578f);
+		float ang = fixAng(UnityEngine.Mathf.Atan2(-dir.y,-dir.x) * UnityEngine.Mathf.Rad2Deg);
 		((effectSc)temp.GetComponent(typeof(effectSc))).setRot(ang);
 		d.checkGoal();
 		temp.parent = d.sphere;
