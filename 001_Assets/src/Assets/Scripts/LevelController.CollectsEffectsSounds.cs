@@ -162,8 +162,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
     }
 
     public virtual  void addRD(UnityEngine.Vector2 pt, UnityEngine.Vector2 ang) {
-        UnityEngine.Transform temp = null;
-        temp = oPool.getC(6);
+        UnityEngine.Transform temp = oPool.getC(6);
         CollectScript tms = (CollectScript)temp.gameObject.GetComponent(typeof(CollectScript));
         temp.position = pt;
         temp.rigidbody.isKinematic = false;
@@ -188,8 +187,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
     }
 
     public virtual  UnityEngine.Transform addTT(UnityEngine.Vector2 pt1, UnityEngine.Vector2 pt2) {
-        UnityEngine.Transform temp = null;
-        temp = oPool.getC(5);
+        UnityEngine.Transform temp = oPool.getC(5);
         UnityEngine.Transform exit = oPool.getC(5);
         exit.position = pt2;
         CollectScript ms = (CollectScript)exit.gameObject.GetComponent(typeof(CollectScript));
@@ -246,12 +244,12 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
 	
 	public virtual void boom(UnityEngine.Vector2 pt,  float sc) {
 		boomSound(0);
-		UnityEngine.Transform temp = ec.spawn(0, pt, sc * 4);
+		ec.spawn(0, pt, sc * 4);
 	}
 	
 	public virtual void boomM(UnityEngine.Vector2 pt, float sc ) {
 		boomSound(1);
-		UnityEngine.Transform temp = ec.spawn(1,  pt, sc *4);
+		ec.spawn(1,  pt, sc *4);
 		camSc.shake(0.1f, 0.02f);
 	}
 	
