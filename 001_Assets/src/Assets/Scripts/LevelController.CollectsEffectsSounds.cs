@@ -47,10 +47,10 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
                                 exs.name = obs[8] + " Exit";
                                 exs.exit = temp;
                                 exs.amExit = true;
-                                UnityEngine.Transform vt3 = ex.FindChild("vArrow");
-                                UnityEngine.Transform vt2 = vt3.FindChild("shaft");
-                                vt2.renderer.enabled = false;
-                                vt3.renderer.enabled = false;
+                                UnityEngine.Transform exArrow = ex.FindChild("vArrow");
+                                UnityEngine.Transform exShaft = exArrow.FindChild("shaft");
+                                exShaft.renderer.enabled = false;
+                                exArrow.renderer.enabled = false;
                                 ((CollectScript)temp.gameObject.GetComponent(typeof(CollectScript))).exit = ex;
                             } else {
                                 if (iVt == 6) {
@@ -72,10 +72,10 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
                                         exs.amExit = true;
                                         float ts = float.Parse(obs[9], System.Globalization.CultureInfo.InvariantCulture);
                                         ex.localScale = new UnityEngine.Vector3(ts, ts, ts);
-                                        UnityEngine.Transform vt3 = ex.FindChild("vArrow");
-                                        UnityEngine.Transform vt2 = vt3.FindChild("shaft");
-                                        vt2.renderer.enabled = false;
-                                        vt3.renderer.enabled = false;
+                                        UnityEngine.Transform exArrow = ex.FindChild("vArrow");
+                                        UnityEngine.Transform exShaft = exArrow.FindChild("shaft");
+                                        exShaft.renderer.enabled = false;
+                                        exArrow.renderer.enabled = false;
                                         ((CollectScript)temp.gameObject.GetComponent(typeof(CollectScript))).exit = ex;
                                     } else {
                                         UnityEngine.Debug.Log("wat");
@@ -200,10 +200,10 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         ms.amExit = true;
         ms.tempWorm = true;
         ms.eff.colord = true;
-        UnityEngine.Transform dm = exit.FindChild("vArrow");
-        UnityEngine.Transform dm2 = dm.FindChild("shaft");
-        dm2.renderer.enabled = false;
-        dm.renderer.enabled = false;
+        UnityEngine.Transform arrow = exit.FindChild("vArrow");
+        UnityEngine.Transform shaft = arrow.FindChild("shaft");
+        shaft.renderer.enabled = false;
+        arrow.renderer.enabled = false;
         CollectScript cs = (CollectScript)temp.gameObject.GetComponent(typeof(CollectScript));
         cs.exit = exit;
         cs.eff.colord = true;
@@ -222,9 +222,9 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         cs.cam = cam;
         cs.type = 5;
         temp.name = "Wormhole";
-        dm = temp.FindChild("vArrow");
-        dm.renderer.enabled = false;
-        dm.FindChild("shaft").renderer.enabled = false;
+        arrow = temp.FindChild("vArrow");
+        arrow.renderer.enabled = false;
+        arrow.FindChild("shaft").renderer.enabled = false;
         return temp;
     }
 
