@@ -14,8 +14,6 @@ public partial class LevelController : MonoBehaviour {
 	public List<string[]> sortObj (List<string[]> obj) {
 		List<string[]> temp = new List<string[]>();
 
-		int cou = obj.Count;
-
 		foreach (string[] l in obj) {
 			if (l == null)
 				continue;
@@ -74,8 +72,7 @@ public partial class LevelController : MonoBehaviour {
 	// Does a rect contain a point
 	public bool rContains (Rect r, Vector3 pt) {
 		float bot = r.top - r.height;
-		bool x = ((pt.x <= r.xMax) && (pt.x >= r.xMin)) && (pt.y <= r.top) && (pt.y >= bot); 
-		return x;
+		return ((pt.x <= r.xMax) && (pt.x >= r.xMin)) && (pt.y <= r.top) && (pt.y >= bot); 
 	}
 
 	public bool inBounds (Vector2 pt) {
@@ -84,8 +81,7 @@ public partial class LevelController : MonoBehaviour {
 
 	// Does a rect contain a point where the point and the rect are in -1,1 scale
 	public bool rContainsSc (Rect r, Vector2 pt) {
-		bool x = ((pt.x >= r.left) && (pt.x <= r.left+r.width)) && (pt.y >= r.top) && (pt.y <= r.top + r.height);
-		return x;
+		return ((pt.x >= r.left) && (pt.x <= r.left+r.width)) && (pt.y >= r.top) && (pt.y <= r.top + r.height);
 	}
 
 	// Does a rect contain the mouse
