@@ -97,10 +97,9 @@ public partial class LevelController : MonoBehaviour
 				{
 					started = true;
 				}
-				string[] parts = entry;
-				if (parts != null && parts.Length > 2)
+				if (entry != null && entry.Length > 2)
 				{
-					data += string.Join(" ", parts);
+					data += string.Join(" ", entry);
 				}
 			}
 			if (oldLevName != levName && !File.Exists(Application.dataPath + "/uData/Levels/World" + curWorld + "/" + levName))
