@@ -238,8 +238,8 @@ public class CollectScript : MonoBehaviour {
 			}
 		} else if (otherG.CompareTag("weapon")) {
 			explode();
-			if (((Transform) other.transform).GetComponent(typeof(MissileScript)) != null)
-				((MissileScript) ((Transform) other.transform).GetComponent(typeof(MissileScript))).explode();
+			if (other.transform.GetComponent(typeof(MissileScript)) != null)
+				((MissileScript) other.transform.GetComponent(typeof(MissileScript))).explode();
 		} else if (otherG.CompareTag("Planet") || otherG.CompareTag("tempG")) {
 			explode();
 		}
@@ -322,8 +322,8 @@ public class CollectScript : MonoBehaviour {
 			switch(type) {
 				case 4:
 					explode();
-					if (((Transform) other.transform).GetComponent(typeof(MissileScript)) != null)
-						((MissileScript) ((Transform) other.transform).GetComponent(typeof(MissileScript))).explode();
+					if (other.transform.GetComponent(typeof(MissileScript)) != null)
+						((MissileScript) other.transform.GetComponent(typeof(MissileScript))).explode();
 					break;
 				case 5:
 					if (dtthis == otherG.transform) {
@@ -344,8 +344,8 @@ public class CollectScript : MonoBehaviour {
 					break;
 				case 6:
 					explode();
-					if (((Transform) other.transform).GetComponent(typeof(MissileScript)) != null)
-						((MissileScript) ((Transform) other.transform).GetComponent(typeof(MissileScript))).explode();
+					if (other.transform.GetComponent(typeof(MissileScript)) != null)
+						((MissileScript) other.transform.GetComponent(typeof(MissileScript))).explode();
 					break;
 				default:
 					
@@ -516,7 +516,7 @@ public class CollectScript : MonoBehaviour {
 					
 					if (zAng) {
 						float curAng = Mathf.Atan2(vel.y, vel.x) * Mathf.Rad2Deg;
-						curAng = (curAng - (float) oldAng) / 2;
+						curAng = (curAng - oldAng) / 2;
 						while (Mathf.Abs (curAng) > 180) {
 							if (curAng >= 0)
 								curAng -= 360;
@@ -524,8 +524,8 @@ public class CollectScript : MonoBehaviour {
 								curAng += 360;
 						}
 						
-						relAng = (float) oldAng + curAng;
-						rig.velocity = (float) oldMag * new Vector3(Mathf.Cos(relAng * Mathf.Deg2Rad), Mathf.Sin(relAng * Mathf.Deg2Rad), 0);
+						relAng = oldAng + curAng;
+						rig.velocity = oldMag * new Vector3(Mathf.Cos(relAng * Mathf.Deg2Rad), Mathf.Sin(relAng * Mathf.Deg2Rad), 0);
 						
 						vel = rig.velocity / (Controller.velMax / 15);
 					} else {
@@ -907,7 +907,7 @@ public class CollectScript : MonoBehaviour {
 		
 		Vector2 cent = (Vector2) cam.WorldToScreenPoint(tran.position);
 		Vector2 rand = (Vector2) cam.WorldToScreenPoint(tran.position + new Vector3(1,0,0));
-		float ptSz = ((Vector2) (cent - rand)).magnitude * tran.localScale.x;
+		float ptSz = (cent - rand).magnitude * tran.localScale.x;
 		
 		if (ptSz < 70 && ring != null) {
 			float newSz = 7f / ptSz;
