@@ -61,8 +61,6 @@ public class CollectScript : MonoBehaviour {
 	}
 	
 	void Update () {
-		bool trueS = true;
-		
 		// Rebuild velocity arrow
 		if (Controller.reVar && Controller.gameMode == 0)
 			vArr();
@@ -99,7 +97,7 @@ public class CollectScript : MonoBehaviour {
 		} else if (Controller.gameMode == 1) {
 			
 			// Fix trail
-			if (trailFix == trueS && null != trail)
+			if (trailFix == true && null != trail)
 				if (trail.time == 0)
 					trail.time = 0.01f;
 				else if (trail.time == 0.01f)
@@ -192,8 +190,6 @@ public class CollectScript : MonoBehaviour {
 		if (otherG.CompareTag("Moon")) {
 			switch(type) {
 				case 0:
-					float massRatio = rig.mass / otherG.rigidbody.mass;
-					
 					otherG.rigidbody.velocity = (rig.mass * rig.velocity + otherG.rigidbody.mass * otherG.rigidbody.velocity) / (rig.mass + otherG.rigidbody.mass);
 					otherG.rigidbody.mass = otherG.rigidbody.mass + rig.mass;
 					((MoonScript) otherG.GetComponent(typeof(MoonScript))).reNomBar(1, ring.ringCount);
@@ -214,7 +210,6 @@ public class CollectScript : MonoBehaviour {
 				case 2:
 					Controller.golds++;
 					otherG.rigidbody.velocity = (rig.mass * rig.velocity + otherG.rigidbody.mass * otherG.rigidbody.velocity) / (rig.mass + otherG.rigidbody.mass);
-					massRatio = rig.mass / otherG.rigidbody.mass;
 					otherG.rigidbody.mass = otherG.rigidbody.mass + rig.mass;
 					((MoonScript) otherG.GetComponent(typeof(MoonScript))).reNomBar(2, ring.ringCount);
 					Controller.goldSound();
@@ -223,7 +218,6 @@ public class CollectScript : MonoBehaviour {
 					Controller.oPool.toPool(tran, 10 + type);
 					break;
 				case 3:
-					massRatio = rig.mass / otherG.rigidbody.mass;
 					otherG.rigidbody.mass = otherG.rigidbody.mass + rig.mass;
 					((MoonScript) otherG.GetComponent(typeof(MoonScript))).reNomBar(3, ring.ringCount);
 					otherG.rigidbody.velocity = otherG.rigidbody.velocity * 0.5f;
