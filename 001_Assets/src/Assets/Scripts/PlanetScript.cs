@@ -245,11 +245,11 @@ public class PlanetScript : MonoBehaviour {
 					this.gmCircle.position = this.tran.position + new Vector3(0, 0, 1);
 					this.gmCircle.parent = this.tran;
 
-					this.gmMat2 = ((Transform)(this.gmCircle.GetChild(1))).renderer.material;
+					this.gmMat2 = this.gmCircle.GetChild(1).renderer.material;
 				}
 
 				if (this.gmMat2 == null) {
-					this.gmMat2 = ((Transform)(this.gmCircle.GetChild(1))).renderer.material;
+					this.gmMat2 = this.gmCircle.GetChild(1).renderer.material;
 				}
 
 				float ringScale;
@@ -264,7 +264,7 @@ public class PlanetScript : MonoBehaviour {
 					ringScale = GSize / 5 / this.tran.localScale.x;
 				}
 
-				((Transform)(this.gmCircle.FindChild("Ring"))).transform.localScale = new Vector3(ringScale / gmCircle.localScale.x, ringScale / gmCircle.localScale.x, ringScale / gmCircle.localScale.x);
+				this.gmCircle.FindChild("Ring").transform.localScale = new Vector3(ringScale / gmCircle.localScale.x, ringScale / gmCircle.localScale.x, ringScale / gmCircle.localScale.x);
 
 				this.gmMat2.SetColor("_TintColor", new Color(0.75f, 0.75f, 0.75f, (1.1f - ringScale)));
 
@@ -346,8 +346,8 @@ public class PlanetScript : MonoBehaviour {
 		}
 
 		if (other.gameObject.CompareTag("weapon")) {
-			if ((MissileScript)(((Transform)other.transform).GetComponent(typeof(MissileScript))) != null) {
-				((MissileScript)(((Transform)other.transform).GetComponent(typeof(MissileScript)))).explode();
+			if ((MissileScript)(other.transform.GetComponent(typeof(MissileScript))) != null) {
+				((MissileScript)(other.transform.GetComponent(typeof(MissileScript)))).explode();
 			}
 
 			if (!this.Controller.invincible) {
