@@ -177,9 +177,7 @@ public class PlanetScript : MonoBehaviour {
 				this.easeT += Time.deltaTime / Time.timeScale;
 
 				float age = 0.25f * (1 + Mathf.Sin(20 * this.easeT)) * (1 / (this.easeT + 1));
-				Vector3 v = (1 + age) * Vector3.one;
-
-				this.face.localScale = v;
+				this.face.localScale = (1 + age) * Vector3.one;
 
 				if (this.easeT > 0.5f) {
 					this.easeT = -1;
@@ -277,8 +275,6 @@ public class PlanetScript : MonoBehaviour {
 
 			if (this.selectable) {
 				if (this.Controller.selectAll == true || this.Controller.isSelected(this.tran)) {
-					CamScript cs = (CamScript)this.cam.GetComponent(typeof(CamScript));
-
 					if (this.Controller.rocketRequest == true && this.Controller.tool == 2) {
 						if (!this.Controller.fbar.use()) {
 							this.Controller.outOfAmmoSound();
@@ -329,9 +325,7 @@ public class PlanetScript : MonoBehaviour {
 	{
 		float ang = Mathf.Atan2(this.Controller.dirPt.y - this.tran.position.y, this.Controller.dirPt.x - this.tran.position.x) * Mathf.Rad2Deg;
 		
-		float angl = ang;
-		
-		Vector2 forces = new Vector2(Mathf.Cos(angl * Mathf.Deg2Rad), Mathf.Sin(angl * Mathf.Deg2Rad));
+		Vector2 forces = new Vector2(Mathf.Cos(ang * Mathf.Deg2Rad), Mathf.Sin(ang * Mathf.Deg2Rad));
 		if (this.Controller.Passed.inv) { forces = -forces; }
 		
 		this.rig.AddForce(might * forces);
