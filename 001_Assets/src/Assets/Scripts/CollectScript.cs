@@ -61,8 +61,6 @@ public class CollectScript : MonoBehaviour {
 	}
 	
 	void Update () {
-		bool trueS = true;
-		
 		// Rebuild velocity arrow
 		if (Controller.reVar && Controller.gameMode == 0)
 			vArr();
@@ -99,7 +97,7 @@ public class CollectScript : MonoBehaviour {
 		} else if (Controller.gameMode == 1) {
 			
 			// Fix trail
-			if (trailFix == trueS && null != trail)
+			if (trailFix == true && null != trail)
 				if (trail.time == 0)
 					trail.time = 0.01f;
 				else if (trail.time == 0.01f)
@@ -192,8 +190,6 @@ public class CollectScript : MonoBehaviour {
 		if (otherG.CompareTag("Moon")) {
 			switch(type) {
 				case 0:
-					float massRatio = rig.mass / otherG.rigidbody.mass;
-					
 					otherG.rigidbody.velocity = (rig.mass * rig.velocity + otherG.rigidbody.mass * otherG.rigidbody.velocity) / (rig.mass + otherG.rigidbody.mass);
 					otherG.rigidbody.mass = otherG.rigidbody.mass + rig.mass;
 					((MoonScript) otherG.GetComponent(typeof(MoonScript))).reNomBar(1, ring.ringCount);
@@ -214,7 +210,6 @@ public class CollectScript : MonoBehaviour {
 				case 2:
 					Controller.golds++;
 					otherG.rigidbody.velocity = (rig.mass * rig.velocity + otherG.rigidbody.mass * otherG.rigidbody.velocity) / (rig.mass + otherG.rigidbody.mass);
-					massRatio = rig.mass / otherG.rigidbody.mass;
 					otherG.rigidbody.mass = otherG.rigidbody.mass + rig.mass;
 					((MoonScript) otherG.GetComponent(typeof(MoonScript))).reNomBar(2, ring.ringCount);
 					Controller.goldSound();
@@ -223,7 +218,6 @@ public class CollectScript : MonoBehaviour {
 					Controller.oPool.toPool(tran, 10 + type);
 					break;
 				case 3:
-					massRatio = rig.mass / otherG.rigidbody.mass;
 					otherG.rigidbody.mass = otherG.rigidbody.mass + rig.mass;
 					((MoonScript) otherG.GetComponent(typeof(MoonScript))).reNomBar(3, ring.ringCount);
 					otherG.rigidbody.velocity = otherG.rigidbody.velocity * 0.5f;
@@ -238,8 +232,8 @@ public class CollectScript : MonoBehaviour {
 			}
 		} else if (otherG.CompareTag("weapon")) {
 			explode();
-			if (((Transform) other.transform).GetComponent(typeof(MissileScript)) != null)
-				((MissileScript) ((Transform) other.transform).GetComponent(typeof(MissileScript))).explode();
+			if (other.transform.GetComponent(typeof(MissileScript)) != null)
+				((MissileScript) other.transform.GetComponent(typeof(MissileScript))).explode();
 		} else if (otherG.CompareTag("Planet") || otherG.CompareTag("tempG")) {
 			explode();
 		}
@@ -322,8 +316,8 @@ public class CollectScript : MonoBehaviour {
 			switch(type) {
 				case 4:
 					explode();
-					if (((Transform) other.transform).GetComponent(typeof(MissileScript)) != null)
-						((MissileScript) ((Transform) other.transform).GetComponent(typeof(MissileScript))).explode();
+					if (other.transform.GetComponent(typeof(MissileScript)) != null)
+						((MissileScript) other.transform.GetComponent(typeof(MissileScript))).explode();
 					break;
 				case 5:
 					if (dtthis == otherG.transform) {
@@ -344,8 +338,8 @@ public class CollectScript : MonoBehaviour {
 					break;
 				case 6:
 					explode();
-					if (((Transform) other.transform).GetComponent(typeof(MissileScript)) != null)
-						((MissileScript) ((Transform) other.transform).GetComponent(typeof(MissileScript))).explode();
+					if (other.transform.GetComponent(typeof(MissileScript)) != null)
+						((MissileScript) other.transform.GetComponent(typeof(MissileScript))).explode();
 					break;
 				default:
 					
@@ -516,7 +510,7 @@ public class CollectScript : MonoBehaviour {
 					
 					if (zAng) {
 						float curAng = Mathf.Atan2(vel.y, vel.x) * Mathf.Rad2Deg;
-						curAng = (curAng - (float) oldAng) / 2;
+						curAng = (curAng - oldAng) / 2;
 						while (Mathf.Abs (curAng) > 180) {
 							if (curAng >= 0)
 								curAng -= 360;
@@ -524,8 +518,8 @@ public class CollectScript : MonoBehaviour {
 								curAng += 360;
 						}
 						
-						relAng = (float) oldAng + curAng;
-						rig.velocity = (float) oldMag * new Vector3(Mathf.Cos(relAng * Mathf.Deg2Rad), Mathf.Sin(relAng * Mathf.Deg2Rad), 0);
+						relAng = oldAng + curAng;
+						rig.velocity = oldMag * new Vector3(Mathf.Cos(relAng * Mathf.Deg2Rad), Mathf.Sin(relAng * Mathf.Deg2Rad), 0);
 						
 						vel = rig.velocity / (Controller.velMax / 15);
 					} else {
@@ -907,7 +901,7 @@ public class CollectScript : MonoBehaviour {
 		
 		Vector2 cent = (Vector2) cam.WorldToScreenPoint(tran.position);
 		Vector2 rand = (Vector2) cam.WorldToScreenPoint(tran.position + new Vector3(1,0,0));
-		float ptSz = ((Vector2) (cent - rand)).magnitude * tran.localScale.x;
+		float ptSz = (cent - rand).magnitude * tran.localScale.x;
 		
 		if (ptSz < 70 && ring != null) {
 			float newSz = 7f / ptSz;

@@ -177,9 +177,7 @@ public class PlanetScript : MonoBehaviour {
 				this.easeT += Time.deltaTime / Time.timeScale;
 
 				float age = 0.25f * (1 + Mathf.Sin(20 * this.easeT)) * (1 / (this.easeT + 1));
-				Vector3 v = (1 + age) * Vector3.one;
-
-				this.face.localScale = v;
+				this.face.localScale = (1 + age) * Vector3.one;
 
 				if (this.easeT > 0.5f) {
 					this.easeT = -1;
@@ -245,11 +243,11 @@ public class PlanetScript : MonoBehaviour {
 					this.gmCircle.position = this.tran.position + new Vector3(0, 0, 1);
 					this.gmCircle.parent = this.tran;
 
-					this.gmMat2 = ((Transform)(this.gmCircle.GetChild(1))).renderer.material;
+					this.gmMat2 = this.gmCircle.GetChild(1).renderer.material;
 				}
 
 				if (this.gmMat2 == null) {
-					this.gmMat2 = ((Transform)(this.gmCircle.GetChild(1))).renderer.material;
+					this.gmMat2 = this.gmCircle.GetChild(1).renderer.material;
 				}
 
 				float ringScale;
@@ -264,7 +262,7 @@ public class PlanetScript : MonoBehaviour {
 					ringScale = GSize / 5 / this.tran.localScale.x;
 				}
 
-				((Transform)(this.gmCircle.FindChild("Ring"))).transform.localScale = new Vector3(ringScale / gmCircle.localScale.x, ringScale / gmCircle.localScale.x, ringScale / gmCircle.localScale.x);
+				this.gmCircle.FindChild("Ring").transform.localScale = new Vector3(ringScale / gmCircle.localScale.x, ringScale / gmCircle.localScale.x, ringScale / gmCircle.localScale.x);
 
 				this.gmMat2.SetColor("_TintColor", new Color(0.75f, 0.75f, 0.75f, (1.1f - ringScale)));
 
@@ -277,8 +275,6 @@ public class PlanetScript : MonoBehaviour {
 
 			if (this.selectable) {
 				if (this.Controller.selectAll == true || this.Controller.isSelected(this.tran)) {
-					CamScript cs = (CamScript)this.cam.GetComponent(typeof(CamScript));
-
 					if (this.Controller.rocketRequest == true && this.Controller.tool == 2) {
 						if (!this.Controller.fbar.use()) {
 							this.Controller.outOfAmmoSound();
@@ -329,9 +325,7 @@ public class PlanetScript : MonoBehaviour {
 	{
 		float ang = Mathf.Atan2(this.Controller.dirPt.y - this.tran.position.y, this.Controller.dirPt.x - this.tran.position.x) * Mathf.Rad2Deg;
 		
-		float angl = ang;
-		
-		Vector2 forces = new Vector2(Mathf.Cos(angl * Mathf.Deg2Rad), Mathf.Sin(angl * Mathf.Deg2Rad));
+		Vector2 forces = new Vector2(Mathf.Cos(ang * Mathf.Deg2Rad), Mathf.Sin(ang * Mathf.Deg2Rad));
 		if (this.Controller.Passed.inv) { forces = -forces; }
 		
 		this.rig.AddForce(might * forces);
@@ -346,8 +340,8 @@ public class PlanetScript : MonoBehaviour {
 		}
 
 		if (other.gameObject.CompareTag("weapon")) {
-			if ((MissileScript)(((Transform)other.transform).GetComponent(typeof(MissileScript))) != null) {
-				((MissileScript)(((Transform)other.transform).GetComponent(typeof(MissileScript)))).explode();
+			if ((MissileScript)(other.transform.GetComponent(typeof(MissileScript))) != null) {
+				((MissileScript)(other.transform.GetComponent(typeof(MissileScript)))).explode();
 			}
 
 			if (!this.Controller.invincible) {
