@@ -15,7 +15,7 @@ public class tutAr : MonoBehaviour
 	public int anim;
 	public Transform arr;
 	public float ang = 0;
-	public virtual void Update() //[H]
+	public virtual void Update()
 	{
 		
 		ang += (Time.timeScale > 0 ? Time.deltaTime / Time.timeScale : Time.fixedDeltaTime) * 3;
@@ -46,7 +46,7 @@ public class tutAr : MonoBehaviour
 			else transform.localScale = Vector3.one;
 		}
 	}
-	public virtual void reset() //[H]
+	public virtual void reset()
 	{
 		transform.localEulerAngles = Vector3.zero;
 		arr.localPosition = Vector3.zero;
@@ -54,7 +54,7 @@ public class tutAr : MonoBehaviour
 		ang = 0;
 		reached = false;
 	}
-	public virtual void point(Vector2 g, Vector2 d, int a) //[H]
+	public virtual void point(Vector2 g, Vector2 d, int a)
 	{
 		reset();
 		goal = g;
@@ -66,7 +66,7 @@ public class tutAr : MonoBehaviour
 		transform.Rotate(0,0,Mathf.Atan2(dir.y,dir.x)*Mathf.Rad2Deg);
 		entering = true;
 	}
-	public virtual void dragFrom(Vector2 g, Vector2 d, int a) //[H]
+	public virtual void dragFrom(Vector2 g, Vector2 d, int a)
 	{
 		reset();
 		goal = g;
@@ -78,7 +78,7 @@ public class tutAr : MonoBehaviour
 		transform.Rotate(0,0,Mathf.Atan2(dir.y,dir.x)*Mathf.Rad2Deg);
 		entering = true;
 	}
-	public virtual void leave() //[H]
+	public virtual void leave()
 	{
 		entering = false;
 		reached = false;

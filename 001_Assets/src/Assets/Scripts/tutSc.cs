@@ -51,7 +51,7 @@ public class tutSc : MonoBehaviour
 	public List<string[]> titles;
 	public List<int>[] tutNums;
 	public GUISkin style;
-	public virtual /*Generator*/ IEnumerator openThing(int i) //[H]
+	public virtual IEnumerator openThing(int i)
 	{
 		if(Controller.gameMode != 0){
 			StartCoroutine(Controller.restart());
@@ -61,7 +61,7 @@ public class tutSc : MonoBehaviour
 		loadTut(hWorld, tutNums[hWorld][i], string.Empty, 0, true);
 		hDisplay = false;
 	}
-	public virtual void Start() //[H]
+	public virtual void Start()
 	{
 		loadSave();
 		calcPPU();
@@ -75,7 +75,7 @@ public class tutSc : MonoBehaviour
 		loadTitles();
 	}
 	
-	public virtual void loadSave() //[H]
+	public virtual void loadSave()
 	{
 		string f = Application.dataPath + "/uData/Saves/tut";
 		string data2;
@@ -93,7 +93,7 @@ public class tutSc : MonoBehaviour
 		}
 		calcNums();
 	}
-	public virtual void save() //[H]
+	public virtual void save()
 	{
 		saveData.Sort();
 		string data2 = string.Join(" ",saveData.ToArray());
@@ -101,7 +101,7 @@ public class tutSc : MonoBehaviour
 		System.IO.File.WriteAllText(path2,data2);
 		calcNums();
 	}
-	public virtual string fix(string s) //[H]
+	public virtual string fix(string s)
 	{
 		int dPos = s.IndexOf(".");
 		if(s.Length > dPos+2) return s;
@@ -110,7 +110,7 @@ public class tutSc : MonoBehaviour
 		UnityEngine.Debug.Log(s);
 		return s;
 	}
-	public virtual void OnGUI() //[H]
+	public virtual void OnGUI()
 	{
 		if(!hDisplay) return;
 		if(Controller.gameMode == -3) return;
@@ -134,7 +134,7 @@ public class tutSc : MonoBehaviour
 			if(GUI.Button(rects[11+i],titles[hWorld][i])) StartCoroutine(openThing(i));
 		}
 	}
-	public virtual void Update() //[H]
+	public virtual void Update()
 	{
 		
 		float dt;
@@ -149,7 +149,7 @@ public class tutSc : MonoBehaviour
 			rot.y = ang;
 			slides.eulerAngles = rot;
 			if(st == 1) rDone = true;
-			else if(end < 0 && st >= 0) switchTex(); //[H]
+			else if(end < 0 && st >= 0) switchTex();
 		}
 		if(!pDone){
 			float end = tween(1,dt);
@@ -178,7 +178,7 @@ public class tutSc : MonoBehaviour
 		}
 		
 	}
-	public virtual void loadTut(int world, int level, string m, int gm, bool force) //[H]
+	public virtual void loadTut(int world, int level, string m, int gm, bool force)
 	{
 		string complete = world+"."+level.ToString("0#");
 		UnityEngine.Object[] texs = Resources.LoadAll("Tutorial/"+world+"/"+level, typeof(Texture2D));
@@ -221,7 +221,7 @@ public class tutSc : MonoBehaviour
 			save();
 		}
 	}
-	public virtual void loadRelevant(int gm) //[H]
+	public virtual void loadRelevant(int gm)
 	{
 		int w = Controller.curWorld;
 		int l = Controller.curLevel;
@@ -250,7 +250,7 @@ public class tutSc : MonoBehaviour
 		message = string.Empty;
 		show();
 	}
-	public virtual void switchTex() //[H]
+	public virtual void switchTex()
 	{
 		curSlide++;
 		if(curSlide > 2) curSlide = 1;
@@ -266,7 +266,7 @@ public class tutSc : MonoBehaviour
 		}
 	}
 	
-	public virtual void flip(bool forward) //[H]
+	public virtual void flip(bool forward)
 	{
 		if(!rDone) return;
 		if(forward){
@@ -284,11 +284,11 @@ public class tutSc : MonoBehaviour
 		rDone = false;
 		checkButtons();
 	}
-	public virtual void calcPPU() //[H]
+	public virtual void calcPPU()
 	{
 		ppu = mycam.pixelHeight/(mycam.orthographicSize*2);
 	}
-	public virtual void recalcDim(Texture2D t, int slide) //[H]
+	public virtual void recalcDim(Texture2D t, int slide)
 	{
 		float bS = 1.77778f;
 		Vector3 scale = Vector3.one;
@@ -305,7 +305,7 @@ public class tutSc : MonoBehaviour
 		if(slide == 1) slide1.localScale = scale;
 		else slide2.localScale = scale;
 	}
-	public virtual void endTut() //[H]
+	public virtual void endTut()
 	{
 		hide();
 		if(message.Length > 0) {
@@ -313,7 +313,7 @@ public class tutSc : MonoBehaviour
 			chatter.send(message,true);
 		} else Controller.gameMode = gm2return;
 	}
-	public virtual void unloadTexs() //[H]
+	public virtual void unloadTexs()
 	{
 		int l = texs.Count;
 		for(int i = 0; i < l; i++){
@@ -322,7 +322,7 @@ public class tutSc : MonoBehaviour
 			Resources.UnloadAsset(t);
 		}
 	}
-	public virtual void show() //[H]
+	public virtual void show()
 	{
 		pDone = false;
 		startPos = transform.position;
@@ -336,7 +336,7 @@ public class tutSc : MonoBehaviour
 		Controller.top.fullHide();
 		Controller.bot.hide();
 	}
-	public virtual void hide() //[H]
+	public virtual void hide()
 	{
 		pDone = false;
 		startPos = transform.position;
@@ -351,7 +351,7 @@ public class tutSc : MonoBehaviour
 		Controller.top.show();
 		Controller.bot.show();
 	}
-	public virtual void buttonPress(int i) //[H]
+	public virtual void buttonPress(int i)
 	{
 		switch(i)
 		{
@@ -366,7 +366,7 @@ public class tutSc : MonoBehaviour
 				break;
 		}
 	}
-	public virtual void checkButtons() //[H]
+	public virtual void checkButtons()
 	{
 		if(page > 0) b1.show();
 		else b1.hide();
@@ -375,7 +375,7 @@ public class tutSc : MonoBehaviour
 		if(page == texs.Count-1) b3.show();
 		else b3.hide();
 	}
-	public virtual void resizeButtons() //[H]
+	public virtual void resizeButtons()
 	{
 		calcPPU();
 		float scale = ((float)60)/((float)ppu);
@@ -394,12 +394,12 @@ public class tutSc : MonoBehaviour
 		b3.showPos = b2.showPos;
 		b3.hidePos = b2.hidePos;
 	}
-	public virtual Vector2 getDest(bool showing) //[H]
+	public virtual Vector2 getDest(bool showing)
 	{
 		if(!showing) return new Vector3(0,mycam.orthographicSize*2.5f,startPos.z);
 		return new Vector3(0,0,startPos.z);
 	}
-	public virtual void calcNums() //[H]
+	public virtual void calcNums()
 	{
 		tutNums = new List<int>[10];
 		int curW = 0;
@@ -418,7 +418,7 @@ public class tutSc : MonoBehaviour
 			}
 		}
 	}
-	public virtual void calcRects() //[H]
+	public virtual void calcRects()
 	{
 		rects = new List<Rect>();
 		Vector2 pos = new Vector2(20,Screen.height-550);
@@ -434,7 +434,7 @@ public class tutSc : MonoBehaviour
 			yPos += 40;
 		}
 	}
-	public virtual void loadTitles() //[H]
+	public virtual void loadTitles()
 	{
 		TextAsset data = (TextAsset)Resources.Load("tutTitles", typeof(TextAsset));
 		string[] spl1 = data.text.Split("\n"[0]);
@@ -443,7 +443,7 @@ public class tutSc : MonoBehaviour
 			titles.Add(spl1[i].Split("\t"[0]));
 		}
 	}
-	public virtual float tween(int a, float dt) //[H]
+	public virtual float tween(int a, float dt)
 	{
 		float sinVal;
 		if(a == 0){
@@ -458,14 +458,14 @@ public class tutSc : MonoBehaviour
 		if(sinVal >= 1) return 1;
 		return sinVal;
 	}
-	public virtual bool mouseHit(Vector2 m) //[H]
+	public virtual bool mouseHit(Vector2 m)
 	{
 		if(!hDisplay) return false;
 		for(int i = 0; i < 11+tutNums[hWorld].Count; i++) if(rContainsSc(rects[i],m)) return true;
 		return false;
 		
 	}
-	public virtual bool rContainsSc(Rect r, Vector2 pt) //[H]
+	public virtual bool rContainsSc(Rect r, Vector2 pt)
 	{
 		return (
 			pt.x >= r.left && 
