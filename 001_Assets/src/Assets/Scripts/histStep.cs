@@ -21,31 +21,23 @@ public class histStep
 	{
 		trans = new List<Transform>();
 		tTy = new List<int>();
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(os);
-		while (enumerator.MoveNext())
+		foreach (Transform transform in os)
 		{
-			object current = enumerator.Current;
-			if (!(current is Transform))
-			{
-				current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(Transform));
-			}
-			Transform transform = (Transform)current;
 			trans.Add(transform);
-			UnityRuntimeServices.Update(enumerator, transform);
-			int num;
+			int ty;
 			if (((Component)transform).GetComponent("PlanetScript") != null)
 			{
-				num = 0;
+				ty = 0;
 			}
 			else if (((Component)transform).GetComponent("MoonScript") != null)
 			{
-				num = 1;
+				ty = 1;
 			}
 			else
 			{
-				num = 2;
+				ty = 2;
 			}
-			tTy.Add(num);
+			tTy.Add(ty);
 		}
 		if (trans.Count == 0)
 		{
@@ -145,14 +137,12 @@ public class histStep
 			{
 				if (tTy[i] == 0)
 				{
-					PlanetScript planetScript2 = (PlanetScript)((Component)transform).GetComponent(typeof(PlanetScript));
-					planetScript2.rotationalV = vecs[i].x;
+					((PlanetScript)((Component)transform).GetComponent(typeof(PlanetScript))).rotationalV = vecs[i].x;
 					break;
 				}
 				if (tTy[i] == 1)
 				{
-					MoonScript moonScript2 = (MoonScript)((Component)transform).GetComponent(typeof(MoonScript));
-					moonScript2.rotationalV = vecs[i].x;
+					((MoonScript)((Component)transform).GetComponent(typeof(MoonScript))).rotationalV = vecs[i].x;
 				}
 				break;
 			}
@@ -198,9 +188,9 @@ public class histStep
 			{
 				CollectScript collectScript = (CollectScript)((Component)transform).GetComponent(typeof(CollectScript));
 				collectScript.boost = (Vector2)vecs[0];
-				float num = Mathf.Atan2(collectScript.boost.y, collectScript.boost.x) * 57.29578f;
+				float ang = Mathf.Atan2(collectScript.boost.y, collectScript.boost.x) * Mathf.Rad2Deg;
 				transform.localRotation = new Quaternion(0f, 0.7f, 0.7f, 0f);
-				transform.RotateAround(transform.position, new Vector3(0f, 0f, 1f), num);
+				transform.RotateAround(transform.position, new Vector3(0f, 0f, 1f), ang);
 				collectScript.vArr();
 				break;
 			}
