@@ -14,13 +14,13 @@ public class historySc : MonoBehaviour
 	public virtual void Start()
 	{
 		history = new List<histStep>();
-		lev = ((MonoBehaviour)this).transform;
-		((UnityEngine.Object)(Component)lev).name = "Lev";
+		lev = transform;
+		lev.name = "Lev";
 	}
 
 	public virtual string lastT()
 	{
-		return ((UnityEngine.Object)(Component)history[history.Count - 1].trans[0]).name;
+		return history[history.Count - 1].trans[0].name;
 	}
 
 	public virtual void addE(List<Transform> os, int a, string[] d, Vector3[] v)
