@@ -120,7 +120,7 @@ public class guiExtnd : MonoBehaviour
 			if (GUI.Button(new Rect(num, num2, 100f, 25f), opts[vari]))
 			{
 				show = true;
-				if (!RuntimeServices.EqualityOperator(sibs, null))
+				if (sibs != null)
 				{
 					int num5 = 0;
 					guiExtnd[] array2 = sibs;
@@ -137,7 +137,7 @@ public class guiExtnd : MonoBehaviour
 				return;
 			}
 			show = true;
-			if (!RuntimeServices.EqualityOperator(sibs, null))
+			if (sibs != null)
 			{
 				int num6 = 0;
 				guiExtnd[] array3 = sibs;
