@@ -42,22 +42,22 @@ public class infoWinSc : MonoBehaviour
 
 	public virtual void Start()
 	{
-		Vector2 vector = Camera.main.WorldToScreenPoint(((MonoBehaviour)this).transform.position);
-		Vector2 vector2 = Camera.main.WorldToScreenPoint(((MonoBehaviour)this).transform.position + (Vector3)new Vector2(0f, 1f));
+		Vector2 vector = Camera.main.WorldToScreenPoint(transform.position);
+		Vector2 vector2 = Camera.main.WorldToScreenPoint(transform.position + (Vector3)new Vector2(0f, 1f));
 		float magnitude = (vector - vector2).magnitude;
 		Vector2 vector3 = Camera.main.ScreenToWorldPoint(new Vector3((float)Screen.width - (magnitude * 2.5f + 20f), (float)Screen.height / 2f, 3f));
-		if (((MonoBehaviour)Camera.main).transform.position.x != 0f)
+		if (Camera.main.transform.position.x != 0f)
 		{
-			vector3.x = vector3.x - ((MonoBehaviour)Camera.main).transform.position.x;
+			vector3.x = vector3.x - Camera.main.transform.position.x;
 		}
-		if (((MonoBehaviour)Camera.main).transform.position.y != 0f)
+		if (Camera.main.transform.position.y != 0f)
 		{
-			vector3.y = vector3.y - ((MonoBehaviour)Camera.main).transform.position.y;
+			vector3.y = vector3.y - Camera.main.transform.position.y;
 		}
 		goal0 = new Vector3(vector3.x, vector3.y, -6f);
-		if (((MonoBehaviour)this).transform.position == Vector3.zero)
+		if (transform.position == Vector3.zero)
 		{
-			((MonoBehaviour)this).transform.position = new Vector3(vector3.x + 10f, vector3.y, -6f);
+			transform.position = new Vector3(vector3.x + 10f, vector3.y, -6f);
 		}
 		if (!(Mathf.Abs(goal0.x - nav.position.x) >= 6.1f))
 		{
@@ -74,18 +74,18 @@ public class infoWinSc : MonoBehaviour
 
 	public virtual void Update()
 	{
-		Vector3 vector = goal - ((MonoBehaviour)this).transform.position;
+		Vector3 vector = goal - transform.position;
 		if (!(vector.magnitude <= 0.1f))
 		{
-			((MonoBehaviour)this).transform.position = ((MonoBehaviour)this).transform.position + vector * 0.1f;
+			transform.position = transform.position + vector * 0.1f;
 		}
 	}
 
 	public virtual void OnGUI()
 	{
 		GUI.skin = skin;
-		Vector3 vector = Camera.main.WorldToScreenPoint(new Vector3(((MonoBehaviour)this).transform.position.x - 2.5f, ((MonoBehaviour)this).transform.position.y + 3f, 1f));
-		Vector3 vector2 = Camera.main.WorldToScreenPoint(new Vector3(((MonoBehaviour)this).transform.position.x + 2.5f, ((MonoBehaviour)this).transform.position.y - 3f, 1f));
+		Vector3 vector = Camera.main.WorldToScreenPoint(new Vector3(transform.position.x - 2.5f, transform.position.y + 3f, 1f));
+		Vector3 vector2 = Camera.main.WorldToScreenPoint(new Vector3(transform.position.x + 2.5f, transform.position.y - 3f, 1f));
 		vector2 = vector - vector2;
 		Matrix4x4 matrix = GUI.matrix;
 		GUI.matrix = Matrix4x4.TRS(new Vector3(vector.x, (float)Screen.height - vector.y, 0f), Quaternion.identity, Vector3.one * Mathf.Abs(vector2.x / 500f));
@@ -130,11 +130,11 @@ public class infoWinSc : MonoBehaviour
 		}
 		if (sphereMat == null)
 		{
-			sphereMat = ((Component)sphere).renderer.material;
+			sphereMat = sphere.renderer.material;
 		}
-		((Component)clouds).renderer.enabled = newW == 2;
-		((Component)satR).renderer.enabled = newW == 5;
-		((Component)urR).renderer.enabled = newW == 6;
+		clouds.renderer.enabled = newW == 2;
+		satR.renderer.enabled = newW == 5;
+		urR.renderer.enabled = newW == 6;
 		if (newW == 6 && old != 6)
 		{
 			planet.Rotate(90f, 0f, 0f, Space.World);
@@ -150,7 +150,7 @@ public class infoWinSc : MonoBehaviour
 			sphereMat.mainTexture = ptexs[newW];
 		}
 		loadInfo(menus.ps.saveData[newW]);
-		string path = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(UnityEngine.Application.dataPath, "/uData/Facts/"), newW.ToString("0#")), ".txt");
+		string path = UnityEngine.Application.dataPath + "/uData/Facts/" + newW.ToString("0#") + ".txt";
 		if (File.Exists(path))
 		{
 			pfacts = File.ReadAllText(path);
