@@ -15,18 +15,18 @@ public class lagCurScript : MonoBehaviour
 	public virtual void Start()
 	{
 		disp = false;
-		Vector2 vector = cam.WorldToScreenPoint(((MonoBehaviour)this).transform.position);
-		Vector2 vector2 = cam.WorldToScreenPoint(((MonoBehaviour)this).transform.position + (Vector3)new Vector2(0f, 1f));
+		Vector2 vector = cam.WorldToScreenPoint(transform.position);
+		Vector2 vector2 = cam.WorldToScreenPoint(transform.position + (Vector3)new Vector2(0f, 1f));
 		float magnitude = (vector - vector2).magnitude;
-		((MonoBehaviour)this).transform.localScale = Vector3.one * (20f / magnitude);
+		transform.localScale = Vector3.one * (20f / magnitude);
 	}
 
 	public virtual void FixedUpdate()
 	{
 		if (disp)
 		{
-			Vector2 vector = cam.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f - ((MonoBehaviour)cam).transform.position.z));
-			((MonoBehaviour)this).transform.position = vector + (Vector2)new Vector3(0f, 0f, -1f);
+			Vector2 vector = cam.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f - cam.transform.position.z));
+			transform.position = vector + (Vector2)new Vector3(0f, 0f, -1f);
 		}
 	}
 
