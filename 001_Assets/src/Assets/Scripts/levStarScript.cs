@@ -31,15 +31,15 @@ public class levStarScript : MonoBehaviour
 		string day;
 		DirectoryInfo dir;
 		FileInfo[] info;
-		path = RuntimeServices.op_Addition(RuntimeServices.op_Addition(Application.dataPath, "/uData/Levels/World"), ls.world.ToString());
+		path = Application.dataPath + "/uData/Levels/World" + ls.world.ToString();
 		dir = new DirectoryInfo(path);
-		info = dir.GetFiles(RuntimeServices.op_Addition(levNum.ToString("0#"), "*"));
-		if (Extensions.get_length(info) > 0)
+		info = dir.GetFiles(levNum.ToString("0#") + "*");
+		if (info.Length > 0)
 		{
 			if (levNum <= ps.saveData[ls.world] / 100 + 2 || ps.admin)
 			{
 				levelName = info[0].Name;
-				path = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Application.dataPath, "/uData/Saves/World"), ls.world.ToString()), "/"), levelName);
+				path = Application.dataPath + "/uData/Saves/World" + ls.world.ToString() + "/" + levelName;
 				if (File.Exists(path))
 				{
 					beaten = true;
@@ -140,7 +140,7 @@ public class levStarScript : MonoBehaviour
 		if (!dispAll)
 			transform.position = new Vector3(0, -50, 0);
 		else
-			transform.localPosition = r * new Vector2(Mathf.Cos(ang * 0.017453292f), Mathf.Sin(ang * 0.017453292f));
+			transform.localPosition = r * new Vector2(Mathf.Cos(ang * Mathf.Deg2Rad), Mathf.Sin(ang * Mathf.Deg2Rad));
 		// body rot
 		transform.Rotate(0, 0, dt * 200);
 		if (ang > 360)
