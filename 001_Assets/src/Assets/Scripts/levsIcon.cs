@@ -17,14 +17,14 @@ public class levsIcon : MonoBehaviour // levsIcon
 			string day;
 			DirectoryInfo dir;
 			FileInfo[] info;
-			path = RuntimeServices.op_Addition(RuntimeServices.op_Addition(Application.dataPath, "/uData/Levels/World"), w.ToString());
+			path = Application.dataPath + "/uData/Levels/World" + w.ToString();
 			dir = new DirectoryInfo(path);
-			info = dir.GetFiles(RuntimeServices.op_Addition(levNum.ToString("0#"), "*"));
-			if (Extensions.get_length(info) > 0)
+			info = dir.GetFiles(levNum.ToString("0#") + "*");
+			if (info.Length > 0)
 			{
 				levelName = info[0].Name;
 				show();
-				path = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Application.dataPath, "/uData/Saves/World"), w.ToString()), "/"), levelName);
+				path = Application.dataPath + "/uData/Saves/World" + w.ToString() + "/" + levelName;
 				if (File.Exists(path))
 				{
 					beaten = true;
