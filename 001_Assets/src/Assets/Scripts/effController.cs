@@ -100,17 +100,17 @@ public class effController : MonoBehaviour {
 	}
 	
 	public void  unloadMat (int i){
-		int obj_num = this.findMat(i);
-		if(obj_num<0) return;
-		Resources.UnloadAsset(this.mats[obj_num].mainTexture);
-		this.matPool.Add(this.mats[obj_num]);
-		this.mats.RemoveAt(obj_num);
+		int idx = this.findMat(i);
+		if(idx<0) return;
+		Resources.UnloadAsset(this.mats[idx].mainTexture);
+		this.matPool.Add(this.mats[idx]);
+		this.mats.RemoveAt(idx);
 	}
 	
 	public Material loadMat (int i){
 		Material ret;
-		int obj_num = this.findMat(i);
-		if(obj_num<0){
+		int idx = this.findMat(i);
+		if(idx<0){
 			Material newMat = this.newMat();
 			newMat.mainTexture = Resources.Load("Sprites/"+i.ToString("00"), typeof(Texture2D)) as Texture2D;
 			this.mats.Add(newMat);
@@ -119,7 +119,7 @@ public class effController : MonoBehaviour {
 			this.mats.Sort(CompareMatByName);
 			ret = newMat;
 		}else{
-			ret =  mats[obj_num];
+			ret =  mats[idx];
 		}
 		return ret;
 	}
@@ -137,8 +137,8 @@ public class effController : MonoBehaviour {
 	}
 	
 	public Material getMat (int i){
-		int obj_num = this.findMat(i);
-		return ((obj_num)>=0 ? this.mats[obj_num] : this.loadMat(i));
+		int idx = this.findMat(i);
+		return ((idx)>=0 ? this.mats[idx] : this.loadMat(i));
 
 	}
 	
