@@ -53,7 +53,6 @@ public class effController : MonoBehaviour {
 	}
 	
 	public Rect getFrame (float ty,int frame){
-		var ret = new Rect();
 		Rect r = spriteSheetInfo[Mathf.FloorToInt(ty)];
 		
 		float sp = 0 + (frame )*(r.width);
@@ -127,7 +126,7 @@ public class effController : MonoBehaviour {
 	public Material newMat (){
 		Material ret;
 		if(matPool.Count>0){
-			Material rE = (Material) matPool[0] as Material;
+			Material rE = matPool[0];
 			this.matPool.RemoveAt(0);
 			ret =  rE;
 		}else{
@@ -234,7 +233,7 @@ public class effController : MonoBehaviour {
 	public Transform newEffect (){
 		Transform ret;
 		if(this.ePool.Count>0){
-			effectSc eo = (effectSc) ePool[0] as effectSc;
+			effectSc eo = ePool[0];
 			this.ePool.RemoveAt(0);
 			ret =  eo.transform;
 		}else{
