@@ -76,17 +76,17 @@ public class tutScript : MonoBehaviour
         }
         else
         {
-            float var = anim[pos].x % 10;
-            if (var == 0)
+            float enter1 = anim[pos].x % 10;
+            if (enter1 == 0)
             {
             }
-            else if (var == 1) { curText.y = curText.y + (txtR[pos].y - curText.y) * 0.2f; if (Mathf.Abs(txtR[pos].y - curText.y) < 0.5f) curText.y = txtR[pos].y; }
+            else if (enter1 == 1) { curText.y = curText.y + (txtR[pos].y - curText.y) * 0.2f; if (Mathf.Abs(txtR[pos].y - curText.y) < 0.5f) curText.y = txtR[pos].y; }
             if (pos >= txtR2.Count) return ;
-            float var_1 = anim[pos].y % 10;
-            if (var_1 == 0)
+            float enter2 = anim[pos].y % 10;
+            if (enter2 == 0)
             {
             }
-            else if (var_1 == 1) { curText2.y = curText2.y + (txtR2[pos].y - curText2.y) * 0.2f; if (Mathf.Abs(txtR2[pos].y - curText2.y) < 0.5f) curText2.y = txtR2[pos].y; }
+            else if (enter2 == 1) { curText2.y = curText2.y + (txtR2[pos].y - curText2.y) * 0.2f; if (Mathf.Abs(txtR2[pos].y - curText2.y) < 0.5f) curText2.y = txtR2[pos].y; }
         }
     }
 
