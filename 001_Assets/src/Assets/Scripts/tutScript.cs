@@ -44,7 +44,7 @@ public class tutScript : MonoBehaviour
             Vector2 vector = (Vector2)Camera.main.WorldToScreenPoint(new Vector2(curText.x, curText.y));
             vector = new Vector2(vector.x, Screen.height - vector.y);
             for (int i = 0; i < 8; i++)
-                GUI.Label(new Rect(vector.x + 2 * Mathf.Cos(i * (float)(Mathf.PI / 4)), vector.y + 2 * Mathf.Sin(i * (float)(Mathf.PI / 4)), txtR[pos].z, txtR[pos].w), texts[pos], GUI.skin.customStyles[8]);
+                GUI.Label(new Rect(vector.x + 2 * Mathf.Cos(i * (Mathf.PI / 4)), vector.y + 2 * Mathf.Sin(i * (Mathf.PI / 4)), txtR[pos].z, txtR[pos].w), texts[pos], GUI.skin.customStyles[8]);
             GUI.Label(new Rect(vector.x, vector.y, txtR[pos].z, txtR[pos].w), texts[pos], GUI.skin.customStyles[9]);
         }
         if (pos < text2.Count && text2[pos] != null)
@@ -52,7 +52,7 @@ public class tutScript : MonoBehaviour
             Vector2 vector1 = (Vector2)Camera.main.WorldToScreenPoint(new Vector2(curText2.x, curText2.y));
             vector1 = new Vector2(vector1.x, Screen.height - vector1.y);
             for (int j = 0; j < 8; j++)
-                GUI.Label(new Rect(vector1.x + 2 * Mathf.Cos(j * (float)(Mathf.PI / 4)), vector1.y + 2 * Mathf.Sin(j * (float)(Mathf.PI / 4)), txtR2[pos].z, txtR2[pos].w), text2[pos], GUI.skin.customStyles[8]);
+                GUI.Label(new Rect(vector1.x + 2 * Mathf.Cos(j * (Mathf.PI / 4)), vector1.y + 2 * Mathf.Sin(j * (Mathf.PI / 4)), txtR2[pos].z, txtR2[pos].w), text2[pos], GUI.skin.customStyles[8]);
             GUI.Label(new Rect(vector1.x, vector1.y, txtR2[pos].z, txtR2[pos].w), text2[pos], GUI.skin.customStyles[9]);
         }
     }
