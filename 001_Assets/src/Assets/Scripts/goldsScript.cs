@@ -43,14 +43,14 @@ public class goldsScript : MonoBehaviour
 		{
 			if (!(array[num2].localPosition.magnitude >= 20f))
 			{
-				array[num2].RotateAround(((MonoBehaviour)this).transform.position, Vector3.forward, plus * num);
-				if (((TrailRenderer)((Component)((Component)array[num2]).GetComponentInChildren(typeof(TrailRenderer)))).time == 1E-05f)
+				array[num2].RotateAround(transform.position, Vector3.forward, plus * num);
+				if (((TrailRenderer)array[num2].GetComponentInChildren(typeof(TrailRenderer))).time == 1E-05f)
 				{
-					((TrailRenderer)((Component)((Component)array[num2]).GetComponentInChildren(typeof(TrailRenderer)))).time = 0.0001f;
+					((TrailRenderer)array[num2].GetComponentInChildren(typeof(TrailRenderer))).time = 0.0001f;
 				}
-				else if (((TrailRenderer)((Component)((Component)array[num2]).GetComponentInChildren(typeof(TrailRenderer)))).time == 0.0001f)
+				else if (((TrailRenderer)array[num2].GetComponentInChildren(typeof(TrailRenderer))).time == 0.0001f)
 				{
-					((TrailRenderer)((Component)((Component)array[num2]).GetComponentInChildren(typeof(TrailRenderer)))).time = baseTime;
+					((TrailRenderer)array[num2].GetComponentInChildren(typeof(TrailRenderer))).time = baseTime;
 				}
 			}
 			num2++;
@@ -75,20 +75,20 @@ public class goldsScript : MonoBehaviour
 			{
 				gs[j].eulerAngles = new Vector2(0f, 0f);
 				gs[j].localPosition = new Vector2(0.1f, 0f);
-				((TrailRenderer)((Component)((Component)gs[j]).GetComponentInChildren(typeof(TrailRenderer)))).time = 1E-05f;
-				((Renderer)(TrailRenderer)((Component)((Component)gs[j]).GetComponentInChildren(typeof(TrailRenderer)))).enabled = true;
-				gs[j].RotateAround(((MonoBehaviour)this).transform.position, Vector3.forward, num * j);
-				((InNOut)((Component)((Component)gs[j]).GetComponentInChildren(typeof(InNOut)))).a = num2 + (40 * j + UnityEngine.Random.value * 20f);
+				((TrailRenderer)gs[j].GetComponentInChildren(typeof(TrailRenderer))).time = 1E-05f;
+				((TrailRenderer)gs[j].GetComponentInChildren(typeof(TrailRenderer))).enabled = true;
+				gs[j].RotateAround(transform.position, Vector3.forward, num * j);
+				((InNOut)gs[j].GetComponentInChildren(typeof(InNOut))).a = num2 + (40 * j + UnityEngine.Random.value * 20f);
 			}
 			else
 			{
-				((TrailRenderer)((Component)((Component)gs[j]).GetComponentInChildren(typeof(TrailRenderer)))).time = 0f;
+				((TrailRenderer)gs[j].GetComponentInChildren(typeof(TrailRenderer))).time = 0f;
 				gs[j].localPosition = new Vector2(100f, 0f);
-				((Renderer)(TrailRenderer)((Component)((Component)gs[j]).GetComponentInChildren(typeof(TrailRenderer)))).enabled = false;
+				((TrailRenderer)gs[j].GetComponentInChildren(typeof(TrailRenderer))).enabled = false;
 			}
 			if (dynmTail)
 			{
-				((TrailRenderer)((Component)((Component)gs[j]).GetComponentInChildren(typeof(TrailRenderer)))).startWidth = 0.3f * ((MonoBehaviour)this).transform.localScale.x;
+				((TrailRenderer)gs[j].GetComponentInChildren(typeof(TrailRenderer))).startWidth = 0.3f * transform.localScale.x;
 			}
 		}
 	}
@@ -100,8 +100,8 @@ public class goldsScript : MonoBehaviour
 		for (int length = array.Length; i < length; i++)
 		{
 			array[i].localPosition = new Vector2(100f, 0f);
-			((TrailRenderer)((Component)((Component)array[i]).GetComponentInChildren(typeof(TrailRenderer)))).time = 0f;
-			((Renderer)(TrailRenderer)((Component)((Component)array[i]).GetComponentInChildren(typeof(TrailRenderer)))).enabled = false;
+			((TrailRenderer)array[i].GetComponentInChildren(typeof(TrailRenderer))).time = 0f;
+			((TrailRenderer)array[i].GetComponentInChildren(typeof(TrailRenderer))).enabled = false;
 		}
 	}
 
