@@ -23,15 +23,15 @@ public partial class LevelController : MonoBehaviour
 
     public virtual bool openWindows()
     {
-        bool a = tyWin;
-        if (!a) a = pWin;
-        if (!a) a = fieldWin;
-        if (!a) a = hintWin;
-        if (!a) a = infoWin;
-        if (!a) a = texWin;
-        if (!a) a = exitWin;
-        if (!a) a = confirmOverWin;
-        return a;
+        bool open = tyWin;
+        if (!open) open = pWin;
+        if (!open) open = fieldWin;
+        if (!open) open = hintWin;
+        if (!open) open = infoWin;
+        if (!open) open = texWin;
+        if (!open) open = exitWin;
+        if (!open) open = confirmOverWin;
+        return open;
     }
 
     public virtual void unlockWindow(int id)
