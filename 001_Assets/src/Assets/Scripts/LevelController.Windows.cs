@@ -137,44 +137,35 @@ public partial class LevelController : MonoBehaviour
                     posY = collectScript.target.y.ToString();
                     if (collectScript.type == 4 || collectScript.type == 6)
                     {
-                        colAgStr = (Mathf.Atan2(collectScript.boost.y, collectScript.boost.x) * 57.29578f).ToString();
+                        colAgStr = (Mathf.Atan2(collectScript.boost.y, collectScript.boost.x) * Mathf.Rad2Deg).ToString();
                     }
 
                     break;
                 }
             }
 
-            Vector3 velocity = infoObj.rigidbody.velocity;
-            velX = velocity.x.ToString();
-            Vector3 velocity2 = infoObj.rigidbody.velocity;
-            velY = velocity2.y.ToString();
-            Vector3 localScale = infoObj.localScale;
-            colScStr = localScale.x.ToString();
+            velX = infoObj.rigidbody.velocity.x.ToString();
+            velY = infoObj.rigidbody.velocity.y.ToString();
+            colScStr = infoObj.localScale.x.ToString();
         }
         else if (mSelList.Count > 0)
         {
             ioType = -1;
-            IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(mSelList);
-
-            while (enumerator.MoveNext())
+            foreach (Transform t in mSelList)
             {
-                object current = enumerator.Current;
-                if (!(current is Transform)) current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(Transform));
-                Transform transform = (Transform)current;
-
-                if ((PlanetScript)transform.GetComponent(typeof(PlanetScript)) != null)
+                if ((PlanetScript)t.GetComponent(typeof(PlanetScript)) != null)
                 {
                     if (ioType < 0)
                         ioType = 3;
                     else if (ioType != 3) ioType = 6;
                 }
-                else if ((MoonScript)transform.GetComponent(typeof(MoonScript)) != null)
+                else if ((MoonScript)t.GetComponent(typeof(MoonScript)) != null)
                 {
                     if (ioType < 0)
                         ioType = 4;
                     else if (ioType != 4) ioType = 6;
                 }
-                else if ((CollectScript)transform.GetComponent(typeof(CollectScript)) != null)
+                else if ((CollectScript)t.GetComponent(typeof(CollectScript)) != null)
                 {
                     if (ioType < 0)
                         ioType = 5;
