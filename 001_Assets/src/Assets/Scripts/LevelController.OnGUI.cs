@@ -207,7 +207,7 @@ public partial class LevelController: MonoBehaviour {
 
 					buttonSound();
 
-					StartCoroutine_Auto(saveLevel(0));
+					StartCoroutine(saveLevel(0));
 
 				}
 
@@ -1013,7 +1013,7 @@ public partial class LevelController: MonoBehaviour {
 
 							}
 
-						    StartCoroutine_Auto(Passed.rateLevel(this, rating, diff));
+						    StartCoroutine(Passed.rateLevel(this, rating, diff));
 						    rated = 1;
 
 						} else {
@@ -1022,7 +1022,7 @@ public partial class LevelController: MonoBehaviour {
 
 							print(Passed.lvID);
 
-							StartCoroutine_Auto(Passed.upRating(this, rating, oldRating, diff, oldDif));
+							StartCoroutine(Passed.upRating(this, rating, oldRating, diff, oldDif));
 
 						}
 
