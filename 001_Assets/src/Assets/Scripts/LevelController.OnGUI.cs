@@ -397,15 +397,15 @@ public partial class LevelController: MonoBehaviour {
 
 							var rh = bordHeight;
 
-							var pop = Int32.TryParse(bwStr, out bordWidth);
+							var bwOk = Int32.TryParse(bwStr, out bordWidth);
 
-							var pop2 = Int32.TryParse(bhStr, out bordHeight);
+							var bhOk = Int32.TryParse(bhStr, out bordHeight);
 
-							bordWidth = pop ? bordWidth : rw;
+							bordWidth = bwOk ? bordWidth : rw;
 
-							bordHeight = pop2 ? bordHeight : rh;
+							bordHeight = bhOk ? bordHeight : rh;
 
-							if (pop2 || pop) {
+							if (bhOk || bwOk) {
 
 								setBounds();
 
@@ -441,13 +441,13 @@ public partial class LevelController: MonoBehaviour {
 
 					if (GUI.changed) {
 
-						var rvl = timeSpd;
+						var rSpd = timeSpd;
 
 						if (float.TryParse(timeScStr, out timeSpd)) {
 
 							if (curAction != 21 || hist.lastT() != "Lev") {
 
-								hist.addE(new List<Transform>(), 21, new string[]{rvl.ToString()}, new Vector3[]{new Vector3(rvl, 0, 0)});
+								hist.addE(new List<Transform>(), 21, new string[]{rSpd.ToString()}, new Vector3[]{new Vector3(rSpd, 0, 0)});
 
 							}
 
@@ -455,13 +455,13 @@ public partial class LevelController: MonoBehaviour {
 
 							if (!(timeSpd > 0)) {
 
-								timeSpd = rvl;
+								timeSpd = rSpd;
 
 							}
 
 						} else {
 
-							timeSpd = rvl;
+							timeSpd = rSpd;
 
 						}
 
@@ -475,13 +475,13 @@ public partial class LevelController: MonoBehaviour {
 
 					if (GUI.changed) {
 
-						var ryl = camZoom;
+						var rZoom = camZoom;
 
 						if (float.TryParse(camStr, out camZoom)) {
 
 							if (curAction != 22 || hist.lastT() != "Lev") {
 
-								hist.addE(new List<Transform>(), 22, new string[]{ryl.ToString()}, new Vector3[]{new Vector3(ryl, 0, 0)});
+								hist.addE(new List<Transform>(), 22, new string[]{rZoom.ToString()}, new Vector3[]{new Vector3(rZoom, 0, 0)});
 
 							}
 
@@ -489,7 +489,7 @@ public partial class LevelController: MonoBehaviour {
 
 							if (!(camZoom > 0)) {
 
-								camZoom = ryl;
+								camZoom = rZoom;
 
 							}
 
@@ -497,7 +497,7 @@ public partial class LevelController: MonoBehaviour {
 
 						} else {
 
-							camZoom = ryl;
+							camZoom = rZoom;
 
 						}
 
@@ -511,19 +511,19 @@ public partial class LevelController: MonoBehaviour {
 
 					if (GUI.changed) {
 
-						var r2 = velMax;
+						var rVel = velMax;
 
 						if (float.TryParse(vmStr, out velMax)) {
 
 							if (curAction != 23 || hist.lastT() != "Lev") {
 
-								hist.addE(new List<Transform>(), 23, new string[]{r2.ToString()}, new Vector3[]{new Vector3(r2, 0, 0)});
+								hist.addE(new List<Transform>(), 23, new string[]{rVel.ToString()}, new Vector3[]{new Vector3(rVel, 0, 0)});
 
 							}
 
 							if (!(velMax > 0)) {
 
-								velMax = r2;
+								velMax = rVel;
 
 							}
 
@@ -533,7 +533,7 @@ public partial class LevelController: MonoBehaviour {
 
 						} else {
 
-							velMax = r2;
+							velMax = rVel;
 
 						}
 
@@ -591,21 +591,21 @@ public partial class LevelController: MonoBehaviour {
 
 						addT = addTM.getVal();
 
-						var uSwitchVariablea3 = addT;
+						var newType = addT;
 
-						if (uSwitchVariablea3 == 0) {
+						if (newType == 0) {
 
 							subTM.setVars(new Vector2(260, 255), Passed.getVals(0), Passed.getNames(0), String.Empty);
 
 						} else {
 
-							if (uSwitchVariablea3 == 1) {
+							if (newType == 1) {
 
 								subTM.setVars(new Vector2(260, 255), Passed.getVals(1), Passed.getNames(1), String.Empty);
 
 							} else {
 
-								if (uSwitchVariablea3 == 2) {
+								if (newType == 2) {
 
 									subTM.setVars(new Vector2(260, 255), Passed.getVals(2), Passed.getNames(2), String.Empty);
 
@@ -625,21 +625,21 @@ public partial class LevelController: MonoBehaviour {
 
 					}
 
-					var uSwitchVariable89 = addT;
+					var addType = addT;
 
-					if (uSwitchVariable89 == 0) {
+					if (addType == 0) {
 
 						ccStatic = GUI.Toggle(new Rect(390, 255, 80, 30), ccStatic, "Static");
 
 					} else {
 
-						if (uSwitchVariable89 == 1) {
+						if (addType == 1) {
 
 							ccStatic = GUI.Toggle(new Rect(390, 255, 80, 30), ccStatic, "Selectable");
 
 						} else {
 
-							if (uSwitchVariable89 == 2) {
+							if (addType == 2) {
 
 								ccStatic = GUI.Toggle(new Rect(390, 255, 80, 30), ccStatic, "Static");
 
