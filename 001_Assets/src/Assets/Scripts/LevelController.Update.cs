@@ -183,12 +183,12 @@ public virtual void Update(){
              b2 = cam.ScreenToWorldPoint(new Vector3(Input.mousePosition.x,Input.mousePosition.y, -cam.transform.position.z));
              Vector2 vec = (Vector2)(b2-b1);
          	 Vector2 mid = 0.5f*(Vector2)(b2+b1);
-			 Transform temp = (Transform)GameObject.Instantiate(wallT);
-			 temp.position = mid;
+			 Transform wall = (Transform)GameObject.Instantiate(wallT);
+			 wall.position = mid;
 			
-			 temp.localScale = new Vector3(vec.magnitude,temp.localScale.y,temp.localScale.z);
+			 wall.localScale = new Vector3(vec.magnitude,wall.localScale.y,wall.localScale.z);
 			 float angle = Mathf.Atan2(vec.y,vec.x)*Mathf.Rad2Deg;
-			 temp.RotateAround(temp.position,new Vector3(0,0,1),angle);
+			 wall.RotateAround(wall.position,new Vector3(0,0,1),angle);
 			 wallSound();
 			 b1set = false;
 			 fbar.use();
@@ -453,9 +453,9 @@ public virtual void Update(){
 				}
 				if(tool == 0 && !edit){ //start mode, is tutorial anyway
 					bool allTarg = false;
-					GameObject[] ass = GameObject.FindGameObjectsWithTag("Moon");
-					if(ass.Length > 0) allTarg = true;
-					foreach(GameObject mMs in ass){
+					GameObject[] moons = GameObject.FindGameObjectsWithTag("Moon");
+					if(moons.Length > 0) allTarg = true;
+					foreach(GameObject mMs in moons){
 						if(!((MoonScript)mMs.GetComponent(typeof(MoonScript))).gotV) allTarg = false;
 					}
 					if(allTarg){
