@@ -26,21 +26,21 @@ public partial class LevelController : MonoBehaviour  {
 				}
 					
 				else if(texType ==0){
-					PlanetScript tType = ((PlanetScript)texObj.GetComponent(typeof(PlanetScript)));
-					tType.texture--;
-					if(tType.texture < 0)
-						tType.texture = PTexs.Count -1;
-					curTex = PTexs[tType.texture];
-					tType.face.renderer.material.mainTexture =curTex;
+					PlanetScript ps = ((PlanetScript)texObj.GetComponent(typeof(PlanetScript)));
+					ps.texture--;
+					if(ps.texture < 0)
+						ps.texture = PTexs.Count -1;
+					curTex = PTexs[ps.texture];
+					ps.face.renderer.material.mainTexture =curTex;
 				}
 				else if(texType ==1){
-					MoonScript tType = ((MoonScript)texObj.GetComponent(typeof(MoonScript)));	
-					tType.texture--;
-					if(tType.texture < 0)
-						tType.texture = MTexs.Count -1;
-					curTex = MTexs[tType.texture];
+					MoonScript ms = ((MoonScript)texObj.GetComponent(typeof(MoonScript)));	
+					ms.texture--;
+					if(ms.texture < 0)
+						ms.texture = MTexs.Count -1;
+					curTex = MTexs[ms.texture];
 					
-					tType.sphere.renderer.material.mainTexture = curTex;
+					ms.sphere.renderer.material.mainTexture = curTex;
 				}
 			}
 			if(GUI.Button(new Rect(110,50,80,25), "Next")){
@@ -52,20 +52,20 @@ public partial class LevelController : MonoBehaviour  {
 					bgMat.SetTexture("_FrontTex", BGTexs[bgTex]);
 				}
 				else if(texType ==0){
-					PlanetScript tType = ((PlanetScript)(texObj.GetComponent(typeof(PlanetScript))));	
-					tType.texture++;
-					if(tType.texture >= PTexs.Count)
-						tType.texture = 0;
-					curTex = PTexs[tType.texture];
-					tType.face.renderer.material.mainTexture = curTex;
+					PlanetScript ps = ((PlanetScript)(texObj.GetComponent(typeof(PlanetScript))));	
+					ps.texture++;
+					if(ps.texture >= PTexs.Count)
+						ps.texture = 0;
+					curTex = PTexs[ps.texture];
+					ps.face.renderer.material.mainTexture = curTex;
 				}
 				else if(texType ==1){
-					MoonScript tType = ((MoonScript)texObj.GetComponent(typeof(MoonScript)));	
-					tType.texture++;
-					if(tType.texture >= MTexs.Count)
-						tType.texture = 0;
-					curTex = MTexs[tType.texture];					
-					tType.sphere.renderer.material.mainTexture = curTex;
+					MoonScript ms = ((MoonScript)texObj.GetComponent(typeof(MoonScript)));	
+					ms.texture++;
+					if(ms.texture >= MTexs.Count)
+						ms.texture = 0;
+					curTex = MTexs[ms.texture];					
+					ms.sphere.renderer.material.mainTexture = curTex;
 				}
 			}
 			
