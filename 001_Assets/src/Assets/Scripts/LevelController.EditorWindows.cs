@@ -133,7 +133,6 @@ public partial class LevelController : MonoBehaviour  {
 	
 	public virtual void fieldEnter()
 	{
-		Transform tempV = null;
 		if(fieldType == 0){
 				fieldString = fieldString.Replace(" ", "_");
 				infoObj.name = fieldString;
@@ -159,25 +158,23 @@ public partial class LevelController : MonoBehaviour  {
 							else if(ioType == 0) ((PlanetScript)infoObj.GetComponent(typeof(PlanetScript))).goalMass = nM/10000 + oldW;
 						}
 						else{
-							tempV= null;
 							Vector3[] oldStuff = new Vector3[mSelList.Count];
 							int iA=0;
 							foreach (Transform t in mSelList){
-								tempV = t;
 								gW =0;
 								if(ioType ==4){
-									gW = ((MoonScript)tempV.GetComponent(typeof(MoonScript))).goalWeight;
-									float oldW = ((MoonScript)tempV.GetComponent(typeof(MoonScript))).goalWeight - tempV.rigidbody.mass;
-									((MoonScript)tempV.GetComponent(typeof(MoonScript))).goalWeight = nM/10000 + oldW;
+									gW = ((MoonScript)t.GetComponent(typeof(MoonScript))).goalWeight;
+									float oldW = ((MoonScript)t.GetComponent(typeof(MoonScript))).goalWeight - t.rigidbody.mass;
+									((MoonScript)t.GetComponent(typeof(MoonScript))).goalWeight = nM/10000 + oldW;
 								}
 								else if(ioType ==3){
-									gW = ((PlanetScript)tempV.GetComponent(typeof(PlanetScript))).goalMass;
-									float oldW = ((PlanetScript)tempV.GetComponent(typeof(PlanetScript))).goalMass - tempV.rigidbody.mass;
-									((PlanetScript)tempV.GetComponent(typeof(PlanetScript))).goalMass = nM/10000 + oldW;
+									gW = ((PlanetScript)t.GetComponent(typeof(PlanetScript))).goalMass;
+									float oldW = ((PlanetScript)t.GetComponent(typeof(PlanetScript))).goalMass - t.rigidbody.mass;
+									((PlanetScript)t.GetComponent(typeof(PlanetScript))).goalMass = nM/10000 + oldW;
 								}
-								oldStuff[iA] = new Vector2(tempV.rigidbody.mass, gW);
+								oldStuff[iA] = new Vector2(t.rigidbody.mass, gW);
 								iA++;
-								tempV.rigidbody.mass = nM/10000;	
+								t.rigidbody.mass = nM/10000;	
 							}
 							
 							hist.addE(mSelList, 3, new string[1]{""}, oldStuff);
@@ -206,10 +203,9 @@ public partial class LevelController : MonoBehaviour  {
 							Vector3[] oldStuff = new Vector3[mSelList.Count];
 							int iA=0;
 							foreach (Transform t in mSelList){
-								tempV = t;
-								oldStuff[iA] = tempV.localScale;
+								oldStuff[iA] = t.localScale;
 								iA++;
-								tempV.localScale  = new Vector3(nSc,nSc,nSc);
+								t.localScale  = new Vector3(nSc,nSc,nSc);
 							}
 							hist.addE(mSelList, 2, new string[1]{""}, oldStuff);
 					}
@@ -236,10 +232,9 @@ public partial class LevelController : MonoBehaviour  {
 							Vector3[] oldStuff = new Vector3[mSelList.Count];
 							int iA=0;
 							foreach (Transform t in mSelList){
-								tempV = t;
-								oldStuff[iA] = new Vector2(((PlanetScript)tempV.GetComponent(typeof(PlanetScript))).rotationalV,0);
+								oldStuff[iA] = new Vector2(((PlanetScript)t.GetComponent(typeof(PlanetScript))).rotationalV,0);
 								iA++;
-								((PlanetScript)tempV.GetComponent(typeof(PlanetScript))).rotationalV = nRV;
+								((PlanetScript)t.GetComponent(typeof(PlanetScript))).rotationalV = nRV;
 							}	
 							hist.addE(mSelList, 5, new string[1]{""}, oldStuff);
 						}
@@ -262,10 +257,9 @@ public partial class LevelController : MonoBehaviour  {
 							Vector3[] oldStuff = new Vector3[mSelList.Count];
 							int iA=0;
 							foreach (Transform t in mSelList){
-								tempV = t;
-								oldStuff[iA] = new Vector2(((MoonScript)tempV.GetComponent(typeof(MoonScript))).rotationalV,0);
+								oldStuff[iA] = new Vector2(((MoonScript)t.GetComponent(typeof(MoonScript))).rotationalV,0);
 								iA++;
-								((MoonScript)tempV.GetComponent(typeof(MoonScript))).rotationalV = nRV;
+								((MoonScript)t.GetComponent(typeof(MoonScript))).rotationalV = nRV;
 							}
 							hist.addE(mSelList, 5, new string[1]{""}, oldStuff);		
 						}
@@ -311,8 +305,7 @@ public partial class LevelController : MonoBehaviour  {
 						((PlanetScript)infoObj.GetComponent(typeof(PlanetScript))).goalMass = (nSc)/10000f + infoObj.rigidbody.mass;
 					else{//Multi
 						foreach (Transform t in mSelList){
-							tempV = t;
-							((PlanetScript)tempV.GetComponent(typeof(PlanetScript))).goalMass = (nSc)/10000f + tempV.rigidbody.mass;
+							((PlanetScript)t.GetComponent(typeof(PlanetScript))).goalMass = (nSc)/10000f + t.rigidbody.mass;
 						}
 					}
 					fieldWin = false;
@@ -337,10 +330,9 @@ public partial class LevelController : MonoBehaviour  {
 						Vector3[] oldStuff = new Vector3[mSelList.Count];
 						int iA=0;
 						foreach (Transform t in mSelList){
-							tempV = t;
-							oldStuff[iA] = new Vector2(((MoonScript)tempV.GetComponent(typeof(MoonScript))).goalWeight,0);
+							oldStuff[iA] = new Vector2(((MoonScript)t.GetComponent(typeof(MoonScript))).goalWeight,0);
 							iA++;
-							((MoonScript)tempV.GetComponent(typeof(MoonScript))).goalWeight = (nSc)/10000f + tempV.rigidbody.mass;
+							((MoonScript)t.GetComponent(typeof(MoonScript))).goalWeight = (nSc)/10000f + t.rigidbody.mass;
 						}
 						hist.addE(mSelList, 7, new string[1]{""}, oldStuff);
 					}
