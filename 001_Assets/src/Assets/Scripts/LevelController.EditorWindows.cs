@@ -368,9 +368,9 @@ public partial class LevelController : MonoBehaviour  {
 	{
 		briefParts = new List<string>();
 		briefPos = 0;
-		string[] bParts = brief.Split("*"[0]);
-		foreach(string tin in bParts){
-			briefParts.Add(tin);
+		string[] bParts = brief.Split('*');
+		foreach(string part in bParts){
+			briefParts.Add(part);
 		}
 		if(briefParts.Count==0)
 			briefParts.Add("");
