@@ -153,19 +153,19 @@ public partial class LevelController : MonoBehaviour
             ioType = -1;
             foreach (Transform t in mSelList)
             {
-                if ((PlanetScript)t.GetComponent(typeof(PlanetScript)) != null)
+                if (t.GetComponent(typeof(PlanetScript)) != null)
                 {
                     if (ioType < 0)
                         ioType = 3;
                     else if (ioType != 3) ioType = 6;
                 }
-                else if ((MoonScript)t.GetComponent(typeof(MoonScript)) != null)
+                else if (t.GetComponent(typeof(MoonScript)) != null)
                 {
                     if (ioType < 0)
                         ioType = 4;
                     else if (ioType != 4) ioType = 6;
                 }
-                else if ((CollectScript)t.GetComponent(typeof(CollectScript)) != null)
+                else if (t.GetComponent(typeof(CollectScript)) != null)
                 {
                     if (ioType < 0)
                         ioType = 5;
