@@ -19,7 +19,7 @@ public partial class LevelController : MonoBehaviour
 
         maxGoal = 0;
         maxGoalP = 0;
-        bool first_roll = true;
+        bool soloP = true;
 
         IList objectList = (IList)objects;
         for (int index = 0; index < objectList.Count; index++)
@@ -30,7 +30,7 @@ public partial class LevelController : MonoBehaviour
                 //set target to object
                 if (Int32.Parse(thing[0]) == 0)
                 {
-                    bool is_moon = false;
+                    bool ignoreRot = false;
                     //load planet
                     Transform newObj = oPool.getP();
                     PlanetScript pScr = (PlanetScript)newObj.gameObject.GetComponent(typeof(PlanetScript));
@@ -39,35 +39,35 @@ public partial class LevelController : MonoBehaviour
                     switch (pTy)
                     {
                         case 1:
-                            if (!useLvCam && first_roll) camSc.setZ(-23);
+                            if (!useLvCam && soloP) camSc.setZ(-23);
 
                             velSc = 0.3f;
                             if (!useLvTime) timeSpd = 1.5f;
                             if (velMax == -1) velMax = 15;
                             break;
                         case 2:
-                            if (!useLvCam && first_roll) camSc.setZ(-25);
+                            if (!useLvCam && soloP) camSc.setZ(-25);
                             if (!useLvTime) timeSpd = 0.75f;
 
                             velSc = 0.75f;
                             if (velMax == -1) velMax = 20;
                             break;
                         case 3:
-                            if (!useLvCam && first_roll) camSc.setZ(-30);
+                            if (!useLvCam && soloP) camSc.setZ(-30);
                             if (!useLvTime) timeSpd = 0.66f;
 
                             velSc = 1f;
                             if (velMax == -1) velMax = 26;
                             break;
                         case 4:
-                            if (!useLvCam && first_roll) camSc.setZ(-20);
+                            if (!useLvCam && soloP) camSc.setZ(-20);
                             if (!useLvTime) timeSpd = 0.8f;
 
                             velSc = 0.6f;
                             if (velMax == -1) velMax = 18;
                             break;
                         case 5:
-                            if (!useLvCam && first_roll) camSc.setZ(-100);
+                            if (!useLvCam && soloP) camSc.setZ(-100);
                             if (!useLvTime) timeSpd = 0.6f;
 
 
@@ -75,28 +75,28 @@ public partial class LevelController : MonoBehaviour
                             if (velMax == -1) velMax = 40;
                             break;
                         case 6:
-                            if (!useLvCam && first_roll) camSc.setZ(-80);
+                            if (!useLvCam && soloP) camSc.setZ(-80);
                             if (!useLvTime) timeSpd = 0.7f;
 
                             velSc = 2f;
                             if (velMax == -1) velMax = 40;
                             break;
                         case 7:
-                            if (!useLvCam && first_roll) camSc.setZ(-60);
+                            if (!useLvCam && soloP) camSc.setZ(-60);
                             if (!useLvTime) timeSpd = 0.7f;
 
                             velSc = 1.5f;
                             if (velMax == -1) velMax = 30;
                             break;
                         case 8:
-                            if (!useLvCam && first_roll) camSc.setZ(-60);
+                            if (!useLvCam && soloP) camSc.setZ(-60);
                             if (!useLvTime) timeSpd = 0.7f;
 
                             velSc = 1.5f;
                             if (velMax == -1) velMax = 30;
                             break;
                         case 9:
-                            if (!useLvCam && first_roll) camSc.setZ(-15);
+                            if (!useLvCam && soloP) camSc.setZ(-15);
                             if (!useLvTime) timeSpd = 1f;
 
                             velSc = 0.4f;
@@ -104,7 +104,7 @@ public partial class LevelController : MonoBehaviour
                             break;
                     }
 
-                    first_roll = false;
+                    soloP = false;
 
                     int ptexture = Int32.Parse(thing[11]);
 
@@ -218,7 +218,7 @@ public partial class LevelController : MonoBehaviour
 
                     pScr.fixGlow();
 
-                    if (is_moon) pScr.rotationalV = 0;
+                    if (ignoreRot) pScr.rotationalV = 0;
                     else pScr.rotationalV = float.Parse(thing[7], CultureInfo.InvariantCulture);
 
                     pScr.cam = cam;
@@ -399,22 +399,22 @@ public partial class LevelController : MonoBehaviour
                     float nullFix = float.Parse(thing[1], CultureInfo.InvariantCulture);
                     int nullFix2 = Mathf.FloorToInt(nullFix);
                     float theScale = 0f;
-                    int null_type = 0;
+                    int model = 0;
 
                     if (nullFix2 == 0)
                     {
                         newObj = oPool.getC(0);
-                        null_type = Mathf.RoundToInt(nullFix * 10) % 10;
+                        model = Mathf.RoundToInt(nullFix * 10) % 10;
 
-                        if (null_type > 0) ((CollectScript)newObj.GetComponent(typeof(CollectScript))).setModel(null_type);
+                        if (model > 0) ((CollectScript)newObj.GetComponent(typeof(CollectScript))).setModel(model);
                         else ((CollectScript)newObj.GetComponent(typeof(CollectScript))).randModel(); 
                     }
                     else if (nullFix2 == 1)
                     {
                         newObj = oPool.getC(1);
-                        null_type = Mathf.RoundToInt(nullFix * 10) % 10;
+                        model = Mathf.RoundToInt(nullFix * 10) % 10;
 
-                        if (null_type > 0) ((CollectScript)newObj.GetComponent(typeof(CollectScript))).setModel(null_type);
+                        if (model > 0) ((CollectScript)newObj.GetComponent(typeof(CollectScript))).setModel(model);
                         else ((CollectScript)newObj.GetComponent(typeof(CollectScript))).randModel(); 
                     }
                     else if (nullFix2 == 2)
@@ -438,13 +438,13 @@ public partial class LevelController : MonoBehaviour
                         {
                             exitingObj.position = new Vector3(float.Parse(thing[9], CultureInfo.InvariantCulture), float.Parse(thing[10], CultureInfo.InvariantCulture), 0);
 
-                            string put_this = string.Join(" ", thing);
+                            string line = string.Join(" ", thing);
 
-                            int put_mark = put_this.LastIndexOf(" ");
-                            put_mark = put_this.LastIndexOf(" ",put_mark-1);
-                            put_this = (put_this.Substring(0, put_mark) + " 2" + put_this.Substring(put_mark));
+                            int loc = line.LastIndexOf(" ");
+                            loc = line.LastIndexOf(" ",loc-1);
+                            line = (line.Substring(0, loc) + " 2" + line.Substring(loc));
 
-                            thing = put_this.Split(" ".ToCharArray());
+                            thing = line.Split(" ".ToCharArray());
                             objectList[index] = thing;
                         }
                         else
@@ -564,14 +564,14 @@ public partial class LevelController : MonoBehaviour
                         {
                             newObjCS2.boost = new Vector2(float.Parse(thing[9], CultureInfo.InvariantCulture), float.Parse(thing[10], CultureInfo.InvariantCulture));
 
-                            string put_this = string.Join(" ", thing);
+                            string line = string.Join(" ", thing);
 
-                            int put_mark = put_this.LastIndexOf(" ");
-                            put_mark = put_this.LastIndexOf(" ",put_mark-1);
+                            int loc = line.LastIndexOf(" ");
+                            loc = line.LastIndexOf(" ",loc-1);
 
-                            put_this = (put_this.Substring(0, put_mark) + " 2" + put_this.Substring(put_mark));
+                            line = (line.Substring(0, loc) + " 2" + line.Substring(loc));
 
-                            thing = put_this.Split(" ".ToCharArray());
+                            thing = line.Split(" ".ToCharArray());
                             objectList[index] = thing;
                         }
                         else
