@@ -396,40 +396,40 @@ public partial class LevelController : MonoBehaviour
                     Transform newObj = null;
                     Transform exitingObj = null;
 
-                    float nullFix = float.Parse(thing[1], CultureInfo.InvariantCulture);
-                    int nullFix2 = Mathf.FloorToInt(nullFix);
+                    float ty = float.Parse(thing[1], CultureInfo.InvariantCulture);
+                    int type = Mathf.FloorToInt(ty);
                     float theScale = 0f;
                     int model = 0;
 
-                    if (nullFix2 == 0)
+                    if (type == 0)
                     {
                         newObj = oPool.getC(0);
-                        model = Mathf.RoundToInt(nullFix * 10) % 10;
+                        model = Mathf.RoundToInt(ty * 10) % 10;
 
                         if (model > 0) ((CollectScript)newObj.GetComponent(typeof(CollectScript))).setModel(model);
                         else ((CollectScript)newObj.GetComponent(typeof(CollectScript))).randModel(); 
                     }
-                    else if (nullFix2 == 1)
+                    else if (type == 1)
                     {
                         newObj = oPool.getC(1);
-                        model = Mathf.RoundToInt(nullFix * 10) % 10;
+                        model = Mathf.RoundToInt(ty * 10) % 10;
 
                         if (model > 0) ((CollectScript)newObj.GetComponent(typeof(CollectScript))).setModel(model);
                         else ((CollectScript)newObj.GetComponent(typeof(CollectScript))).randModel(); 
                     }
-                    else if (nullFix2 == 2)
+                    else if (type == 2)
                     {
                         newObj = oPool.getC(2);
                     }
-                    else if (nullFix2 == 3)
+                    else if (type == 3)
                     {
                         newObj = oPool.getC(3);
                     }
-                    else if (nullFix2 == 4)
+                    else if (type == 4)
                     {
                         newObj = oPool.getC(4);
                     }
-                    else if (nullFix2 == 5)
+                    else if (type == 5)
                     {
                         newObj = oPool.getC(5);
                         exitingObj = oPool.getC(5);
@@ -477,11 +477,11 @@ public partial class LevelController : MonoBehaviour
 
                         ((CollectScript)newObj.gameObject.GetComponent(typeof(CollectScript))).exit = exitingObj;
                     }
-                    else if (nullFix2 == 6)
+                    else if (type == 6)
                     {
                         newObj = oPool.getC(6);
                     }
-                    else if (nullFix2 == 7)
+                    else if (type == 7)
                     {
                         //Trampoline :: listen fuckkkk okay ;-;
                         newObj = oPool.getC(7);
@@ -533,9 +533,9 @@ public partial class LevelController : MonoBehaviour
                     newObjCS2.target = newObj.position;
                     thing[8] = uName(thing[8]);
                     newObj.name = thing[8];
-                    if (exitingObj != null) exitingObj.name = thing[8] + (nullFix2 == 7 ? " EPT" : " Exit");
+                    if (exitingObj != null) exitingObj.name = thing[8] + (type == 7 ? " EPT" : " Exit");
 
-                    if (nullFix < 4)
+                    if (ty < 4)
                     {
                         if (thing.Length < 10)
                         {
@@ -554,11 +554,11 @@ public partial class LevelController : MonoBehaviour
                         }
                     }
 
-                    if (nullFix == 4 || nullFix == 6)
+                    if (ty == 4 || ty == 6)
                     {
                         //half planet entries
-                        if (nullFix == 4 && newObjCS2.isStatic) newObjCS2.seff.effectNum = 34;
-                        else if (nullFix == 4 && !newObjCS2.isStatic) newObjCS2.seff.effectNum = 4;
+                        if (ty == 4 && newObjCS2.isStatic) newObjCS2.seff.effectNum = 34;
+                        else if (ty == 4 && !newObjCS2.isStatic) newObjCS2.seff.effectNum = 4;
 
                         if (thing.Length < 12)
                         {
@@ -585,7 +585,7 @@ public partial class LevelController : MonoBehaviour
                         float angle2 = Mathf.Atan2(newObjCS2.boost.y, newObjCS2.boost.x) * Mathf.Rad2Deg;
                         newObjCS2.rotMe(angle2);
                     }
-                    else if (nullFix == 7)
+                    else if (ty == 7)
                     {
                         newObjCS2.amExit = false;
 
@@ -627,9 +627,9 @@ public partial class LevelController : MonoBehaviour
                     {
                         float theAngle = Mathf.Atan2(newObj.rigidbody.velocity.y, newObj.rigidbody.velocity.x) * Mathf.Rad2Deg;
 
-                        if (nullFix == 4 || nullFix == 6) theAngle -= Mathf.Atan2(newObjCS2.boost.y, newObjCS2.boost.x) * Mathf.Rad2Deg + 180;
-                        if (nullFix == 4 && newObjCS2.isStatic) newObjCS2.seff.effectNum = 34;
-                        else if (nullFix == 4 && !newObjCS2.isStatic) newObjCS2.seff.effectNum = 4;
+                        if (ty == 4 || ty == 6) theAngle -= Mathf.Atan2(newObjCS2.boost.y, newObjCS2.boost.x) * Mathf.Rad2Deg + 180;
+                        if (ty == 4 && newObjCS2.isStatic) newObjCS2.seff.effectNum = 34;
+                        else if (ty == 4 && !newObjCS2.isStatic) newObjCS2.seff.effectNum = 4;
 
                         Vector2 vel = (Vector2)newObj.rigidbody.velocity * (15f / velMax);
                         float mag = -0.5f + (vel.magnitude / vArrow2.transform.lossyScale.x) / 10f;
