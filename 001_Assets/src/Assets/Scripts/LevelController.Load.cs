@@ -455,15 +455,15 @@ public partial class LevelController : MonoBehaviour
                             newObj.localScale = new Vector3(theScale, theScale, theScale);
                         }
 
-                        CollectScript newObjCS = (CollectScript)exitingObj.gameObject.GetComponent(typeof(CollectScript));
-                        newObjCS.isStatic = true;
-                        newObjCS.Controller = this;
-                        newObjCS.cam = cam;
-                        newObjCS.type = 5;
-                        newObjCS.name = thing[8] + " Exit";
-                        newObjCS.exit = newObj;
-                        newObjCS.amExit = true;
-                        newObjCS.target = exitingObj.position;
+                        CollectScript eScript = (CollectScript)exitingObj.gameObject.GetComponent(typeof(CollectScript));
+                        eScript.isStatic = true;
+                        eScript.Controller = this;
+                        eScript.cam = cam;
+                        eScript.type = 5;
+                        eScript.name = thing[8] + " Exit";
+                        eScript.exit = newObj;
+                        eScript.amExit = true;
+                        eScript.target = exitingObj.position;
 
                         //fix vector arrow
                         Transform vArrow = exitingObj.FindChild("vArrow");
@@ -489,15 +489,15 @@ public partial class LevelController : MonoBehaviour
                         exitingObj.position = new Vector3(float.Parse(thing[10], CultureInfo.InvariantCulture), float.Parse(thing[11], CultureInfo.InvariantCulture), 0);
 
                         //sorry for this
-                        CollectScript newObjCS = (CollectScript)exitingObj.gameObject.GetComponent(typeof(CollectScript));
-                        newObjCS.target = exitingObj.position;
-                        newObjCS.isStatic = true;
-                        newObjCS.Controller = this;
-                        newObjCS.cam = cam;
-                        newObjCS.type = 7;
-                        newObjCS.name = thing[8] + " EPT";
-                        newObjCS.exit = newObj;
-                        newObjCS.amExit = true;
+                        CollectScript eScript = (CollectScript)exitingObj.gameObject.GetComponent(typeof(CollectScript));
+                        eScript.target = exitingObj.position;
+                        eScript.isStatic = true;
+                        eScript.Controller = this;
+                        eScript.cam = cam;
+                        eScript.type = 7;
+                        eScript.name = thing[8] + " EPT";
+                        eScript.exit = newObj;
+                        eScript.amExit = true;
 
                         exitingObj.rigidbody.mass = float.Parse(thing[6], CultureInfo.InvariantCulture) / 10000f;
 
@@ -505,7 +505,7 @@ public partial class LevelController : MonoBehaviour
                         exitingObj.localScale = new Vector3(theScale, theScale, theScale);
                         newObj.localScale = new Vector3(theScale, theScale, theScale);
 
-                        if (newObjCS.dtthis != null) Destroy(newObjCS.dtthis.gameObject);
+                        if (eScript.dtthis != null) Destroy(eScript.dtthis.gameObject);
 
                         //oh god dis vArrow shit
                         Transform vArrow = exitingObj.FindChild("vArrow");
