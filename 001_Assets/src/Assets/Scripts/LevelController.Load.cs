@@ -21,7 +21,7 @@ public partial class LevelController : MonoBehaviour
         maxGoalP = 0;
         bool soloP = true;
 
-        IList objectList = (IList)objects;
+        IList objectList = objects;
         for (int index = 0; index < objectList.Count; index++)
         {
             string[] thing = (string[])objectList[index];
