@@ -16,11 +16,9 @@ public partial class LevelController : MonoBehaviour {
 		zBG.reset();
 		maxGoal = 0;
 		maxGoalP = 0;
-		IList objList = (IList)objects;
+		IList objList = objects;
 		for( int oi = 0; oi < objList.Count; oi++ ){
-			object ls = objList[oi];
-			string[] o = (ls as String[]);
-			string[] ar = o;
+			string[] ar = objList[oi] as String[];
 			if( ar == null || ar[0] == String.Empty ) {
 				i++;
 			} else {
