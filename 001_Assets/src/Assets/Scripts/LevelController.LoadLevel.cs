@@ -35,8 +35,8 @@ public partial class LevelController : MonoBehaviour {
 					bool ignoreRot = false;
 					Transform p = oPool.getP(); 
 					PlanetScript ps = p.gameObject.GetComponent<PlanetScript>();
-					int tyy = int.Parse(ar[12]);
-					switch( tyy ){
+					int pTy = int.Parse(ar[12]);
+					switch( pTy ){
 						case 1: 
 						if( !useLvCam ){
 							if(soloP) camSc.setZ(-23);
@@ -104,14 +104,14 @@ public partial class LevelController : MonoBehaviour {
 					}
 					soloP = false;
 					texInt = int.Parse(ar[11]);
-					if( tyy > 0 ) texInt = tyy - 1;
+					if( pTy > 0 ) texInt = pTy - 1;
 					tex = (Texture2D)Resources.Load("Textures/Planets/" + String.Format("{0:0#}" , texInt ), typeof(Texture2D)); 
 					ps.Controller = this;
 					if( ps.face == null){ //hasn't been set up yet
-						Transform tempp = (Transform)Instantiate(sphere);
-						tempp.position = p.position;
-						tempp.parent = p;
-						ps.face = tempp;
+						Transform face = (Transform)Instantiate(sphere);
+						face.position = p.position;
+						face.parent = p;
+						ps.face = face;
 						ps.face.localScale = new Vector3(.5f, .5f, .5f);
 					}
 					ps.face.renderer.material.mainTexture = tex;
@@ -183,7 +183,7 @@ public partial class LevelController : MonoBehaviour {
 						default:break;
 					}
 					
-					ps.pTy = tyy;
+					ps.pTy = pTy;
 					p.position = new Vector3( float.Parse(ar[1], CultureInfo.InvariantCulture), float.Parse(ar[2], CultureInfo.InvariantCulture), 0);
 					p.rigidbody.isKinematic = false;
 					p.rigidbody.velocity = new Vector2( float.Parse(ar[3], CultureInfo.InvariantCulture), float.Parse(ar[4], CultureInfo.InvariantCulture));
