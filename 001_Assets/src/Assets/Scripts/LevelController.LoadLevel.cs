@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 public partial class LevelController : MonoBehaviour {
 	public virtual IEnumerator loadLevel(){
-		int temp;
+		int model;
 		CollectScript eScript = null;
 		selects = new List<Transform>();
 		int i = 0;
@@ -311,17 +311,17 @@ public partial class LevelController : MonoBehaviour {
 					Transform ePiece = null;
 					float ty = float.Parse(ar[1], CultureInfo.InvariantCulture);
 					int val = Mathf.FloorToInt(ty);
-					string tempy;
+					string line;
 					int loc;
 					switch( val ){
 						case 0: c = oPool.getC(0); 
-							temp = Mathf.RoundToInt(ty * 10) % 10;
-							if( temp > 0) c.gameObject.GetComponent<CollectScript>().setModel(temp);
+							model = Mathf.RoundToInt(ty * 10) % 10;
+							if( model > 0) c.gameObject.GetComponent<CollectScript>().setModel(model);
 							else c.gameObject.GetComponent<CollectScript>().randModel();
 							break;
 						case 1: c = oPool.getC(1); 
-							temp = Mathf.RoundToInt(ty * 10) % 10;
-							if( temp > 0) c.gameObject.GetComponent<CollectScript>().setModel(temp);
+							model = Mathf.RoundToInt(ty * 10) % 10;
+							if( model > 0) c.gameObject.GetComponent<CollectScript>().setModel(model);
 							else c.gameObject.GetComponent<CollectScript>().randModel();
 							break;
 							case 2: c = oPool.getC(2); break;
@@ -330,11 +330,11 @@ public partial class LevelController : MonoBehaviour {
 							case 5: c = oPool.getC(5); ePiece = oPool.getC(5);
 							 	if( ar.Length < 12){ //old version
 							 		ePiece.position = new Vector3( float.Parse(ar[9], CultureInfo.InvariantCulture), float.Parse(ar[10], CultureInfo.InvariantCulture), 0);
-									tempy = String.Join(" " , ar);
-									loc = tempy.LastIndexOf(" ");
-									loc = tempy.LastIndexOf(" ", loc - 1);
-									tempy = tempy.Substring(0, loc) + " 2" + tempy.Substring(loc);
-									ar = tempy.Split(" "[0]);
+									line = String.Join(" " , ar);
+									loc = line.LastIndexOf(" ");
+									loc = line.LastIndexOf(" ", loc - 1);
+									line = line.Substring(0, loc) + " 2" + line.Substring(loc);
+									ar = line.Split(" "[0]);
 									objList[oi] = ar;
 								} else {
 									ePiece.position = new Vector3( float.Parse(ar[10], CultureInfo.InvariantCulture), float.Parse(ar[11], CultureInfo.InvariantCulture), 0);
@@ -419,11 +419,11 @@ public partial class LevelController : MonoBehaviour {
 						else if( ty == 4 && !cs.isStatic ) cs.seff.effectNum = 4;
 						if( ar.Length < 12){ //old version
 							cs.boost = new Vector2( float.Parse(ar[9], CultureInfo.InvariantCulture), float.Parse(ar[10], CultureInfo.InvariantCulture));
-							tempy = String.Join(" " , ar);
-							loc = tempy.LastIndexOf(" ");
-							loc = tempy.LastIndexOf(" ", loc - 1);
-							tempy = tempy.Substring(0, loc) + " 2" + tempy.Substring(loc);
-							ar = tempy.Split(" "[0]);
+							line = String.Join(" " , ar);
+							loc = line.LastIndexOf(" ");
+							loc = line.LastIndexOf(" ", loc - 1);
+							line = line.Substring(0, loc) + " 2" + line.Substring(loc);
+							ar = line.Split(" "[0]);
 							objList[oi] = ar;
 						} else {
 							cs.boost = new Vector2( float.Parse(ar[10], CultureInfo.InvariantCulture), float.Parse(ar[11], CultureInfo.InvariantCulture));
