@@ -365,7 +365,7 @@ public partial class LevelController
 		float angle, bmp;
 		if (n.rigidbody.velocity.magnitude > 0)
 		{
-			angle = Mathf.Atan2(n.rigidbody.velocity.y, n.rigidbody.velocity.x) * 57.29578f;
+			angle = Mathf.Atan2(n.rigidbody.velocity.y, n.rigidbody.velocity.x) * Mathf.Rad2Deg;
 			Vector2 vSc = (n.rigidbody.velocity) * (15f / velMax);
 			bmp = (-0.5f) + vSc.magnitude / myArrow.transform.lossyScale.x / 10f;
 			myShaft.localScale = new Vector3(bmp, 1, 0.25f);
@@ -437,7 +437,7 @@ public partial class LevelController
 		float angle, bmp;
 		if (n.rigidbody.velocity.magnitude > 0)
 		{
-			angle = Mathf.Atan2(n.rigidbody.velocity.y, n.rigidbody.velocity.x) * 57.29578f;
+			angle = Mathf.Atan2(n.rigidbody.velocity.y, n.rigidbody.velocity.x) * Mathf.Rad2Deg;
 			Vector2 vSc = (n.rigidbody.velocity) * (15f / velMax);
 			bmp = (-0.5f) + vSc.magnitude / myArrow.transform.lossyScale.x / 10f;
 			myShaft.localScale = new Vector3(bmp, 1, 0.25f);
