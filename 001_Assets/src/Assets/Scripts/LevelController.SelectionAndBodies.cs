@@ -232,7 +232,7 @@ public partial class LevelController
 		{
 			tex = ty - 1;
 		}
-		var tempMat = Resources.Load("Textures/Planets/" + tex.ToString("0#"), typeof(Texture2D)) as Texture2D;
+		var faceTex = Resources.Load("Textures/Planets/" + tex.ToString("0#"), typeof(Texture2D)) as Texture2D;
 		p.Controller = this;
 		if (p.face == null)
 		{
@@ -242,7 +242,7 @@ public partial class LevelController
 			p.face = face;
 			p.face.localScale = new Vector3(0.5f, 0.5f, 0.5f);
 		}
-		p.face.renderer.material.mainTexture = tempMat;
+		p.face.renderer.material.mainTexture = faceTex;
 		p.texture = tex;
 		switch (tex)
 		{
@@ -335,8 +335,8 @@ public partial class LevelController
 			n.rigidbody.mass = (n.rigidbody.mass) / 10000;
 			p.goalMass = (p.goalMass) / 10000;
 		}
-		float p5 = float.Parse(sA[6], CultureInfo.InvariantCulture);
-		n.localScale = new Vector3(p5, p5, p5);
+		float sc = float.Parse(sA[6], CultureInfo.InvariantCulture);
+		n.localScale = new Vector3(sc, sc, sc);
 		p.fixGlow();
 		if (isStatic)
 		{
@@ -360,17 +360,17 @@ public partial class LevelController
 		var myArrow = n.FindChild("vArrow");
 		var myShaft = myArrow.FindChild("shaft");
 
-		float amp = (myArrow.lossyScale.x / n.lossyScale.x);
-		myArrow.localScale = new Vector3(amp, amp, amp);
-		float angle, bmp;
+		float arrSc = (myArrow.lossyScale.x / n.lossyScale.x);
+		myArrow.localScale = new Vector3(arrSc, arrSc, arrSc);
+		float angle, shaftLen;
 		if (n.rigidbody.velocity.magnitude > 0)
 		{
 			angle = Mathf.Atan2(n.rigidbody.velocity.y, n.rigidbody.velocity.x) * Mathf.Rad2Deg;
 			Vector2 vSc = (n.rigidbody.velocity) * (15f / velMax);
-			bmp = (-0.5f) + vSc.magnitude / myArrow.transform.lossyScale.x / 10f;
-			myShaft.localScale = new Vector3(bmp, 1, 0.25f);
-			myShaft.localPosition = new Vector3(-5 * (bmp), 0, 0);
-			myShaft.renderer.material.mainTextureScale = new Vector2(Mathf.RoundToInt(bmp * 2.5f), 1);
+			shaftLen = (-0.5f) + vSc.magnitude / myArrow.transform.lossyScale.x / 10f;
+			myShaft.localScale = new Vector3(shaftLen, 1, 0.25f);
+			myShaft.localPosition = new Vector3(-5 * (shaftLen), 0, 0);
+			myShaft.renderer.material.mainTextureScale = new Vector2(Mathf.RoundToInt(shaftLen * 2.5f), 1);
 			myArrow.transform.localRotation = new Quaternion(0.7f, 0, 0, 0.7f);
 			myArrow.transform.localPosition = new Vector3(-(0.42f) + vSc.magnitude / n.transform.lossyScale.x, 0, 0);
 			myArrow.transform.RotateAround(n.transform.position, Vector3.forward, angle);
@@ -402,10 +402,10 @@ public partial class LevelController
 		n.rigidbody.isKinematic = false;
 		n.rigidbody.velocity = new Vector2(float.Parse(sA[3], CultureInfo.InvariantCulture), float.Parse(sA[4], CultureInfo.InvariantCulture));
 		n.rigidbody.mass = float.Parse(sA[5], CultureInfo.InvariantCulture);
-		float sI = float.Parse(sA[6], CultureInfo.InvariantCulture);
-		n.localScale = new Vector3(sI, sI, sI);
+		float sc = float.Parse(sA[6], CultureInfo.InvariantCulture);
+		n.localScale = new Vector3(sc, sc, sc);
 		var p = n.gameObject.GetComponent(typeof(MoonScript)) as MoonScript;
-		p.baseR = sI;
+		p.baseR = sc;
 		p.rotationalV = float.Parse(sA[7], CultureInfo.InvariantCulture);
 		p.Controller = this;
 		p.cam = cam;
@@ -432,17 +432,17 @@ public partial class LevelController
 		var myArrow = n.FindChild("vArrow");
 		var myShaft = myArrow.FindChild("shaft");
 
-		float amp = (myArrow.lossyScale.x / n.lossyScale.x);
-		myArrow.localScale = new Vector3(amp, amp, amp);
-		float angle, bmp;
+		float arrSc = (myArrow.lossyScale.x / n.lossyScale.x);
+		myArrow.localScale = new Vector3(arrSc, arrSc, arrSc);
+		float angle, shaftLen;
 		if (n.rigidbody.velocity.magnitude > 0)
 		{
 			angle = Mathf.Atan2(n.rigidbody.velocity.y, n.rigidbody.velocity.x) * Mathf.Rad2Deg;
 			Vector2 vSc = (n.rigidbody.velocity) * (15f / velMax);
-			bmp = (-0.5f) + vSc.magnitude / myArrow.transform.lossyScale.x / 10f;
-			myShaft.localScale = new Vector3(bmp, 1, 0.25f);
-			myShaft.localPosition = new Vector3(-5 * (bmp), 0, 0);
-			myShaft.renderer.material.mainTextureScale = new Vector2(Mathf.RoundToInt(bmp * 2.5f), 1);
+			shaftLen = (-0.5f) + vSc.magnitude / myArrow.transform.lossyScale.x / 10f;
+			myShaft.localScale = new Vector3(shaftLen, 1, 0.25f);
+			myShaft.localPosition = new Vector3(-5 * (shaftLen), 0, 0);
+			myShaft.renderer.material.mainTextureScale = new Vector2(Mathf.RoundToInt(shaftLen * 2.5f), 1);
 			myArrow.transform.localPosition = new Vector3(0, 0, 0.44f - vSc.magnitude / n.transform.lossyScale.x);
 			myArrow.transform.RotateAround(n.transform.position, Vector3.forward, angle);
 		}
