@@ -416,8 +416,7 @@ public partial class LevelController
 		if (p.selectable) selects.Add(n.transform);
 		p.fuel = int.Parse(sA[10]);
 		int tex = int.Parse(sA[11]);
-		var tt = MTexs[tex];
-		p.sphere.renderer.material.mainTexture = tt;
+		p.sphere.renderer.material.mainTexture = MTexs[tex];
 		p.texture = int.Parse(sA[11]);
 		p.goalWeight = float.Parse(sA[12], CultureInfo.InvariantCulture);
 		p.setR1(0, 0, 0);
