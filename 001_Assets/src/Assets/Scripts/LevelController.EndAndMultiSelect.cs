@@ -191,9 +191,9 @@ public partial class LevelController : MonoBehaviour {
 			if (showGUI) chatter.send(endCom, false);
 			
 			print("Sleeping!");
-			var planets = GameObject.FindGameObjectsWithTag("Collectible");
+			var collects = GameObject.FindGameObjectsWithTag("Collectible");
 			
-			foreach (var n in planets) {
+			foreach (var n in collects) {
 				n.rigidbody.Sleep();
 			}
 			
@@ -203,9 +203,9 @@ public partial class LevelController : MonoBehaviour {
 				n.rigidbody.Sleep();
 			}
 			
-			var collScript = GameObject.FindGameObjectsWithTag("Planet");
+			var planets = GameObject.FindGameObjectsWithTag("Planet");
 			
-			foreach (var n in collScript) {
+			foreach (var n in planets) {
 				n.rigidbody.Sleep();
 			}
 			
@@ -478,9 +478,9 @@ public partial class LevelController : MonoBehaviour {
 	}
 	
 	public virtual void reCollectsR (){
-		var moons = GameObject.FindGameObjectsWithTag("Collectible");
+		var collects = GameObject.FindGameObjectsWithTag("Collectible");
 		
-		foreach (var n in moons) {
+		foreach (var n in collects) {
 			((CollectScript)n.GetComponent(typeof(CollectScript))).setCRing(maxGoal);
 		}
 	}
