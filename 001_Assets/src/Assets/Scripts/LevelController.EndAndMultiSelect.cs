@@ -47,15 +47,15 @@ public partial class LevelController : MonoBehaviour {
 					toCut = true;
 				}
 				
-				var v1 = (""+Application.dataPath+"/uData/Saves/World"+curWorld+"/"+levName);
-				if (curWorld == 10) v1 = (""+Application.dataPath+"/uData/Saves/World10/"+Passed.lvID);
+				var path = (""+Application.dataPath+"/uData/Saves/World"+curWorld+"/"+levName);
+				if (curWorld == 10) path = (""+Application.dataPath+"/uData/Saves/World10/"+Passed.lvID);
 				var updateWs = false;
 				string ret;
-				if (File.Exists(v1)) {
+				if (File.Exists(path)) {
 					record = true;
 					endStr = "You've defeated this challenge yet again!";
 					
-					ret = File.ReadAllText(v1);
+					ret = File.ReadAllText(path);
 					var retar = ret.Split(" "[0]);
 					
 					recordG = int.Parse(retar[0]);
@@ -152,7 +152,7 @@ public partial class LevelController : MonoBehaviour {
 				}
 				
 				if (updateWs) {
-					File.WriteAllText(v1, ret);
+					File.WriteAllText(path, ret);
 				saved = true;
 				}
 				
@@ -403,8 +403,8 @@ public partial class LevelController : MonoBehaviour {
 	}
 	
 	public virtual void saveRating (){
-		var v1 = (""+Application.dataPath+"/uData/Saves/World10/"+Passed.lvID);
-		var ret = File.ReadAllText(v1);
+		var path = (""+Application.dataPath+"/uData/Saves/World10/"+Passed.lvID);
+		var ret = File.ReadAllText(path);
 		var retar = ret.Split(" "[0]);
 		
 		retar[2] = rating.ToString();
@@ -412,7 +412,7 @@ public partial class LevelController : MonoBehaviour {
 		retar[4] = diff.ToString();
 		
 		ret = string.Join(" ", retar);
-		File.WriteAllText(v1, ret);
+		File.WriteAllText(path, ret);
 		
 		oldRating = rating;
 		oldDif = diff;
