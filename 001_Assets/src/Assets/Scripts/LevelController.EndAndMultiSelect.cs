@@ -86,13 +86,13 @@ public partial class LevelController : MonoBehaviour {
 									Passed.saveData[9]+=1;
 									unlock = 1;
 								} else if (Passed.saveData[9] == 8) {
-									var v2 = 0;
+									var unlocked = 0;
 									for (var i2 = 0; i2 < 8; i2++) {
 										if (checkWorldUnlock(i2)) {
-											v2++;
+											unlocked++;
 										}
 									}
-									if (v2 == 6) {
+									if (unlocked == 6) {
 										Passed.saveData[9] = 9;
 									}
 								}
@@ -118,13 +118,13 @@ public partial class LevelController : MonoBehaviour {
 								Passed.saveData[9]+=1;
 								unlock = 1;
 							} else if (Passed.saveData[9] == 8) {
-								var v2 = 0;
+								var unlocked = 0;
 								for (var i2 = 0; i2 < 8; i2++) {
 									if (checkWorldUnlock(i2)) {
-										v2++;
+										unlocked++;
 									}
 								}
-								if (v2 == 6) {
+								if (unlocked == 6) {
 									Passed.saveData[9] = 9;
 								}
 							}
