@@ -443,12 +443,12 @@ public partial class LevelController : MonoBehaviour {
 		designerName = Passed.desName;
 		
 		
-		object[] xB = Resources.LoadAll("Sounds/Effects", typeof(AudioClip));
+		object[] effects = Resources.LoadAll("Sounds/Effects", typeof(AudioClip));
 		
 		clips = new UnityScript.Lang.Array();
 		
 		List<AudioClip> sortedClips = new List<AudioClip>();
-		foreach( object tx in xB ) sortedClips.Add((AudioClip)tx);
+		foreach( object tx in effects ) sortedClips.Add((AudioClip)tx);
 		sortedClips.Sort(this.CompareListByNameA);
 		foreach( AudioClip tx in sortedClips ) clips.push(tx);
 		
