@@ -47,15 +47,15 @@ public partial class LevelController : MonoBehaviour {
 					toCut = true;
 				}
 				
-				var v1 = (""+Application.dataPath+"/uData/Saves/World"+curWorld+"/"+levName);
-				if (curWorld == 10) v1 = (""+Application.dataPath+"/uData/Saves/World10/"+Passed.lvID);
+				var path = (""+Application.dataPath+"/uData/Saves/World"+curWorld+"/"+levName);
+				if (curWorld == 10) path = (""+Application.dataPath+"/uData/Saves/World10/"+Passed.lvID);
 				var updateWs = false;
 				string ret;
-				if (File.Exists(v1)) {
+				if (File.Exists(path)) {
 					record = true;
 					endStr = "You've defeated this challenge yet again!";
 					
-					ret = File.ReadAllText(v1);
+					ret = File.ReadAllText(path);
 					var retar = ret.Split(" "[0]);
 					
 					recordG = int.Parse(retar[0]);
@@ -86,13 +86,13 @@ public partial class LevelController : MonoBehaviour {
 									Passed.saveData[9]+=1;
 									unlock = 1;
 								} else if (Passed.saveData[9] == 8) {
-									var v2 = 0;
+									var unlocked = 0;
 									for (var i2 = 0; i2 < 8; i2++) {
 										if (checkWorldUnlock(i2)) {
-											v2++;
+											unlocked++;
 										}
 									}
-									if (v2 == 6) {
+									if (unlocked == 6) {
 										Passed.saveData[9] = 9;
 									}
 								}
@@ -118,13 +118,13 @@ public partial class LevelController : MonoBehaviour {
 								Passed.saveData[9]+=1;
 								unlock = 1;
 							} else if (Passed.saveData[9] == 8) {
-								var v2 = 0;
+								var unlocked = 0;
 								for (var i2 = 0; i2 < 8; i2++) {
 									if (checkWorldUnlock(i2)) {
-										v2++;
+										unlocked++;
 									}
 								}
-								if (v2 == 6) {
+								if (unlocked == 6) {
 									Passed.saveData[9] = 9;
 								}
 							}
@@ -152,7 +152,7 @@ public partial class LevelController : MonoBehaviour {
 				}
 				
 				if (updateWs) {
-					File.WriteAllText(v1, ret);
+					File.WriteAllText(path, ret);
 				saved = true;
 				}
 				
@@ -191,9 +191,9 @@ public partial class LevelController : MonoBehaviour {
 			if (showGUI) chatter.send(endCom, false);
 			
 			print("Sleeping!");
-			var planets = GameObject.FindGameObjectsWithTag("Collectible");
+			var collects = GameObject.FindGameObjectsWithTag("Collectible");
 			
-			foreach (var n in planets) {
+			foreach (var n in collects) {
 				n.rigidbody.Sleep();
 			}
 			
@@ -203,9 +203,9 @@ public partial class LevelController : MonoBehaviour {
 				n.rigidbody.Sleep();
 			}
 			
-			var collScript = GameObject.FindGameObjectsWithTag("Planet");
+			var planets = GameObject.FindGameObjectsWithTag("Planet");
 			
-			foreach (var n in collScript) {
+			foreach (var n in planets) {
 				n.rigidbody.Sleep();
 			}
 			
@@ -403,8 +403,8 @@ public partial class LevelController : MonoBehaviour {
 	}
 	
 	public virtual void saveRating (){
-		var v1 = (""+Application.dataPath+"/uData/Saves/World10/"+Passed.lvID);
-		var ret = File.ReadAllText(v1);
+		var path = (""+Application.dataPath+"/uData/Saves/World10/"+Passed.lvID);
+		var ret = File.ReadAllText(path);
 		var retar = ret.Split(" "[0]);
 		
 		retar[2] = rating.ToString();
@@ -412,7 +412,7 @@ public partial class LevelController : MonoBehaviour {
 		retar[4] = diff.ToString();
 		
 		ret = string.Join(" ", retar);
-		File.WriteAllText(v1, ret);
+		File.WriteAllText(path, ret);
 		
 		oldRating = rating;
 		oldDif = diff;
@@ -478,9 +478,9 @@ public partial class LevelController : MonoBehaviour {
 	}
 	
 	public virtual void reCollectsR (){
-		var moons = GameObject.FindGameObjectsWithTag("Collectible");
+		var collects = GameObject.FindGameObjectsWithTag("Collectible");
 		
-		foreach (var n in moons) {
+		foreach (var n in collects) {
 			((CollectScript)n.GetComponent(typeof(CollectScript))).setCRing(maxGoal);
 		}
 	}

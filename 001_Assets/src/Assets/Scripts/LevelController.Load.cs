@@ -19,9 +19,9 @@ public partial class LevelController : MonoBehaviour
 
         maxGoal = 0;
         maxGoalP = 0;
-        bool first_roll = true;
+        bool soloP = true;
 
-        IList objectList = (IList)objects;
+        IList objectList = objects;
         for (int index = 0; index < objectList.Count; index++)
         {
             string[] thing = (string[])objectList[index];
@@ -30,7 +30,7 @@ public partial class LevelController : MonoBehaviour
                 //set target to object
                 if (Int32.Parse(thing[0]) == 0)
                 {
-                    bool is_moon = false;
+                    bool ignoreRot = false;
                     //load planet
                     Transform newObj = oPool.getP();
                     PlanetScript pScr = (PlanetScript)newObj.gameObject.GetComponent(typeof(PlanetScript));
@@ -39,35 +39,35 @@ public partial class LevelController : MonoBehaviour
                     switch (pTy)
                     {
                         case 1:
-                            if (!useLvCam && first_roll) camSc.setZ(-23);
+                            if (!useLvCam && soloP) camSc.setZ(-23);
 
                             velSc = 0.3f;
                             if (!useLvTime) timeSpd = 1.5f;
                             if (velMax == -1) velMax = 15;
                             break;
                         case 2:
-                            if (!useLvCam && first_roll) camSc.setZ(-25);
+                            if (!useLvCam && soloP) camSc.setZ(-25);
                             if (!useLvTime) timeSpd = 0.75f;
 
                             velSc = 0.75f;
                             if (velMax == -1) velMax = 20;
                             break;
                         case 3:
-                            if (!useLvCam && first_roll) camSc.setZ(-30);
+                            if (!useLvCam && soloP) camSc.setZ(-30);
                             if (!useLvTime) timeSpd = 0.66f;
 
                             velSc = 1f;
                             if (velMax == -1) velMax = 26;
                             break;
                         case 4:
-                            if (!useLvCam && first_roll) camSc.setZ(-20);
+                            if (!useLvCam && soloP) camSc.setZ(-20);
                             if (!useLvTime) timeSpd = 0.8f;
 
                             velSc = 0.6f;
                             if (velMax == -1) velMax = 18;
                             break;
                         case 5:
-                            if (!useLvCam && first_roll) camSc.setZ(-100);
+                            if (!useLvCam && soloP) camSc.setZ(-100);
                             if (!useLvTime) timeSpd = 0.6f;
 
 
@@ -75,28 +75,28 @@ public partial class LevelController : MonoBehaviour
                             if (velMax == -1) velMax = 40;
                             break;
                         case 6:
-                            if (!useLvCam && first_roll) camSc.setZ(-80);
+                            if (!useLvCam && soloP) camSc.setZ(-80);
                             if (!useLvTime) timeSpd = 0.7f;
 
                             velSc = 2f;
                             if (velMax == -1) velMax = 40;
                             break;
                         case 7:
-                            if (!useLvCam && first_roll) camSc.setZ(-60);
+                            if (!useLvCam && soloP) camSc.setZ(-60);
                             if (!useLvTime) timeSpd = 0.7f;
 
                             velSc = 1.5f;
                             if (velMax == -1) velMax = 30;
                             break;
                         case 8:
-                            if (!useLvCam && first_roll) camSc.setZ(-60);
+                            if (!useLvCam && soloP) camSc.setZ(-60);
                             if (!useLvTime) timeSpd = 0.7f;
 
                             velSc = 1.5f;
                             if (velMax == -1) velMax = 30;
                             break;
                         case 9:
-                            if (!useLvCam && first_roll) camSc.setZ(-15);
+                            if (!useLvCam && soloP) camSc.setZ(-15);
                             if (!useLvTime) timeSpd = 1f;
 
                             velSc = 0.4f;
@@ -104,7 +104,7 @@ public partial class LevelController : MonoBehaviour
                             break;
                     }
 
-                    first_roll = false;
+                    soloP = false;
 
                     int ptexture = Int32.Parse(thing[11]);
 
@@ -218,7 +218,7 @@ public partial class LevelController : MonoBehaviour
 
                     pScr.fixGlow();
 
-                    if (is_moon) pScr.rotationalV = 0;
+                    if (ignoreRot) pScr.rotationalV = 0;
                     else pScr.rotationalV = float.Parse(thing[7], CultureInfo.InvariantCulture);
 
                     pScr.cam = cam;
@@ -396,40 +396,40 @@ public partial class LevelController : MonoBehaviour
                     Transform newObj = null;
                     Transform exitingObj = null;
 
-                    float nullFix = float.Parse(thing[1], CultureInfo.InvariantCulture);
-                    int nullFix2 = Mathf.FloorToInt(nullFix);
+                    float ty = float.Parse(thing[1], CultureInfo.InvariantCulture);
+                    int type = Mathf.FloorToInt(ty);
                     float theScale = 0f;
-                    int null_type = 0;
+                    int model = 0;
 
-                    if (nullFix2 == 0)
+                    if (type == 0)
                     {
                         newObj = oPool.getC(0);
-                        null_type = Mathf.RoundToInt(nullFix * 10) % 10;
+                        model = Mathf.RoundToInt(ty * 10) % 10;
 
-                        if (null_type > 0) ((CollectScript)newObj.GetComponent(typeof(CollectScript))).setModel(null_type);
+                        if (model > 0) ((CollectScript)newObj.GetComponent(typeof(CollectScript))).setModel(model);
                         else ((CollectScript)newObj.GetComponent(typeof(CollectScript))).randModel(); 
                     }
-                    else if (nullFix2 == 1)
+                    else if (type == 1)
                     {
                         newObj = oPool.getC(1);
-                        null_type = Mathf.RoundToInt(nullFix * 10) % 10;
+                        model = Mathf.RoundToInt(ty * 10) % 10;
 
-                        if (null_type > 0) ((CollectScript)newObj.GetComponent(typeof(CollectScript))).setModel(null_type);
+                        if (model > 0) ((CollectScript)newObj.GetComponent(typeof(CollectScript))).setModel(model);
                         else ((CollectScript)newObj.GetComponent(typeof(CollectScript))).randModel(); 
                     }
-                    else if (nullFix2 == 2)
+                    else if (type == 2)
                     {
                         newObj = oPool.getC(2);
                     }
-                    else if (nullFix2 == 3)
+                    else if (type == 3)
                     {
                         newObj = oPool.getC(3);
                     }
-                    else if (nullFix2 == 4)
+                    else if (type == 4)
                     {
                         newObj = oPool.getC(4);
                     }
-                    else if (nullFix2 == 5)
+                    else if (type == 5)
                     {
                         newObj = oPool.getC(5);
                         exitingObj = oPool.getC(5);
@@ -438,13 +438,13 @@ public partial class LevelController : MonoBehaviour
                         {
                             exitingObj.position = new Vector3(float.Parse(thing[9], CultureInfo.InvariantCulture), float.Parse(thing[10], CultureInfo.InvariantCulture), 0);
 
-                            string put_this = string.Join(" ", thing);
+                            string line = string.Join(" ", thing);
 
-                            int put_mark = put_this.LastIndexOf(" ");
-                            put_mark = put_this.LastIndexOf(" ",put_mark-1);
-                            put_this = (put_this.Substring(0, put_mark) + " 2" + put_this.Substring(put_mark));
+                            int loc = line.LastIndexOf(" ");
+                            loc = line.LastIndexOf(" ",loc-1);
+                            line = (line.Substring(0, loc) + " 2" + line.Substring(loc));
 
-                            thing = put_this.Split(" ".ToCharArray());
+                            thing = line.Split(" ".ToCharArray());
                             objectList[index] = thing;
                         }
                         else
@@ -455,15 +455,15 @@ public partial class LevelController : MonoBehaviour
                             newObj.localScale = new Vector3(theScale, theScale, theScale);
                         }
 
-                        CollectScript newObjCS = (CollectScript)exitingObj.gameObject.GetComponent(typeof(CollectScript));
-                        newObjCS.isStatic = true;
-                        newObjCS.Controller = this;
-                        newObjCS.cam = cam;
-                        newObjCS.type = 5;
-                        newObjCS.name = thing[8] + " Exit";
-                        newObjCS.exit = newObj;
-                        newObjCS.amExit = true;
-                        newObjCS.target = exitingObj.position;
+                        CollectScript eScript = (CollectScript)exitingObj.gameObject.GetComponent(typeof(CollectScript));
+                        eScript.isStatic = true;
+                        eScript.Controller = this;
+                        eScript.cam = cam;
+                        eScript.type = 5;
+                        eScript.name = thing[8] + " Exit";
+                        eScript.exit = newObj;
+                        eScript.amExit = true;
+                        eScript.target = exitingObj.position;
 
                         //fix vector arrow
                         Transform vArrow = exitingObj.FindChild("vArrow");
@@ -477,11 +477,11 @@ public partial class LevelController : MonoBehaviour
 
                         ((CollectScript)newObj.gameObject.GetComponent(typeof(CollectScript))).exit = exitingObj;
                     }
-                    else if (nullFix2 == 6)
+                    else if (type == 6)
                     {
                         newObj = oPool.getC(6);
                     }
-                    else if (nullFix2 == 7)
+                    else if (type == 7)
                     {
                         //Trampoline :: listen fuckkkk okay ;-;
                         newObj = oPool.getC(7);
@@ -489,15 +489,15 @@ public partial class LevelController : MonoBehaviour
                         exitingObj.position = new Vector3(float.Parse(thing[10], CultureInfo.InvariantCulture), float.Parse(thing[11], CultureInfo.InvariantCulture), 0);
 
                         //sorry for this
-                        CollectScript newObjCS = (CollectScript)exitingObj.gameObject.GetComponent(typeof(CollectScript));
-                        newObjCS.target = exitingObj.position;
-                        newObjCS.isStatic = true;
-                        newObjCS.Controller = this;
-                        newObjCS.cam = cam;
-                        newObjCS.type = 7;
-                        newObjCS.name = thing[8] + " EPT";
-                        newObjCS.exit = newObj;
-                        newObjCS.amExit = true;
+                        CollectScript eScript = (CollectScript)exitingObj.gameObject.GetComponent(typeof(CollectScript));
+                        eScript.target = exitingObj.position;
+                        eScript.isStatic = true;
+                        eScript.Controller = this;
+                        eScript.cam = cam;
+                        eScript.type = 7;
+                        eScript.name = thing[8] + " EPT";
+                        eScript.exit = newObj;
+                        eScript.amExit = true;
 
                         exitingObj.rigidbody.mass = float.Parse(thing[6], CultureInfo.InvariantCulture) / 10000f;
 
@@ -505,7 +505,7 @@ public partial class LevelController : MonoBehaviour
                         exitingObj.localScale = new Vector3(theScale, theScale, theScale);
                         newObj.localScale = new Vector3(theScale, theScale, theScale);
 
-                        if (newObjCS.dtthis != null) Destroy(newObjCS.dtthis.gameObject);
+                        if (eScript.dtthis != null) Destroy(eScript.dtthis.gameObject);
 
                         //oh god dis vArrow shit
                         Transform vArrow = exitingObj.FindChild("vArrow");
@@ -533,9 +533,9 @@ public partial class LevelController : MonoBehaviour
                     newObjCS2.target = newObj.position;
                     thing[8] = uName(thing[8]);
                     newObj.name = thing[8];
-                    if (exitingObj != null) exitingObj.name = thing[8] + (nullFix2 == 7 ? " EPT" : " Exit");
+                    if (exitingObj != null) exitingObj.name = thing[8] + (type == 7 ? " EPT" : " Exit");
 
-                    if (nullFix < 4)
+                    if (ty < 4)
                     {
                         if (thing.Length < 10)
                         {
@@ -554,24 +554,24 @@ public partial class LevelController : MonoBehaviour
                         }
                     }
 
-                    if (nullFix == 4 || nullFix == 6)
+                    if (ty == 4 || ty == 6)
                     {
                         //half planet entries
-                        if (nullFix == 4 && newObjCS2.isStatic) newObjCS2.seff.effectNum = 34;
-                        else if (nullFix == 4 && !newObjCS2.isStatic) newObjCS2.seff.effectNum = 4;
+                        if (ty == 4 && newObjCS2.isStatic) newObjCS2.seff.effectNum = 34;
+                        else if (ty == 4 && !newObjCS2.isStatic) newObjCS2.seff.effectNum = 4;
 
                         if (thing.Length < 12)
                         {
                             newObjCS2.boost = new Vector2(float.Parse(thing[9], CultureInfo.InvariantCulture), float.Parse(thing[10], CultureInfo.InvariantCulture));
 
-                            string put_this = string.Join(" ", thing);
+                            string line = string.Join(" ", thing);
 
-                            int put_mark = put_this.LastIndexOf(" ");
-                            put_mark = put_this.LastIndexOf(" ",put_mark-1);
+                            int loc = line.LastIndexOf(" ");
+                            loc = line.LastIndexOf(" ",loc-1);
 
-                            put_this = (put_this.Substring(0, put_mark) + " 2" + put_this.Substring(put_mark));
+                            line = (line.Substring(0, loc) + " 2" + line.Substring(loc));
 
-                            thing = put_this.Split(" ".ToCharArray());
+                            thing = line.Split(" ".ToCharArray());
                             objectList[index] = thing;
                         }
                         else
@@ -585,7 +585,7 @@ public partial class LevelController : MonoBehaviour
                         float angle2 = Mathf.Atan2(newObjCS2.boost.y, newObjCS2.boost.x) * Mathf.Rad2Deg;
                         newObjCS2.rotMe(angle2);
                     }
-                    else if (nullFix == 7)
+                    else if (ty == 7)
                     {
                         newObjCS2.amExit = false;
 
@@ -627,9 +627,9 @@ public partial class LevelController : MonoBehaviour
                     {
                         float theAngle = Mathf.Atan2(newObj.rigidbody.velocity.y, newObj.rigidbody.velocity.x) * Mathf.Rad2Deg;
 
-                        if (nullFix == 4 || nullFix == 6) theAngle -= Mathf.Atan2(newObjCS2.boost.y, newObjCS2.boost.x) * Mathf.Rad2Deg + 180;
-                        if (nullFix == 4 && newObjCS2.isStatic) newObjCS2.seff.effectNum = 34;
-                        else if (nullFix == 4 && !newObjCS2.isStatic) newObjCS2.seff.effectNum = 4;
+                        if (ty == 4 || ty == 6) theAngle -= Mathf.Atan2(newObjCS2.boost.y, newObjCS2.boost.x) * Mathf.Rad2Deg + 180;
+                        if (ty == 4 && newObjCS2.isStatic) newObjCS2.seff.effectNum = 34;
+                        else if (ty == 4 && !newObjCS2.isStatic) newObjCS2.seff.effectNum = 4;
 
                         Vector2 vel = (Vector2)newObj.rigidbody.velocity * (15f / velMax);
                         float mag = -0.5f + (vel.magnitude / vArrow2.transform.lossyScale.x) / 10f;

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 public partial class LevelController : MonoBehaviour {
 	public virtual IEnumerator loadLevel(){
-		int temp;
+		int model;
 		CollectScript eScript = null;
 		selects = new List<Transform>();
 		int i = 0;
@@ -16,11 +16,9 @@ public partial class LevelController : MonoBehaviour {
 		zBG.reset();
 		maxGoal = 0;
 		maxGoalP = 0;
-		IList objList = (IList)objects;
+		IList objList = objects;
 		for( int oi = 0; oi < objList.Count; oi++ ){
-			object ls = objList[oi];
-			string[] o = (ls as String[]);
-			string[] ar = o;
+			string[] ar = objList[oi] as String[];
 			if( ar == null || ar[0] == String.Empty ) {
 				i++;
 			} else {
@@ -37,8 +35,8 @@ public partial class LevelController : MonoBehaviour {
 					bool ignoreRot = false;
 					Transform p = oPool.getP(); 
 					PlanetScript ps = p.gameObject.GetComponent<PlanetScript>();
-					int tyy = int.Parse(ar[12]);
-					switch( tyy ){
+					int pTy = int.Parse(ar[12]);
+					switch( pTy ){
 						case 1: 
 						if( !useLvCam ){
 							if(soloP) camSc.setZ(-23);
@@ -106,14 +104,14 @@ public partial class LevelController : MonoBehaviour {
 					}
 					soloP = false;
 					texInt = int.Parse(ar[11]);
-					if( tyy > 0 ) texInt = tyy - 1;
+					if( pTy > 0 ) texInt = pTy - 1;
 					tex = (Texture2D)Resources.Load("Textures/Planets/" + String.Format("{0:0#}" , texInt ), typeof(Texture2D)); 
 					ps.Controller = this;
 					if( ps.face == null){ //hasn't been set up yet
-						Transform tempp = (Transform)Instantiate(sphere);
-						tempp.position = p.position;
-						tempp.parent = p;
-						ps.face = tempp;
+						Transform face = (Transform)Instantiate(sphere);
+						face.position = p.position;
+						face.parent = p;
+						ps.face = face;
 						ps.face.localScale = new Vector3(.5f, .5f, .5f);
 					}
 					ps.face.renderer.material.mainTexture = tex;
@@ -185,7 +183,7 @@ public partial class LevelController : MonoBehaviour {
 						default:break;
 					}
 					
-					ps.pTy = tyy;
+					ps.pTy = pTy;
 					p.position = new Vector3( float.Parse(ar[1], CultureInfo.InvariantCulture), float.Parse(ar[2], CultureInfo.InvariantCulture), 0);
 					p.rigidbody.isKinematic = false;
 					p.rigidbody.velocity = new Vector2( float.Parse(ar[3], CultureInfo.InvariantCulture), float.Parse(ar[4], CultureInfo.InvariantCulture));
@@ -313,17 +311,17 @@ public partial class LevelController : MonoBehaviour {
 					Transform ePiece = null;
 					float ty = float.Parse(ar[1], CultureInfo.InvariantCulture);
 					int val = Mathf.FloorToInt(ty);
-					string tempy;
+					string line;
 					int loc;
 					switch( val ){
 						case 0: c = oPool.getC(0); 
-							temp = Mathf.RoundToInt(ty * 10) % 10;
-							if( temp > 0) c.gameObject.GetComponent<CollectScript>().setModel(temp);
+							model = Mathf.RoundToInt(ty * 10) % 10;
+							if( model > 0) c.gameObject.GetComponent<CollectScript>().setModel(model);
 							else c.gameObject.GetComponent<CollectScript>().randModel();
 							break;
 						case 1: c = oPool.getC(1); 
-							temp = Mathf.RoundToInt(ty * 10) % 10;
-							if( temp > 0) c.gameObject.GetComponent<CollectScript>().setModel(temp);
+							model = Mathf.RoundToInt(ty * 10) % 10;
+							if( model > 0) c.gameObject.GetComponent<CollectScript>().setModel(model);
 							else c.gameObject.GetComponent<CollectScript>().randModel();
 							break;
 							case 2: c = oPool.getC(2); break;
@@ -332,11 +330,11 @@ public partial class LevelController : MonoBehaviour {
 							case 5: c = oPool.getC(5); ePiece = oPool.getC(5);
 							 	if( ar.Length < 12){ //old version
 							 		ePiece.position = new Vector3( float.Parse(ar[9], CultureInfo.InvariantCulture), float.Parse(ar[10], CultureInfo.InvariantCulture), 0);
-									tempy = String.Join(" " , ar);
-									loc = tempy.LastIndexOf(" ");
-									loc = tempy.LastIndexOf(" ", loc - 1);
-									tempy = tempy.Substring(0, loc) + " 2" + tempy.Substring(loc);
-									ar = tempy.Split(" "[0]);
+									line = String.Join(" " , ar);
+									loc = line.LastIndexOf(" ");
+									loc = line.LastIndexOf(" ", loc - 1);
+									line = line.Substring(0, loc) + " 2" + line.Substring(loc);
+									ar = line.Split(" "[0]);
 									objList[oi] = ar;
 								} else {
 									ePiece.position = new Vector3( float.Parse(ar[10], CultureInfo.InvariantCulture), float.Parse(ar[11], CultureInfo.InvariantCulture), 0);
@@ -421,11 +419,11 @@ public partial class LevelController : MonoBehaviour {
 						else if( ty == 4 && !cs.isStatic ) cs.seff.effectNum = 4;
 						if( ar.Length < 12){ //old version
 							cs.boost = new Vector2( float.Parse(ar[9], CultureInfo.InvariantCulture), float.Parse(ar[10], CultureInfo.InvariantCulture));
-							tempy = String.Join(" " , ar);
-							loc = tempy.LastIndexOf(" ");
-							loc = tempy.LastIndexOf(" ", loc - 1);
-							tempy = tempy.Substring(0, loc) + " 2" + tempy.Substring(loc);
-							ar = tempy.Split(" "[0]);
+							line = String.Join(" " , ar);
+							loc = line.LastIndexOf(" ");
+							loc = line.LastIndexOf(" ", loc - 1);
+							line = line.Substring(0, loc) + " 2" + line.Substring(loc);
+							ar = line.Split(" "[0]);
 							objList[oi] = ar;
 						} else {
 							cs.boost = new Vector2( float.Parse(ar[10], CultureInfo.InvariantCulture), float.Parse(ar[11], CultureInfo.InvariantCulture));
