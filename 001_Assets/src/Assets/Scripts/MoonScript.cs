@@ -298,8 +298,8 @@ public class MoonScript : MonoBehaviour {
 		}
 		//same as the for loop above but for planets
 		if(Controller.mFusion){
-		GameObject[] pLanets = GameObject.FindGameObjectsWithTag("Planet");
-		foreach(GameObject planet in pLanets){
+		GameObject[] planets = GameObject.FindGameObjectsWithTag("Planet");
+		foreach(GameObject planet in planets){
 			if(Mathf.RoundToInt(10000*(planet.GetComponent<PlanetScript>().goalMass-planet.rigidbody.mass))>0){
 				reach=false;
 				break;
@@ -323,19 +323,19 @@ public class MoonScript : MonoBehaviour {
 		Vector3 dir2 = new Vector3(-dir.y,dir.x,0); // all to seperate the split objects from each other
 		tran.localScale=.5f*tran.localScale; //each objects scale half their size
 		tran.Translate(.5f*tran.localScale.x*dir2);
-		Rigidbody pruse =(Rigidbody)Instantiate(rig,tran.position-(1.5f*tran.localScale.x*dir2),tran.rotation ); // instantiates the split object
-		pruse.velocity=rig.velocity; // carries over velocity of the parent object
-		pruse.name=name+".part"; //sets the name
-		Controller.addSelectable(pruse.transform); // adds it to the gravitationing list and the LevelControllerRef
+		Rigidbody part =(Rigidbody)Instantiate(rig,tran.position-(1.5f*tran.localScale.x*dir2),tran.rotation ); // instantiates the split object
+		part.velocity=rig.velocity; // carries over velocity of the parent object
+		part.name=name+".part"; //sets the name
+		Controller.addSelectable(part.transform); // adds it to the gravitationing list and the LevelControllerRef
 			
 		Vector3 nVec=Vector3.RotateTowards(dir,dir2,Mathf.Deg2Rad*45,1);
 		rig.AddForce(3000*nVec);
 		nVec=Vector3.RotateTowards(dir,(-1)*dir2,Mathf.Deg2Rad*45,1);
-		pruse.AddForce(3000*nVec);
+		part.AddForce(3000*nVec);
 		if(selectable==true && Controller.tool==12){ //this code creates a new field on the child object if the parent has one
 			Transform shie=(Transform)Instantiate(Controller.shield);
-			(pruse.GetComponent(typeof(MoonScript)) as MoonScript).shield=shie;
-			shie.position=pruse.transform.position + new Vector3(1,0,0);
+			(part.GetComponent(typeof(MoonScript)) as MoonScript).shield=shie;
+			shie.position=part.transform.position + new Vector3(1,0,0);
 		}
 	}
 	public void OnCollisionEnter(Collision other){
@@ -741,12 +741,12 @@ public class MoonScript : MonoBehaviour {
 	}
 	public void setCRing(int mGoal){ //controls how much of what color the c-ring should represent to translate to useful information
 		if(mGoal==0) mGoal=10;
-		float num=Mathf.RoundToInt((goalWeight-rig.mass)*10000);
+		float toGoal=Mathf.RoundToInt((goalWeight-rig.mass)*10000);
 		float degs=360f/mGoal;
 		if(degs>5)
-			ring1.setupAng(degs,(int)num);
+			ring1.setupAng(degs,(int)toGoal);
 		else
-			ring1.setupAng((num/mGoal)*360,1);
+			ring1.setupAng((toGoal/mGoal)*360,1);
 	}
 	public void reNomBar(int c, int i){ //updates the c-ring with the mass gained relative to the maximum goal
 		int mass=Mathf.RoundToInt((rig.mass-Omass)*10000);
