@@ -76,9 +76,8 @@ public class MoonScript : MonoBehaviour {
 			}
 			GameObject[] tempG = GameObject.FindGameObjectsWithTag("tempG"); //same as above except for all of the objects with the tag 'tempG' which are gravitational singularities
 			foreach (GameObject p in tempG) {
-				float m1=1;
 				Vector3 dir = p.rigidbody.position - rig.position;
-				float FORCE = m1 * G * p.rigidbody.mass * rig.mass / (dir.magnitude * dir.magnitude);
+				float FORCE = G * p.rigidbody.mass * rig.mass / (dir.magnitude * dir.magnitude);
 				rig.AddForce(FORCE * dir.normalized);
 			}
 
@@ -311,8 +310,7 @@ public class MoonScript : MonoBehaviour {
 		}
 	}
 	public void Propel(float might){ // pushes the mass towards the direction point (or away from it when inverted) with the given force
-		float y2 = Mathf.Atan2(Controller.dirPt.y-tran.position.y,Controller.dirPt.x-tran.position.x)*Mathf.Rad2Deg;
-		float ang=y2;
+		float ang = Mathf.Atan2(Controller.dirPt.y-tran.position.y,Controller.dirPt.x-tran.position.x)*Mathf.Rad2Deg;
 		Vector2 dirM = new Vector2(Mathf.Cos(ang*Mathf.Deg2Rad),Mathf.Sin(ang*Mathf.Deg2Rad));
 		if(Controller.Passed.inv) dirM=-dirM;
 		rig.AddForce(might*dirM);
@@ -750,7 +748,7 @@ public class MoonScript : MonoBehaviour {
 	}
 	public void reNomBar(int c, int i){ //updates the c-ring with the mass gained relative to the maximum goal
 		int mass=Mathf.RoundToInt((rig.mass-Omass)*10000);
-		float ang = mass/(Controller.maxGoal-0+0f)*360;
+		float ang = mass/(float)Controller.maxGoal*360;
 		setR1(ang,c,i);
 	}
 	public void reSizeRing(){ //resizes the c-ring so it stays visible on screen
