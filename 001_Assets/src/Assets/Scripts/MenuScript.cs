@@ -506,8 +506,7 @@ public class MenuScript : MonoBehaviour {
     }
 
     public void  buttonHandler (int i) { //menu selector thing, kinda fancy what is happening here tbh
-        int val = i;//flow options
-         switch (val) {  
+         switch (i) { //flow options
             case 0: //exit button
                 sounds.PlayOneShot(buttonS,sfVol); 
                 Application.Quit();
@@ -594,9 +593,9 @@ public class MenuScript : MonoBehaviour {
                 betaReq = true;
                 break;
             default: //if >19 then go to the planet in the buttonHandler variable
-                if (val >= 20) { 
+                if (i >= 20) { 
                     sounds.PlayOneShot(buttonS,sfVol);
-                    moveMenu(val-20,1);
+                    moveMenu(i-20,1);
                 }
                 break;
         }
@@ -705,9 +704,8 @@ public class MenuScript : MonoBehaviour {
         if (Camera.main.transform.position.x != 0 ) ta.x -= Camera.main.transform.position.x;
         if (Camera.main.transform.position.y != 10)   ta.y += (10-Camera.main.transform.position.y);
         b2menu.transform.position = ta;
-        int z = 5;
         Vector3 temp = b2menu.transform.position;
-        temp.z = z;
+        temp.z = 5;
         b2menu.transform.position = temp;
         b2menu.showPos = b2menu.transform.position;
         b2menu.hidePos = b2menu.showPos + new Vector3(0,10,0);
@@ -715,15 +713,13 @@ public class MenuScript : MonoBehaviour {
 
         if (beta) {
             b2menu2.transform.position = ta+new Vector2(-20,-50);
-            int z2 = 5;
             Vector3 temp2 = b2menu2.transform.position;
-            temp2.z = z2;
+            temp2.z = 5;
             b2menu2.transform.position = temp2;
         } else {
             b2menu2.transform.position = ta+new Vector2(0,-10);
-            int z3 = 5;
             Vector3 temp3 = b2menu2.transform.position;
-            temp3.z = z3;
+            temp3.z = 5;
             b2menu2.transform.position = temp3;
         }
     }
