@@ -88,7 +88,7 @@ public class MenuScript2 : MonoBehaviour
 		
 		code = string.Empty;
 		isOnline = false;
-		ps = ((PassScript)(GameObject.Find("Passer").transform.GetComponent(typeof(PassScript))));
+		ps = (PassScript)GameObject.Find("Passer").transform.GetComponent(typeof(PassScript));
 		ps.ms = this;
 		ps.edit = false;
 		ppuMG = mgCam.pixelHeight/(mgCam.orthographicSize*2);
@@ -630,9 +630,9 @@ public class MenuScript2 : MonoBehaviour
 			if(Mathf.FloorToInt(menu) == 2 && !pop){
 				string storage = null;
 				string code = null;
-				int p = default(int);
-				int x = default(int);
-				int y = default(int);
+				int p = 0;
+				int x = 0;
+				int y = 0;
 			
 				GUI.Label(new Rect(menuCo.x+Screen.width*.5f-200,menuCo.y+20,400,70),"Level Editor",GUI.skin.customStyles[2]);
 				
@@ -644,10 +644,10 @@ public class MenuScript2 : MonoBehaviour
 				scrollVector = GUI.BeginScrollView(new Rect(menuCo.x+Screen.width/2f-width*.5f,menuCo.y+150,width,Screen.height-200),scrollVector,new Rect(0, 0, width-20, clevels.Count*50));
 				x = 20;
 				y = 10;
-				int i = default(int);
+				int i = 0;
 				
 				for(i =0 ; i < clevels.Count; i++){
-					FileInfo f = ((FileInfo)(clevels[i]));
+					FileInfo f = clevels[i];
 					if(f.Name.StartsWith(".")){
 						continue;
 					}
@@ -725,7 +725,7 @@ public class MenuScript2 : MonoBehaviour
 			if(Mathf.FloorToInt(menu) == 3 && !pop){
 				string storage = null;
 				string code = null;
-				int p = default(int);
+				int p = 0;
 				
 				GUI.Label(new Rect(menuCo.x+Screen.width*2+20,140,185,50),"Simple Sort",GUI.skin.customStyles[5]);
 
@@ -798,7 +798,7 @@ public class MenuScript2 : MonoBehaviour
 						ps.menu = 3;
 						ps.lvID = lvID;
 						ps.lvIndex = i;
-						GA.API.Design.NewEvent("LoadLevel:10:"+Q[0].ToString(),ps.saveData[9]);
+						GA.API.Design.NewEvent("LoadLevel:10:"+Q[0],ps.saveData[9]);
 						StartCoroutine(ps.loadLv());
 					}
 					GUI.Label(new Rect(x+10,y,200,60),Q[0],GUI.skin.customStyles[0]);
