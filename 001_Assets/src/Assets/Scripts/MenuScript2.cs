@@ -135,8 +135,7 @@ public class MenuScript2 : MonoBehaviour
 		
 		logo.transform.localScale = Vector3.one*Mathf.Min(20f,51.2f/ppu);
 		
-		float tempS = logo.transform.localScale.x*0.5f;
-		logo.transform.localScale = new Vector3(logo.transform.localScale.x,logo.transform.localScale.y,tempS);
+		logo.transform.localScale = new Vector3(logo.transform.localScale.x,logo.transform.localScale.y,logo.transform.localScale.x*0.5f);
 		
 		logo.showPos = cam.ScreenToWorldPoint(new Vector3(Screen.width/2f - logo.transform.localScale.x*ppu*0.3f, Screen.height*0.75f - logo.transform.localScale.z*ppu*0, 50));
 		logo.transform.position = logo.showPos;
