@@ -628,7 +628,7 @@ public class MenuScript2 : MonoBehaviour
 		}else{
 			if(Mathf.FloorToInt(menu) == 2 && !pop){
 				string storage = null;
-				string code = null;
+				string save = null;
 				int p = 0;
 				int x = 0;
 				int y = 0;
@@ -691,8 +691,8 @@ public class MenuScript2 : MonoBehaviour
 					storage = Application.dataPath + "/uData/Saves/World9/"+f.Name;
 					if(File.Exists(storage)){
 						GUI.Label(new Rect(width-100,y+10,10,25), "X",GUI.skin.customStyles[1]);
-						code =  File.ReadAllText(storage);
-						p = int.Parse(code.Substring(0,1));
+						save =  File.ReadAllText(storage);
+						p = int.Parse(save.Substring(0,1));
 						GUI.Label(new Rect(width-85,y+10,40,25), p.ToString(),GUI.skin.customStyles[3]);
 					}
 					
@@ -714,8 +714,8 @@ public class MenuScript2 : MonoBehaviour
 					gameReq = true;
 				}
 				if(delete){
-					Vector2 vec2 = new Vector2(Input.mousePosition.x,Screen.height-Input.mousePosition.y);
-					GUI.Label(new Rect(vec2.x-20,vec2.y-20,40,40),Del);
+					Vector2 mouse = new Vector2(Input.mousePosition.x,Screen.height-Input.mousePosition.y);
+					GUI.Label(new Rect(mouse.x-20,mouse.y-20,40,40),Del);
 				}
 				
 				
@@ -723,7 +723,7 @@ public class MenuScript2 : MonoBehaviour
 			}
 			if(Mathf.FloorToInt(menu) == 3 && !pop){
 				string storage = null;
-				string code = null;
+				string save = null;
 				int p = 0;
 				
 				GUI.Label(new Rect(menuCo.x+Screen.width*2+20,140,185,50),"Simple Sort",GUI.skin.customStyles[5]);
@@ -811,8 +811,8 @@ public class MenuScript2 : MonoBehaviour
 					storage = Application.dataPath + "/uData/Saves/World10/"+Q[1];
 					if(File.Exists(storage)){
 						GUI.Label(new Rect(x+810,y,10,55), "√",GUI.skin.customStyles[1]);
-						code =  File.ReadAllText(storage);
-						p = int.Parse(code.Substring(0,1));
+						save =  File.ReadAllText(storage);
+						p = int.Parse(save.Substring(0,1));
 					}
 					
 					string avgS;
