@@ -150,7 +150,7 @@ public partial class ChatSc : MonoBehaviour
 				{
 					wTween = 1f;
 				}
-				if (hTween > 0.800000011920929 && wTween < 1f)
+				if (hTween > 0.8f && wTween < 1f)
 				{
 					wTween = simpleTween(wTween, true);
 					if (wTween >= 1f)
@@ -181,7 +181,7 @@ public partial class ChatSc : MonoBehaviour
 				{
 					wTween = simpleTween(wTween, false);
 				}
-				if (wTween < 0.200000002980232 && hTween > 0f)
+				if (wTween < 0.2f && hTween > 0f)
 				{
 					hTween = simpleTween(hTween, false);
 					if (hTween <= 0f)
@@ -367,7 +367,7 @@ public partial class ChatSc : MonoBehaviour
 			}
 			else
 			{
-				hist = typer.TrimEnd(new char[0]);
+				hist = typer.TrimEnd();
 			}
 		}
 		messages.text = String.Empty;
@@ -490,7 +490,7 @@ public partial class ChatSc : MonoBehaviour
 			{
 				typer += incoming[num] + "\n\n";
 			}
-			typer = typer.TrimEnd(new char[0]);
+			typer = typer.TrimEnd();
 			msg_waiting = false;
 			msg_incoming = false;
 			closeItalics = false;
@@ -586,7 +586,7 @@ public partial class ChatSc : MonoBehaviour
 	{
 		for (int num = 0; num < 8; num++)
 		{
-			GUI.Label(new Rect(pos.x + 2f * Mathf.Cos((float)num * 45f * (Mathf.PI / 180f)), pos.y + 2f * Mathf.Sin((float)num * 45f * (Mathf.PI / 180f)), size.x, size.y), text, back);
+			GUI.Label(new Rect(pos.x + 2f * Mathf.Cos((float)num * 45f * Mathf.Deg2Rad), pos.y + 2f * Mathf.Sin((float)num * 45f * Mathf.Deg2Rad), size.x, size.y), text, back);
 		}
 		GUI.Label(new Rect(pos.x, pos.y, size.x, size.y), text, front);
 	}
@@ -595,7 +595,7 @@ public partial class ChatSc : MonoBehaviour
 	{
 		for (int num = 1; num < 4; num++)
 		{
-			GUI.Label(new Rect(pos.x + 1f * Mathf.Cos((float)num * 22.5f * (Mathf.PI / 180f)), pos.y + 1f * Mathf.Sin((float)num * 22.5f * (Mathf.PI / 180f)), size.x, size.y), text, back);
+			GUI.Label(new Rect(pos.x + 1f * Mathf.Cos((float)num * 22.5f * Mathf.Deg2Rad), pos.y + 1f * Mathf.Sin((float)num * 22.5f * Mathf.Deg2Rad), size.x, size.y), text, back);
 		}
 		GUI.Label(new Rect(pos.x, pos.y, size.x, size.y), text, front);
 	}
