@@ -101,8 +101,8 @@ public partial class ChatSc : MonoBehaviour
 		full = true;
 		minW = 200;
 		ang = Mathf.Asin(5f / 6f);
-		headerBox = new Rect(10f, (float)(Screen.height - 30), 20f, 140f);
-		msgBox = new Rect(30f, (float)(Screen.height - 150), 410f, 140f);
+		headerBox = new Rect(10f, Screen.height - 30, 20f, 140f);
+		msgBox = new Rect(30f, Screen.height - 150, 410f, 140f);
 		posTween = 1f;
 		hTween = 1f;
 		wTween = 1f;
@@ -213,14 +213,14 @@ public partial class ChatSc : MonoBehaviour
 				still = true;
 			}
 		}
-		int w = (int)((float)minW + (float)startw + wTween * (float)dW);
-		int h = (int)((float)starth + hTween * (float)dH);
-		Vector2 vector = new Vector2(screenDimV.x - (float)w / 2f, screenDimV.y + 0.5f * ((float)dY + posTween * (float)dY));
-		headerBox = new Rect(vector.x, vector.y, (float)w, 30f);
-		msgBox = new Rect(vector.x, vector.y + 30f, (float)w, (float)h);
+		int w = (int)(minW + startw + wTween * dW);
+		int h = (int)(starth + hTween * dH);
+		Vector2 vector = new Vector2(screenDimV.x - w / 2f, screenDimV.y + 0.5f * (dY + posTween * dY));
+		headerBox = new Rect(vector.x, vector.y, w, 30f);
+		msgBox = new Rect(vector.x, vector.y + 30f, w, h);
 		if (full)
 		{
-			okBox = new Rect(vector.x + 0.5f * (float)w - 40f, vector.y + 30f + (float)h + 5f, 80f, 25f);
+			okBox = new Rect(vector.x + 0.5f * w - 40f, vector.y + 30f + h + 5f, 80f, 25f);
 		}
 		if (typer.Length > 0)
 		{
@@ -270,7 +270,7 @@ public partial class ChatSc : MonoBehaviour
 		string[] array = m.Split("*".ToCharArray());
 		if (incoming.Count == 0)
 		{
-			timer = 0.00999999977648258 + 0.0249999994039536 * (double)UnityEngine.Random.value;
+			timer = 0.00999999977648258 + 0.0249999994039536 * UnityEngine.Random.value;
 		}
 		for (int num = 0; num < array.Length; num++)
 		{
@@ -301,7 +301,7 @@ public partial class ChatSc : MonoBehaviour
 			typer += m[point];
 			point++;
 		}
-		timer = 0.00999999977648258 + 0.0249999994039536 * (double)UnityEngine.Random.value;
+		timer = 0.00999999977648258 + 0.0249999994039536 * UnityEngine.Random.value;
 		if (point >= m.Length)
 		{
 			incoming.Clear();
@@ -313,7 +313,7 @@ public partial class ChatSc : MonoBehaviour
 
 	public virtual int calcFontSize()
 	{
-		return Mathf.RoundToInt(3f + Mathf.Pow((float)Mathf.Min(Screen.width, Screen.height), 0.7f) / 5f);
+		return Mathf.RoundToInt(3f + Mathf.Pow(Mathf.Min(Screen.width, Screen.height), 0.7f) / 5f);
 	}
 
 	public virtual void send(String m, bool big)
@@ -321,7 +321,7 @@ public partial class ChatSc : MonoBehaviour
 		m = m.Replace("<i>", String.Empty);
 		m = m.Replace("</i>", String.Empty);
 		m = m.Replace("* ", "\n\n");
-		screenDimV = new Vector2((float)Screen.width * 0.5f, headerBox.y);
+		screenDimV = new Vector2(Screen.width * 0.5f, headerBox.y);
 		fSize = calcFontSize();
 		messages.text = "<size=" + fSize + ">" + m + "</size>";
 		if (big)
@@ -339,11 +339,11 @@ public partial class ChatSc : MonoBehaviour
 				starth = 0;
 			}
 			dW = (int)(0.8f * screenDimV.x);
-			dH = (int)(skin.label.CalcHeight(messages, (float)(dW - 20)) + 5f);
+			dH = (int)(skin.label.CalcHeight(messages, dW - 20) + 5f);
 			while (dH < 120 && dW > minW)
 			{
-				dW = (int)((float)dW * 0.9f);
-				dH = (int)(skin.label.CalcHeight(messages, (float)(dW - 20)) + 5f);
+				dW = (int)(dW * 0.9f);
+				dH = (int)(skin.label.CalcHeight(messages, dW - 20) + 5f);
 			}
 			dW -= minW + startw;
 			dH -= starth;
@@ -354,11 +354,11 @@ public partial class ChatSc : MonoBehaviour
 		{
 			full = false;
 			dW = (int)screenDimV.x;
-			dH = (int)(skin.label.CalcHeight(messages, (float)(dW - 20)) + 30f);
+			dH = (int)(skin.label.CalcHeight(messages, dW - 20) + 30f);
 			while (dW > 475)
 			{
-				dW = (int)((float)dW * 0.9f);
-				dH = (int)(skin.label.CalcHeight(messages, (float)(dW - 20)) + 30f);
+				dW = (int)(dW * 0.9f);
+				dH = (int)(skin.label.CalcHeight(messages, dW - 20) + 30f);
 			}
 			dW -= minW;
 			if (incoming.Count > 0)
@@ -415,21 +415,21 @@ public partial class ChatSc : MonoBehaviour
 			messages.text = "<size=" + fSize + ">" + typer + "</size>";
 			full = true;
 			dW = (int)(1.3f * screenDimV.x);
-			dH = (int)(skin.label.CalcHeight(messages, (float)(dW - 20)) + 5f);
+			dH = (int)(skin.label.CalcHeight(messages, dW - 20) + 5f);
 			while (dH < 120 && dW > minW)
 			{
-				dW = (int)((float)dW * 0.9f);
-				dH = (int)(skin.label.CalcHeight(messages, (float)(dW - 20)) + 5f);
+				dW = (int)(dW * 0.9f);
+				dH = (int)(skin.label.CalcHeight(messages, dW - 20) + 5f);
 			}
 			dW -= minW;
 		}
 		if (full)
 		{
-			dY = (int)((float)Screen.height / 2f - (float)(starth + dH) / 2f - screenDimV.y);
+			dY = (int)(Screen.height / 2f - (starth + dH) / 2f - screenDimV.y);
 		}
 		else
 		{
-			dY = (int)((float)Screen.height - (float)dH - screenDimV.y - 10f);
+			dY = (int)(Screen.height - dH - screenDimV.y - 10f);
 		}
 		ang = Mathf.Asin(-5f / 6f);
 		ang = -Mathf.PI - ang;
@@ -448,7 +448,7 @@ public partial class ChatSc : MonoBehaviour
 			Controller.gameMode = 0;
 		}
 		screenDimV.y = headerBox.y;
-		dY = (int)((float)Screen.height - 30f - screenDimV.y);
+		dY = (int)(Screen.height - 30f - screenDimV.y);
 		dW += startw;
 		dH += starth;
 		ang = Mathf.Asin(-5f / 6f);
@@ -586,7 +586,7 @@ public partial class ChatSc : MonoBehaviour
 	{
 		for (int num = 0; num < 8; num++)
 		{
-			GUI.Label(new Rect(pos.x + 2f * Mathf.Cos((float)num * 45f * Mathf.Deg2Rad), pos.y + 2f * Mathf.Sin((float)num * 45f * Mathf.Deg2Rad), size.x, size.y), text, back);
+			GUI.Label(new Rect(pos.x + 2f * Mathf.Cos(num * 45f * Mathf.Deg2Rad), pos.y + 2f * Mathf.Sin(num * 45f * Mathf.Deg2Rad), size.x, size.y), text, back);
 		}
 		GUI.Label(new Rect(pos.x, pos.y, size.x, size.y), text, front);
 	}
@@ -595,7 +595,7 @@ public partial class ChatSc : MonoBehaviour
 	{
 		for (int num = 1; num < 4; num++)
 		{
-			GUI.Label(new Rect(pos.x + 1f * Mathf.Cos((float)num * 22.5f * Mathf.Deg2Rad), pos.y + 1f * Mathf.Sin((float)num * 22.5f * Mathf.Deg2Rad), size.x, size.y), text, back);
+			GUI.Label(new Rect(pos.x + 1f * Mathf.Cos(num * 22.5f * Mathf.Deg2Rad), pos.y + 1f * Mathf.Sin(num * 22.5f * Mathf.Deg2Rad), size.x, size.y), text, back);
 		}
 		GUI.Label(new Rect(pos.x, pos.y, size.x, size.y), text, front);
 	}
