@@ -215,12 +215,12 @@ public partial class ChatSc : MonoBehaviour
 		}
 		int w = (int)(minW + startw + wTween * dW);
 		int h = (int)(starth + hTween * dH);
-		Vector2 vector = new Vector2(screenDimV.x - w / 2f, screenDimV.y + 0.5f * (dY + posTween * dY));
-		headerBox = new Rect(vector.x, vector.y, w, 30f);
-		msgBox = new Rect(vector.x, vector.y + 30f, w, h);
+		Vector2 pos = new Vector2(screenDimV.x - w / 2f, screenDimV.y + 0.5f * (dY + posTween * dY));
+		headerBox = new Rect(pos.x, pos.y, w, 30f);
+		msgBox = new Rect(pos.x, pos.y + 30f, w, h);
 		if (full)
 		{
-			okBox = new Rect(vector.x + 0.5f * w - 40f, vector.y + 30f + h + 5f, 80f, 25f);
+			okBox = new Rect(pos.x + 0.5f * w - 40f, pos.y + 30f + h + 5f, 80f, 25f);
 		}
 		if (typer.Length > 0)
 		{
@@ -267,14 +267,14 @@ public partial class ChatSc : MonoBehaviour
 
 	public virtual void queueMsg(String m)
 	{
-		string[] array = m.Split("*".ToCharArray());
+		string[] parts = m.Split("*".ToCharArray());
 		if (incoming.Count == 0)
 		{
 			timer = 0.00999999977648258 + 0.0249999994039536 * UnityEngine.Random.value;
 		}
-		for (int num = 0; num < array.Length; num++)
+		for (int i = 0; i < parts.Length; i++)
 		{
-			incoming.Add(array[num].TrimStart(" ".ToCharArray()));
+			incoming.Add(parts[i].TrimStart(" ".ToCharArray()));
 		}
 		msg_incoming = true;
 	}
@@ -486,9 +486,9 @@ public partial class ChatSc : MonoBehaviour
 		if (msg_incoming)
 		{
 			typer = String.Empty;
-			for (int num = 0; num < incoming.Count; num++)
+			for (int i = 0; i < incoming.Count; i++)
 			{
-				typer += incoming[num] + "\n\n";
+				typer += incoming[i] + "\n\n";
 			}
 			typer = typer.TrimEnd();
 			msg_waiting = false;
@@ -550,12 +550,12 @@ public partial class ChatSc : MonoBehaviour
 		bool result;
 		if (display && !editHide)
 		{
-			bool flag = rContainsSc(headerBox, m);
-			if (!flag)
+			bool hit = rContainsSc(headerBox, m);
+			if (!hit)
 			{
-				flag = rContainsSc(msgBox, m);
+				hit = rContainsSc(msgBox, m);
 			}
-			result = flag;
+			result = hit;
 		}
 		else
 		{
@@ -566,36 +566,36 @@ public partial class ChatSc : MonoBehaviour
 
 	public virtual bool rContainsSc(Rect r, Vector2 pt)
 	{
-		bool flag = pt.x >= r.left;
-		if (flag)
+		bool inside = pt.x >= r.left;
+		if (inside)
 		{
-			flag = pt.x <= r.left + r.width;
+			inside = pt.x <= r.left + r.width;
 		}
-		if (flag)
+		if (inside)
 		{
-			flag = pt.y >= r.top;
+			inside = pt.y >= r.top;
 		}
-		if (flag)
+		if (inside)
 		{
-			flag = pt.y <= r.top + r.height;
+			inside = pt.y <= r.top + r.height;
 		}
-		return flag;
+		return inside;
 	}
 
 	public virtual void outline(Vector2 pos, Vector2 size, String text, GUIStyle back, GUIStyle front)
 	{
-		for (int num = 0; num < 8; num++)
+		for (int i = 0; i < 8; i++)
 		{
-			GUI.Label(new Rect(pos.x + 2f * Mathf.Cos(num * 45f * Mathf.Deg2Rad), pos.y + 2f * Mathf.Sin(num * 45f * Mathf.Deg2Rad), size.x, size.y), text, back);
+			GUI.Label(new Rect(pos.x + 2f * Mathf.Cos(i * 45f * Mathf.Deg2Rad), pos.y + 2f * Mathf.Sin(i * 45f * Mathf.Deg2Rad), size.x, size.y), text, back);
 		}
 		GUI.Label(new Rect(pos.x, pos.y, size.x, size.y), text, front);
 	}
 
 	public virtual void outlineSm(Vector2 pos, Vector2 size, String text, GUIStyle back, GUIStyle front)
 	{
-		for (int num = 1; num < 4; num++)
+		for (int i = 1; i < 4; i++)
 		{
-			GUI.Label(new Rect(pos.x + 1f * Mathf.Cos(num * 22.5f * Mathf.Deg2Rad), pos.y + 1f * Mathf.Sin(num * 22.5f * Mathf.Deg2Rad), size.x, size.y), text, back);
+			GUI.Label(new Rect(pos.x + 1f * Mathf.Cos(i * 22.5f * Mathf.Deg2Rad), pos.y + 1f * Mathf.Sin(i * 22.5f * Mathf.Deg2Rad), size.x, size.y), text, back);
 		}
 		GUI.Label(new Rect(pos.x, pos.y, size.x, size.y), text, front);
 	}
