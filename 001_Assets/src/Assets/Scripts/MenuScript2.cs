@@ -818,10 +818,8 @@ public class MenuScript2 : MonoBehaviour
 					string avgS;
 					string diffS;
 					if(nOve > 0){
-						float aN = avg/2f;
-						float diffN = diff/2f;
-						avgS = aN.ToString("#.0");
-						diffS = diffN.ToString("#.0");
+						avgS = (avg/2f).ToString("#.0");
+						diffS = (diff/2f).ToString("#.0");
 					}else{
 						avgS = "-";
 						diffS = "-";
