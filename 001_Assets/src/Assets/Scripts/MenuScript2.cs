@@ -88,7 +88,7 @@ public class MenuScript2 : MonoBehaviour
 		
 		code = string.Empty;
 		isOnline = false;
-		ps = ((PassScript)(GameObject.Find("Passer").transform.GetComponent(typeof(PassScript))));
+		ps = (PassScript)GameObject.Find("Passer").transform.GetComponent(typeof(PassScript));
 		ps.ms = this;
 		ps.edit = false;
 		ppuMG = mgCam.pixelHeight/(mgCam.orthographicSize*2);
@@ -135,8 +135,7 @@ public class MenuScript2 : MonoBehaviour
 		
 		logo.transform.localScale = Vector3.one*Mathf.Min(20f,51.2f/ppu);
 		
-		float tempS = logo.transform.localScale.x*0.5f;
-		logo.transform.localScale = new Vector3(logo.transform.localScale.x,logo.transform.localScale.y,tempS);
+		logo.transform.localScale = new Vector3(logo.transform.localScale.x,logo.transform.localScale.y,logo.transform.localScale.x*0.5f);
 		
 		logo.showPos = cam.ScreenToWorldPoint(new Vector3(Screen.width/2f - logo.transform.localScale.x*ppu*0.3f, Screen.height*0.75f - logo.transform.localScale.z*ppu*0, 50));
 		logo.transform.position = logo.showPos;
@@ -629,10 +628,10 @@ public class MenuScript2 : MonoBehaviour
 		}else{
 			if(Mathf.FloorToInt(menu) == 2 && !pop){
 				string storage = null;
-				string code = null;
-				int p = default(int);
-				int x = default(int);
-				int y = default(int);
+				string save = null;
+				int p = 0;
+				int x = 0;
+				int y = 0;
 			
 				GUI.Label(new Rect(menuCo.x+Screen.width*.5f-200,menuCo.y+20,400,70),"Level Editor",GUI.skin.customStyles[2]);
 				
@@ -644,10 +643,10 @@ public class MenuScript2 : MonoBehaviour
 				scrollVector = GUI.BeginScrollView(new Rect(menuCo.x+Screen.width/2f-width*.5f,menuCo.y+150,width,Screen.height-200),scrollVector,new Rect(0, 0, width-20, clevels.Count*50));
 				x = 20;
 				y = 10;
-				int i = default(int);
+				int i = 0;
 				
 				for(i =0 ; i < clevels.Count; i++){
-					FileInfo f = ((FileInfo)(clevels[i]));
+					FileInfo f = clevels[i];
 					if(f.Name.StartsWith(".")){
 						continue;
 					}
@@ -692,8 +691,8 @@ public class MenuScript2 : MonoBehaviour
 					storage = Application.dataPath + "/uData/Saves/World9/"+f.Name;
 					if(File.Exists(storage)){
 						GUI.Label(new Rect(width-100,y+10,10,25), "X",GUI.skin.customStyles[1]);
-						code =  File.ReadAllText(storage);
-						p = int.Parse(code.Substring(0,1));
+						save =  File.ReadAllText(storage);
+						p = int.Parse(save.Substring(0,1));
 						GUI.Label(new Rect(width-85,y+10,40,25), p.ToString(),GUI.skin.customStyles[3]);
 					}
 					
@@ -715,8 +714,8 @@ public class MenuScript2 : MonoBehaviour
 					gameReq = true;
 				}
 				if(delete){
-					Vector2 vec2 = new Vector2(Input.mousePosition.x,Screen.height-Input.mousePosition.y);
-					GUI.Label(new Rect(vec2.x-20,vec2.y-20,40,40),Del);
+					Vector2 mouse = new Vector2(Input.mousePosition.x,Screen.height-Input.mousePosition.y);
+					GUI.Label(new Rect(mouse.x-20,mouse.y-20,40,40),Del);
 				}
 				
 				
@@ -724,8 +723,8 @@ public class MenuScript2 : MonoBehaviour
 			}
 			if(Mathf.FloorToInt(menu) == 3 && !pop){
 				string storage = null;
-				string code = null;
-				int p = default(int);
+				string save = null;
+				int p = 0;
 				
 				GUI.Label(new Rect(menuCo.x+Screen.width*2+20,140,185,50),"Simple Sort",GUI.skin.customStyles[5]);
 
@@ -798,7 +797,7 @@ public class MenuScript2 : MonoBehaviour
 						ps.menu = 3;
 						ps.lvID = lvID;
 						ps.lvIndex = i;
-						GA.API.Design.NewEvent("LoadLevel:10:"+Q[0].ToString(),ps.saveData[9]);
+						GA.API.Design.NewEvent("LoadLevel:10:"+Q[0],ps.saveData[9]);
 						StartCoroutine(ps.loadLv());
 					}
 					GUI.Label(new Rect(x+10,y,200,60),Q[0],GUI.skin.customStyles[0]);
@@ -812,17 +811,15 @@ public class MenuScript2 : MonoBehaviour
 					storage = Application.dataPath + "/uData/Saves/World10/"+Q[1];
 					if(File.Exists(storage)){
 						GUI.Label(new Rect(x+810,y,10,55), "√",GUI.skin.customStyles[1]);
-						code =  File.ReadAllText(storage);
-						p = int.Parse(code.Substring(0,1));
+						save =  File.ReadAllText(storage);
+						p = int.Parse(save.Substring(0,1));
 					}
 					
 					string avgS;
 					string diffS;
 					if(nOve > 0){
-						float aN = avg/2f;
-						float diffN = diff/2f;
-						avgS = aN.ToString("#.0");
-						diffS = diffN.ToString("#.0");
+						avgS = (avg/2f).ToString("#.0");
+						diffS = (diff/2f).ToString("#.0");
 					}else{
 						avgS = "-";
 						diffS = "-";
