@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class shapeKeyMesh : MonoBehaviour
@@ -18,7 +17,7 @@ public class shapeKeyMesh : MonoBehaviour
 		foreach (String thing in parts) {
 			String[] p2 = thing.Split("\n".ToCharArray());
 			if (p2.Length>0 && mesh.name==p2[0]) {
-				foreach (String k in (String[])RuntimeServices.GetRange1((Array)p2, 1)) {
+				foreach (String k in p2[1..]) {
 					String[] p3 = k.Split("\t".ToCharArray());
 					if (p3.Length>3) {
 						shapeKey sk = new shapeKey();
