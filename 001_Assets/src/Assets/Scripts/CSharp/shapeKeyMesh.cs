@@ -52,10 +52,8 @@ public class shapeKeyMesh : MonoBehaviour
 
 	public virtual List<int> getIDs (List<Vector3> b)
 	{
-		List<int> s = null;
-		s = new List<int>();
+		List<int> s = new List<int>();
 		int i = 0;
-		i = 0;
 		while (i < b.Count) {
 			s.Add(i);
 			i++;
