@@ -18,10 +18,10 @@ public class LunaSc : MonoBehaviour
 
 	public virtual void FixedUpdate()
 	{
-		float angleV = (UnityEngine.Random.value * 120f - 60f) * 0.017453292f;
+		float angleV = (UnityEngine.Random.value * 120f - 60f) * Mathf.Deg2Rad;
 		float boundAngle = bounds(transform.position);
 		a = stdAng(a + boundAngle);
-		float ang = a * 0.017453292f;
+		float ang = a * Mathf.Deg2Rad;
 		transform.position += (Vector3)(0.02f * new Vector2(Mathf.Cos(ang), Mathf.Sin(ang)));
 		transform.localEulerAngles = new Vector3(0, 0, a - 90f);
 	}
