@@ -48,7 +48,7 @@ public virtual void Update () {
 		if(Time.fixedDeltaTime == 0)
 			Time.fixedDeltaTime = 0.02f;
 		if(t < 2) { //Fade in
-			float a = Mathf.Sin(t/2f*3.1415927f*0.5f);
+			float a = Mathf.Sin(t/2f*Mathf.PI*0.5f);
 			Color c = sytatiaText.color;
 			c.a = a;
 			sytatiaText.color = c;
@@ -58,7 +58,7 @@ public virtual void Update () {
 			c.a = ac;
 			sytatiaText.color = c;
 		}else if(t < goalT+4) {
-			float a = Mathf.Cos(3.1415927f/2*(t-goalT-2)/2f);
+			float a = Mathf.Cos(Mathf.PI/2*(t-goalT-2)/2f);
 			Color c = sytatiaText.color;
 			c.a = a;
 			sytatiaText.color = c;
