@@ -53,9 +53,8 @@ public virtual void Update () {
 			c.a = a;
 			sytatiaText.color = c;
 		}else if(t < goalT+2) {
-			var ac = 1;
 			Color c = sytatiaText.color;
-			c.a = ac;
+			c.a = 1;
 			sytatiaText.color = c;
 		}else if(t < goalT+4) {
 			float a = Mathf.Cos(Mathf.PI/2*(t-goalT-2)/2f);
