@@ -85,10 +85,10 @@ public class worldsSc : MonoBehaviour
                 planetInfo[i].transform.localScale = Vector3.one * 0.83f;
             }
         var wscale = planets[w].transform.localScale.x * 1.5f;
-        var campos = (cam.orthographicSize + wscale) / 2f;
+        var cScale = (cam.orthographicSize + wscale) / 2f;
         var zoom = 0.5f * (cam.pixelHeight / wscale);
         var endPos = (-planets[w].transform.localPosition.x + 0.5f * (cam.pixelWidth / zoom) - planets[w].transform.localScale.x * 1.3f) * new Vector3(1, 0, 0);
-        startTween(endPos, wscale, campos);
+        startTween(endPos, wscale, cScale);
     }
 
     public virtual void unfocus(int w)
