@@ -34,10 +34,10 @@ public class worldsSc : MonoBehaviour
     public virtual void Update()
     {
         if (!tweening) return;
-        float tempTime;
-        if (UnityEngine.Time.timeScale <= 0) tempTime = 0.02f;
-        else tempTime = Time.deltaTime / Time.timeScale;
-        tween += tempTime * speedMult;
+        float delta;
+        if (UnityEngine.Time.timeScale <= 0) delta = 0.02f;
+        else delta = Time.deltaTime / Time.timeScale;
+        tween += delta * speedMult;
         if (tween >= 1)
         {
             tween = 1;
