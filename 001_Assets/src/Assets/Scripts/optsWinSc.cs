@@ -58,10 +58,10 @@ public class optsWinSc : MonoBehaviour {
     }
 
     public void setVals() {
-        mVol.setVal((float)ps.musicVol/100.0f);
-        sVol.setVal((float)ps.soundVol/100.0f);
+        mVol.setVal(ps.musicVol/100.0f);
+        sVol.setVal(ps.soundVol/100.0f);
 
-        sense.setVal((float)ps.mmult/100.0f);
+        sense.setVal(ps.mmult/100.0f);
         invertR.setVal(ps.inv);
     }
 
