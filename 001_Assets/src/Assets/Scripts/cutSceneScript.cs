@@ -69,7 +69,7 @@ public virtual void Start () {
 	section = 0;
 	frameLag = 0;
 	mat = pic.renderer.material;
-	float screenAspect = (float)Screen.width/((float)Screen.height+0f);
+	float screenAspect = (float)Screen.width/Screen.height;
 	float camAspect = 16f/9f;
 	if(screenAspect < camAspect)
 	    Camera.main.orthographicSize = 9.6f/screenAspect;
