@@ -47,7 +47,7 @@ public class fuelBar : MonoBehaviour {
 	}
 	
 	public void  setBars (){
-		this.per = this.maxfuel > 0 ? this.fuel/((float)this.maxfuel+0) : 0;
+		this.per = this.maxfuel > 0 ? this.fuel/(float)this.maxfuel : 0;
 		if(this.maxfuel>100 || this.maxfuel <=3){
 			this.fillMat.mainTexture = this.nobar;
 			this.emptMat.mainTexture = this.nobar;
@@ -98,7 +98,7 @@ public class fuelBar : MonoBehaviour {
 	public bool  use (){
 		if(this.fuel>0){
 			this.fuel -= 1;
-			this.per = this.fuel/((float)maxfuel+0);
+			this.per = this.fuel/(float)maxfuel;
 			this.setBars();
 			return true;
 		}
