@@ -29,7 +29,7 @@ public virtual void OnTriggerEnter(Collider other)
 	}else if(g.CompareTag("weapon")) {
 		if(Controller.gameMode != 1)
 			return;
-		if((MissileScript)g.GetComponent(typeof(MissileScript)) != null)
+		if(g.GetComponent(typeof(MissileScript)) != null)
 			((MissileScript)g.GetComponent(typeof(MissileScript))).explode();
 	}else if(g.CompareTag("Planet")) {
 		if(Controller.gameMode != 1)
