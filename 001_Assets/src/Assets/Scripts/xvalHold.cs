@@ -16,8 +16,7 @@ public class xvalHold : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        var v = (Vector2)cam.ScreenToWorldPoint(new Vector3(30 + (Screen.width - 100) * screenRatio, Screen.height / 2f, cam.transform.position.z));
-        transform.position = v;
+        transform.position = (Vector2)cam.ScreenToWorldPoint(new Vector3(30 + (Screen.width - 100) * screenRatio, Screen.height / 2f, cam.transform.position.z));
         GUI.Label(new Rect(30 + (Screen.width - 100) * screenRatio + 4, Screen.height / 2, 50, 25), val.ToString("#.00"), gameSkin.customStyles[2]);
     }
 
