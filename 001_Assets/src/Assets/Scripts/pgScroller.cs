@@ -55,8 +55,7 @@ public class pgScroller : MonoBehaviour {
     }
 
     public void show() {
-        Vector3 mine = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width*0.93f, Screen.height/2f - 30, 5));
-        goal = mine;
+        goal = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width*0.93f, Screen.height/2f - 30, 5));
     }
 
     public void hideUp() {
