@@ -55,36 +55,28 @@ public class fuelBar : MonoBehaviour {
 			this.fillMat.mainTexture = this.bars;
 			this.emptMat.mainTexture = this.bars;
 		}
-		var ratio = this.per;
 		var newScale = this.fill.localScale;
-		newScale.x = ratio;
+		newScale.x = this.per;
 		this.fill.localScale = newScale;
-		ratio =  1-this.per;
 		newScale = this.empt.localScale;
-		newScale.x = ratio;
+		newScale.x = 1-this.per;
 		this.empt.localScale = newScale;
 		
-		var newPos = per*5;
-		var newPos2 = this.fill.localPosition;
-		newPos2.x = newPos;
-		this.fill.localPosition = newPos2;
+		var newPos = this.fill.localPosition;
+		newPos.x = per*5;
+		this.fill.localPosition = newPos;
 		
-		newPos = 10-(1-per)*5;
-		newPos2 = this.empt.localPosition;
-		newPos2.x = newPos;
-		this.empt.localPosition = newPos2;
+		newPos = this.empt.localPosition;
+		newPos.x = 10-(1-per)*5;
+		this.empt.localPosition = newPos;
 		
-		var newoff = fuel-.1f;
+		var texScale = this.fillMat.mainTextureScale;
+		texScale.x = fuel-.1f;
+		this.fillMat.mainTextureScale = texScale;
 		
-		var newoff2 = this.fillMat.mainTextureScale;
-		newoff2.x =newoff;
-		this.fillMat.mainTextureScale = newoff2;
-		
-		newoff = maxfuel-fuel-.1f;
-		
-		newoff2 = this.emptMat.mainTextureScale;
-		newoff2.x= newoff;
-		this.emptMat.mainTextureScale = newoff2;
+		texScale = this.emptMat.mainTextureScale;
+		texScale.x = maxfuel-fuel-.1f;
+		this.emptMat.mainTextureScale = texScale;
 		
 		if(this.per<.1f || this.fuel < 2){
 			this.emptMat.SetColor("_TintColor", new Color(1,0,0,.25f));
