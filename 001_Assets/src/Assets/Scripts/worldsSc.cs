@@ -1,7 +1,5 @@
-using Boo.Lang.Runtime;
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class worldsSc : MonoBehaviour
@@ -34,10 +32,10 @@ public class worldsSc : MonoBehaviour
     public virtual void Update()
     {
         if (!tweening) return;
-        float tempTime;
-        if (UnityEngine.Time.timeScale <= 0) tempTime = 0.02f;
-        else tempTime = Time.deltaTime / Time.timeScale;
-        tween += tempTime * speedMult;
+        float delta;
+        if (UnityEngine.Time.timeScale <= 0) delta = 0.02f;
+        else delta = Time.deltaTime / Time.timeScale;
+        tween += delta * speedMult;
         if (tween >= 1)
         {
             tween = 1;
@@ -85,10 +83,10 @@ public class worldsSc : MonoBehaviour
                 planetInfo[i].transform.localScale = Vector3.one * 0.83f;
             }
         var wscale = planets[w].transform.localScale.x * 1.5f;
-        var campos = (cam.orthographicSize + wscale) / 2f;
+        var cScale = (cam.orthographicSize + wscale) / 2f;
         var zoom = 0.5f * (cam.pixelHeight / wscale);
         var endPos = (-planets[w].transform.localPosition.x + 0.5f * (cam.pixelWidth / zoom) - planets[w].transform.localScale.x * 1.3f) * new Vector3(1, 0, 0);
-        startTween(endPos, wscale, campos);
+        startTween(endPos, wscale, cScale);
     }
 
     public virtual void unfocus(int w)
