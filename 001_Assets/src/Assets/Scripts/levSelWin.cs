@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class levSelWin : MonoBehaviour // levSelWin

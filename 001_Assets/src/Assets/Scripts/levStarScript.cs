@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 using System.IO;
 
 [System.Serializable]

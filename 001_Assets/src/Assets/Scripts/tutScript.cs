@@ -1,10 +1,8 @@
-using Boo.Lang.Runtime;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class tutScript : MonoBehaviour
