@@ -24,11 +24,11 @@ public class histStep
 		{
 			trans.Add(transform);
 			int ty;
-			if (((Component)transform).GetComponent("PlanetScript") != null)
+			if (transform.GetComponent("PlanetScript") != null)
 			{
 				ty = 0;
 			}
-			else if (((Component)transform).GetComponent("MoonScript") != null)
+			else if (transform.GetComponent("MoonScript") != null)
 			{
 				ty = 1;
 			}
@@ -52,15 +52,15 @@ public class histStep
 	{
 		if (ty == 0)
 		{
-			((PlanetScript)((Component)t).GetComponent(typeof(PlanetScript))).vArr();
+			((PlanetScript)t.GetComponent(typeof(PlanetScript))).vArr();
 		}
 		else if (ty == 1)
 		{
-			((MoonScript)((Component)t).GetComponent(typeof(MoonScript))).vArr();
+			((MoonScript)t.GetComponent(typeof(MoonScript))).vArr();
 		}
 		else if (ty == 2)
 		{
-			((CollectScript)((Component)t).GetComponent(typeof(CollectScript))).vArr();
+			((CollectScript)t.GetComponent(typeof(CollectScript))).vArr();
 		}
 	}
 
@@ -75,84 +75,84 @@ public class histStep
 				transform.position = vecs[i];
 				if (tTy[i] == 1)
 				{
-					((MoonScript)((Component)transform).GetComponent(typeof(MoonScript))).target = vecs[i];
+					((MoonScript)transform.GetComponent(typeof(MoonScript))).target = vecs[i];
 				}
 				else if (tTy[i] == 2)
 				{
-					((CollectScript)((Component)transform).GetComponent(typeof(CollectScript))).target = vecs[i];
+					((CollectScript)transform.GetComponent(typeof(CollectScript))).target = vecs[i];
 				}
 				else if (tTy[i] == 0)
 				{
-					((PlanetScript)((Component)transform).GetComponent(typeof(PlanetScript))).target = vecs[i];
+					((PlanetScript)transform.GetComponent(typeof(PlanetScript))).target = vecs[i];
 				}
 				vArr(transform, tTy[i]);
 				break;
 			case 1:
-				((Component)transform).rigidbody.velocity = vecs[i];
+				transform.rigidbody.velocity = vecs[i];
 				vArr(transform, tTy[i]);
 				break;
 			case 2:
 				transform.localScale = vecs[i];
 				if (tTy[i] == 1)
 				{
-					((MoonScript)((Component)transform).GetComponent(typeof(MoonScript))).reSizeRing();
+					((MoonScript)transform.GetComponent(typeof(MoonScript))).reSizeRing();
 				}
 				else if (tTy[i] == 2)
 				{
-					((CollectScript)((Component)transform).GetComponent(typeof(CollectScript))).reSizeRing();
+					((CollectScript)transform.GetComponent(typeof(CollectScript))).reSizeRing();
 				}
 				break;
 			case 3:
 			{
 				if (tTy[i] == 0)
 				{
-					PlanetScript planetScript = (PlanetScript)((Component)transform).GetComponent(typeof(PlanetScript));
-					((Component)transform).rigidbody.mass = vecs[i].x;
+					PlanetScript planetScript = (PlanetScript)transform.GetComponent(typeof(PlanetScript));
+					transform.rigidbody.mass = vecs[i].x;
 					planetScript.goalMass = vecs[i].y;
 					break;
 				}
 				if (tTy[i] == 1)
 				{
-					MoonScript moonScript = (MoonScript)((Component)transform).GetComponent(typeof(MoonScript));
-					((Component)transform).rigidbody.mass = vecs[i].x;
+					MoonScript moonScript = (MoonScript)transform.GetComponent(typeof(MoonScript));
+					transform.rigidbody.mass = vecs[i].x;
 					moonScript.goalWeight = vecs[i].y;
 					break;
 				}
-				((Component)transform).rigidbody.mass = vecs[i].x;
-				((CollectScript)((Component)transform).GetComponent(typeof(CollectScript))).setCRing(c.maxGoal);
+				transform.rigidbody.mass = vecs[i].x;
+				((CollectScript)transform.GetComponent(typeof(CollectScript))).setCRing(c.maxGoal);
 				break;
 			}
 			case 4:
 				if (tTy[i] == 0)
 				{
-					((PlanetScript)((Component)transform).GetComponent(typeof(PlanetScript))).isStatic = vecs[i].x == 1f;
+					((PlanetScript)transform.GetComponent(typeof(PlanetScript))).isStatic = vecs[i].x == 1f;
 				}
 				else if (tTy[i] == 2)
 				{
-					((CollectScript)((Component)transform).GetComponent(typeof(CollectScript))).isStatic = vecs[i].x == 1f;
+					((CollectScript)transform.GetComponent(typeof(CollectScript))).isStatic = vecs[i].x == 1f;
 				}
 				break;
 			case 5:
 			{
 				if (tTy[i] == 0)
 				{
-					((PlanetScript)((Component)transform).GetComponent(typeof(PlanetScript))).rotationalV = vecs[i].x;
+					((PlanetScript)transform.GetComponent(typeof(PlanetScript))).rotationalV = vecs[i].x;
 					break;
 				}
 				if (tTy[i] == 1)
 				{
-					((MoonScript)((Component)transform).GetComponent(typeof(MoonScript))).rotationalV = vecs[i].x;
+					((MoonScript)transform.GetComponent(typeof(MoonScript))).rotationalV = vecs[i].x;
 				}
 				break;
 			}
 			case 6:
 				if (tTy[i] == 0)
 				{
-					((PlanetScript)((Component)transform).GetComponent(typeof(PlanetScript))).selectable = vecs[i].x == 1f;
+					((PlanetScript)transform.GetComponent(typeof(PlanetScript))).selectable = vecs[i].x == 1f;
 				}
 				else if (tTy[i] == 1)
 				{
-					((MoonScript)((Component)transform).GetComponent(typeof(MoonScript))).selectable = vecs[i].x == 1f;
+					((MoonScript)transform.GetComponent(typeof(MoonScript))).selectable = vecs[i].x == 1f;
 				}
 				break;
 			case 7:
@@ -160,7 +160,7 @@ public class histStep
 				{
 					if (tTy[i] == 1)
 					{
-						((MoonScript)((Component)transform).GetComponent(typeof(MoonScript))).goalWeight = vecs[i].x;
+						((MoonScript)transform.GetComponent(typeof(MoonScript))).goalWeight = vecs[i].x;
 					}
 				}
 				break;
@@ -169,23 +169,23 @@ public class histStep
 				Texture2D texture2D = null;
 				if (tTy[i] == 0)
 				{
-					PlanetScript planetScript3 = (PlanetScript)((Component)transform).GetComponent(typeof(PlanetScript));
+					PlanetScript planetScript3 = (PlanetScript)transform.GetComponent(typeof(PlanetScript));
 					planetScript3.texture = (int)vecs[i].x;
 					texture2D = c.PTexs[planetScript3.texture];
-					((Component)planetScript3.face).renderer.material.mainTexture = texture2D;
+					planetScript3.face.renderer.material.mainTexture = texture2D;
 				}
 				else if (tTy[i] == 1)
 				{
-					MoonScript moonScript3 = (MoonScript)((Component)transform).GetComponent(typeof(MoonScript));
+					MoonScript moonScript3 = (MoonScript)transform.GetComponent(typeof(MoonScript));
 					moonScript3.texture = (int)vecs[i].x;
 					texture2D = c.MTexs[moonScript3.texture];
-					((Component)moonScript3.sphere).renderer.material.mainTexture = texture2D;
+					moonScript3.sphere.renderer.material.mainTexture = texture2D;
 				}
 				break;
 			}
 			case 9:
 			{
-				CollectScript collectScript = (CollectScript)((Component)transform).GetComponent(typeof(CollectScript));
+				CollectScript collectScript = (CollectScript)transform.GetComponent(typeof(CollectScript));
 				collectScript.boost = (Vector2)vecs[0];
 				float ang = Mathf.Atan2(collectScript.boost.y, collectScript.boost.x) * Mathf.Rad2Deg;
 				transform.localRotation = new Quaternion(0f, 0.7f, 0.7f, 0f);
