@@ -8,7 +8,7 @@ public class levSelWin : MonoBehaviour // levSelWin
 	public virtual void Start()
 	{
 		int i;
-		ps = (PassScript)(((UnityEngine.GameObject)UnityEngine.GameObject.Find("Passer")).transform.GetComponent(typeof(PassScript)));
+		ps = (PassScript)UnityEngine.GameObject.Find("Passer").transform.GetComponent(typeof(PassScript));
 		// code that adds and places 20 lv icons
 		Vector3 pos = new Vector3(-5, 1.5f, -2);
 		for (i = 0; i < 20; i++)
@@ -56,8 +56,8 @@ public class levSelWin : MonoBehaviour // levSelWin
 			title.text = string.Empty;
 			for (i = 0; i < levList.Count; i++)
 			{
-				if (!((levsIcon)levList[i]).hit.reverse && ((levsIcon)levList[i]).levelName != string.Empty)
-					title.text = ((levsIcon)levList[i]).levelName;
+				if (!levList[i].hit.reverse && levList[i].levelName != string.Empty)
+					title.text = levList[i].levelName;
 			}
 		}
 		if (ms.menu != 1 && display)
@@ -107,8 +107,8 @@ public class levSelWin : MonoBehaviour // levSelWin
 		int i;
 		for (i = 0; i < levList.Count; i++)
 		{
-			if (((levsIcon)levList[i]).levNum == lev)
-				return (levsIcon)levList[i];
+			if (levList[i].levNum == lev)
+				return levList[i];
 		}
 		return null;
 	}
@@ -117,7 +117,7 @@ public class levSelWin : MonoBehaviour // levSelWin
 	{
 		int i;
 		for (i = 0; i < levList.Count; i++)
-			((levsIcon)levList[i]).loadInfo(world, i + 1);
+			levList[i].loadInfo(world, i + 1);
 	}
 	
 	public PassScript ps;
