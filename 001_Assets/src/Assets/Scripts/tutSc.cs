@@ -378,15 +378,15 @@ public class tutSc : MonoBehaviour
 	public virtual void resizeButtons()
 	{
 		calcPPU();
-		float scale = ((float)60)/((float)ppu);
+		float scale = 60f/ppu;
 		b1.transform.localScale = (Vector3.one*scale)*0.1f;
 		b1.scale = (Vector3.one*scale)*0.1f;
 		b2.transform.localScale = (Vector3.one*scale)*0.1f;
 		b2.scale = (Vector3.one*scale)*0.1f;
 		b3.transform.localScale = (Vector3.one*scale)*0.1f;
 		b3.scale = (Vector3.one*scale)*0.1f;
-		float x = (((float)Screen.width)/2f-60)/ppu;
-		float y = (((float)Screen.height)/2f-60)/ppu;
+		float x = (Screen.width/2f-60)/ppu;
+		float y = (Screen.height/2f-60)/ppu;
 		b1.showPos = new Vector3(-x,-y,-100);
 		b1.hidePos = b1.showPos - new Vector3(0,4,0);
 		b2.showPos = new Vector3(x,-y,-100);
