@@ -270,7 +270,7 @@ public class PlanetScript : MonoBehaviour {
 
 				Color myRingCol = Color.Lerp(new Color(.78f, 0, 1, 0.75f), new Color(0, .34f, 1, 0.20f), T);
 
-				((effectSc)((Transform)this.gmCircle.GetComponent(typeof(Transform))).GetComponentInChildren(typeof(effectSc))).tint_color = myRingCol;
+				((effectSc)this.gmCircle.GetComponentInChildren(typeof(effectSc))).tint_color = myRingCol;
 			}
 
 			if (this.selectable) {
