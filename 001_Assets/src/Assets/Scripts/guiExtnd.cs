@@ -61,40 +61,40 @@ public class guiExtnd : MonoBehaviour
 
 	public virtual void popDownMenu()
 	{
-		int num = default(int);
-		int num2 = default(int);
+		int x = 0;
+		int y = 0;
 		if (label.Length > 0)
 		{
 			GUI.Label(new Rect(pos.x, pos.y + 3f, 7 * label.Length + 5, 25f), label);
-			num = (int)(pos.x + 7 * label.Length + 10);
+			x = (int)(pos.x + 7 * label.Length + 10);
 		}
 		else
 		{
-			num = (int)pos.x;
+			x = (int)pos.x;
 		}
-		num2 = (int)pos.y;
+		y = (int)pos.y;
 		if (show)
 		{
-			if (GUI.Button(new Rect(num, num2, 100f, 25f), opts[vari]))
+			if (GUI.Button(new Rect(x, y, 100f, 25f), opts[vari]))
 			{
 				show = false;
 			}
-			if (GUI.Button(new Rect(num + 102, num2, 18f, 25f), uAr))
+			if (GUI.Button(new Rect(x + 102, y, 18f, 25f), uAr))
 			{
 				show = false;
 			}
 			int num3 = 0;
 			if (side)
 			{
-				num += 125;
+				x += 125;
 			}
 			else
 			{
-				num2 += 25;
+				y += 25;
 			}
-			scroll = GUI.BeginScrollView(new Rect(num, num2, 120f, Mathf.Min(h, (opts.Length - 1) * 25)), scroll, new Rect(0f, 0f, 100f, (opts.Length - 1) * 25));
-			num = 0;
-			num2 = 0;
+			scroll = GUI.BeginScrollView(new Rect(x, y, 120f, Mathf.Min(h, (opts.Length - 1) * 25)), scroll, new Rect(0f, 0f, 100f, (opts.Length - 1) * 25));
+			x = 0;
+			y = 0;
 			int num4 = 0;
 			string[] array = opts;
 			int length = array.Length;
@@ -102,12 +102,12 @@ public class guiExtnd : MonoBehaviour
 			{
 				if (num3 != vari)
 				{
-					if (GUI.Button(new Rect(num, num2, 100f, 25f), array[num4]))
+					if (GUI.Button(new Rect(x, y, 100f, 25f), array[num4]))
 					{
 						vari = num3;
 						show = false;
 					}
-					num2 += 25;
+					y += 25;
 				}
 				num3++;
 				num4++;
@@ -116,7 +116,7 @@ public class guiExtnd : MonoBehaviour
 		}
 		else
 		{
-			if (GUI.Button(new Rect(num, num2, 100f, 25f), opts[vari]))
+			if (GUI.Button(new Rect(x, y, 100f, 25f), opts[vari]))
 			{
 				show = true;
 				if (sibs != null)
@@ -131,7 +131,7 @@ public class guiExtnd : MonoBehaviour
 					}
 				}
 			}
-			if (!GUI.Button(new Rect(num + 102, num2, 18f, 25f), dAr))
+			if (!GUI.Button(new Rect(x + 102, y, 18f, 25f), dAr))
 			{
 				return;
 			}
@@ -183,16 +183,16 @@ public class guiExtnd : MonoBehaviour
 
 	public virtual Rect getR()
 	{
-		int num = default(int);
+		int x = 0;
 		if (label.Length > 0)
 		{
-			num = (int)(pos.x + 7 * label.Length + 10);
+			x = (int)(pos.x + 7 * label.Length + 10);
 		}
 		else
 		{
-			num = (int)pos.x;
+			x = (int)pos.x;
 		}
-		return (!show) ? new Rect(num, pos.y, 120f, 25f) : new Rect(num, pos.y, 120f, 100f);
+		return (!show) ? new Rect(x, pos.y, 120f, 25f) : new Rect(x, pos.y, 120f, 100f);
 	}
 
 	public virtual void setH(int i)
