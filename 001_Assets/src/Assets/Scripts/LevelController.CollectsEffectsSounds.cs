@@ -478,8 +478,8 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
         } else {
             tot = lst1t;
         }
-        int tReturn = default(int);
-        int index = default(int);
+        int tReturn = 0;
+        int index = 0;
         while (true) {
             index = UnityEngine.Random.Range(0, tot);
             if ((!(index < lst1t)) && (index != 0)) {
@@ -540,7 +540,7 @@ public partial class LevelController : UnityEngine.MonoBehaviour {
     } 
 
     public virtual  void boomSound(int i) {
-        int chosen = default(int);
+        int chosen = 0;
         switch (i) {
             case 0:
                 chosen = 14 + UnityEngine.Mathf.FloorToInt(UnityEngine.Random.value * 4);
