@@ -20,52 +20,50 @@ public class goldsScript : MonoBehaviour
 
 	public virtual void Start()
 	{
-		int num = 0;
-		Transform[] array = gs;
-		int length = array.Length;
-		while (num < length)
+		int i = 0;
+		int length = gs.Length;
+		while (i < length)
 		{
-			array[num].eulerAngles = new Vector2(0f, 0f);
-			num++;
+			gs[i].eulerAngles = new Vector2(0f, 0f);
+			i++;
 		}
 		setInvis();
 	}
 
 	public virtual void Update()
 	{
-		float num = (!(Time.timeScale <= 0f)) ? (Time.deltaTime / Time.timeScale) : Time.fixedDeltaTime;
-		int num2 = 0;
-		Transform[] array = gs;
-		int length = array.Length;
-		while (num2 < length)
+		float dt = (!(Time.timeScale <= 0f)) ? (Time.deltaTime / Time.timeScale) : Time.fixedDeltaTime;
+		int i = 0;
+		int length = gs.Length;
+		while (i < length)
 		{
-			if (!(array[num2].localPosition.magnitude >= 20f))
+			if (!(gs[i].localPosition.magnitude >= 20f))
 			{
-				array[num2].RotateAround(transform.position, Vector3.forward, plus * num);
-				if (((TrailRenderer)array[num2].GetComponentInChildren(typeof(TrailRenderer))).time == 1E-05f)
+				gs[i].RotateAround(transform.position, Vector3.forward, plus * dt);
+				if (((TrailRenderer)gs[i].GetComponentInChildren(typeof(TrailRenderer))).time == 1E-05f)
 				{
-					((TrailRenderer)array[num2].GetComponentInChildren(typeof(TrailRenderer))).time = 0.0001f;
+					((TrailRenderer)gs[i].GetComponentInChildren(typeof(TrailRenderer))).time = 0.0001f;
 				}
-				else if (((TrailRenderer)array[num2].GetComponentInChildren(typeof(TrailRenderer))).time == 0.0001f)
+				else if (((TrailRenderer)gs[i].GetComponentInChildren(typeof(TrailRenderer))).time == 0.0001f)
 				{
-					((TrailRenderer)array[num2].GetComponentInChildren(typeof(TrailRenderer))).time = baseTime;
+					((TrailRenderer)gs[i].GetComponentInChildren(typeof(TrailRenderer))).time = baseTime;
 				}
 			}
-			num2++;
+			i++;
 		}
 	}
 
 	public virtual void setG(int i)
 	{
-		int num = 0;
-		float num2 = 180f - UnityEngine.Random.value * 360f;
+		int step = 0;
+		float startAng = 180f - UnityEngine.Random.value * 360f;
 		if (i > 0)
 		{
-			num = 360 / i;
+			step = 360 / i;
 		}
-		if (num == 180)
+		if (step == 180)
 		{
-			num = 150;
+			step = 150;
 		}
 		for (int j = 0; j < 3; j++)
 		{
@@ -75,8 +73,8 @@ public class goldsScript : MonoBehaviour
 				gs[j].localPosition = new Vector2(0.1f, 0f);
 				((TrailRenderer)gs[j].GetComponentInChildren(typeof(TrailRenderer))).time = 1E-05f;
 				((TrailRenderer)gs[j].GetComponentInChildren(typeof(TrailRenderer))).enabled = true;
-				gs[j].RotateAround(transform.position, Vector3.forward, num * j);
-				((InNOut)gs[j].GetComponentInChildren(typeof(InNOut))).a = num2 + (40 * j + UnityEngine.Random.value * 20f);
+				gs[j].RotateAround(transform.position, Vector3.forward, step * j);
+				((InNOut)gs[j].GetComponentInChildren(typeof(InNOut))).a = startAng + (40 * j + UnityEngine.Random.value * 20f);
 			}
 			else
 			{
@@ -93,13 +91,12 @@ public class goldsScript : MonoBehaviour
 
 	public virtual void setInvis()
 	{
-		Transform[] array = gs;
 		int i = 0;
-		for (int length = array.Length; i < length; i++)
+		for (int length = gs.Length; i < length; i++)
 		{
-			array[i].localPosition = new Vector2(100f, 0f);
-			((TrailRenderer)array[i].GetComponentInChildren(typeof(TrailRenderer))).time = 0f;
-			((TrailRenderer)array[i].GetComponentInChildren(typeof(TrailRenderer))).enabled = false;
+			gs[i].localPosition = new Vector2(100f, 0f);
+			((TrailRenderer)gs[i].GetComponentInChildren(typeof(TrailRenderer))).time = 0f;
+			((TrailRenderer)gs[i].GetComponentInChildren(typeof(TrailRenderer))).enabled = false;
 		}
 	}
 
