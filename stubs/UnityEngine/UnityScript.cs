@@ -14,5 +14,4 @@ namespace UnityScript.Lang
 		public void push(object value) { items.Add(value); }
 		public IEnumerator GetEnumerator() => items.GetEnumerator();
 	}
-
 }
